@@ -1,0 +1,22 @@
+using UnityEngine;
+
+using elbeRo.StateMachine.Parameters;
+
+namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
+{
+	[AddComponentMenu("HorseHotel/Minigame/Get Target")]
+	public sealed class GetTarget : AbstractAction
+	{
+		[SerializeField]
+		private InstanceParameter result;
+
+		public override void OnStateEnter()
+		{
+			base.OnStateEnter();
+			
+			MinigameRuntime Runtime = this.Runtime;
+			// Returns the target whatever its type; GetHorse narrows it to horses.
+			result.Value = Runtime.Target;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+#region
+
+using HorseHotel.GameLogic.Minigames.StateMachine.States;
+using elbeRo.Graphs;
+using elbeRo.Serialization;
+using elbeRo.StateMachine;
+
+#endregion
+
+
+
+namespace HorseHotel.GameLogic.Minigames.StateMachine {
+    /// <summary>
+    /// State machine graph for a minigame, exposing its states and the controller it runs under.
+    /// </summary>
+    public sealed class MinigameStateMachine : SerializedStateMachine {
+        /// <summary>
+        /// The cast assumes every node is a MinigameState; a graph holding other node types would
+        /// throw here.
+        /// </summary>
+        public MinigameState[] States => (MinigameState[]) nodes.ToArray();
+
+        public StartState StartState => FindFirstState<StartState>();
+        public FinishState FinishState => FindFirstState<FinishState>();
+        public CancelState CancelState => FindFirstState<CancelState>();
+
+        public MinigameSettings MinigameSettings => Controller as MinigameSettings;
+
+        public MinigameRuntime Runtime => (Controller as StateMachineController).Runtime as MinigameRuntime;
+
+
+        /// <summary>
+        /// Returns the first node of type T in node order, or null when the graph has none, so
+        /// callers must check StartState, FinishState and CancelState for null.
+        /// </summary>
+        private T FindFirstState< T >() where T : SerializedNode {
+            for (int i = nodes.Count, n = 0; n < i; n++) {
+                if (nodes[n] is T) return nodes[n] as T;
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+#region Using Directives
+
+using HorseHotel.GameLogic.Missions;
+using HorseHotel.GameLogic.Quests.Goals;
+using HorseHotel.GameLogic.Quests.Records;
+
+#endregion
+
+namespace HorseHotel.GameLogic.Quests.Controller
+{
+    public class MissionGoalController : AbstractQuestGoalController<QuestGoalRecord, MissionGoal>
+    {
+        public MissionGoalController(QuestRecord questRecord, MissionGoal questGoal, QuestGoalRecord questGoalRecord)
+            : base(questRecord, questGoal, questGoalRecord)
+        {
+        }
+
+        public override bool CheckProgressEvent(QuestProgress progress)
+        {
+            bool checkResult = base.CheckProgressEvent(progress);
+
+            if (checkResult)
+            {
+                MissionRecord missionRecord;
+                progress.TryGetValue("record", out missionRecord);
+
+                string trigger;
+                checkResult = progress.TryGetValue("trigger", out trigger) && trigger.Equals(this.questGoal.Trigger) || string.IsNullOrEmpty(this.questGoal.Trigger);
+            }
+
+            return checkResult;
+        }
+    }
+}

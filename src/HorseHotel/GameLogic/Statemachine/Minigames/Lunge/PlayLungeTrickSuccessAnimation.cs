@@ -1,0 +1,71 @@
+using System;
+using elbeRo.StateMachine.Actions.Animator;
+using elbeRo.StateMachine.Parameters;
+using HorseHotel.GameLogic.Minigames.StateMachine.Actions;
+using elbeRo.Utility;
+using UnityEngine;
+using Component = UnityEngine.Component;
+using AnimatorParameterType = UnityEngine.AnimatorControllerParameterType;
+
+namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
+    /// <summary>
+    /// Fires the current trick's victory animation parameter on the animator, as a trigger or as a
+    /// bool set to true.
+    /// </summary>
+    [AddComponentMenu("HorseHotel/Minigame/Lunge/Play Lunge Trick Success Animation")]
+    public class PlayLungeTrickSuccessAnimation : AbstractAnimatorAction {
+
+        [SerializeField]
+        private InstanceParameter currentTrick;
+
+        #region Methods
+
+        #region Events
+
+        public override void OnStateEnter() {
+            base.OnStateEnter();
+            string animationParameterName = ((HorseHotel.GameLogic.Minigames.Lunge.LungeTrickSettings)currentTrick.Value).VictoryAnimationParameter;
+            this.SetAnimatorBoolOrTrigger(animationParameterName);
+        }
+
+        private void SetAnimatorBoolOrTrigger(string parameterName) {
+
+            // Walks the animator parameters by index until the name matches or GetParameter throws
+            // past the last index.
+            bool boolSet = true;
+            int paraIndex = 0;
+            while (boolSet) {
+                AnimatorControllerParameter para = new AnimatorControllerParameter();
+                try {
+                    para = this.animator.GetParameter(paraIndex);
+                } catch (Exception) {
+                    Debug.Log("No Parameter at "+paraIndex);
+                    boolSet = false;
+                    break;
+                }
+
+                if (para.name.Equals(parameterName)) {
+                    if (para.type == AnimatorParameterType.Trigger) {
+                        animator.SetTrigger(parameterName);
+                        Debug.Log("Animate " + parameterName);
+                        break;
+                    } else if (para.type == AnimatorParameterType.Bool) {
+                        animator.SetBool(parameterName, true);
+                        Debug.Log("Animate " + parameterName + "!");
+                        break;
+                    } else {
+                        // A matching parameter of another type logs an error and the search goes
+                        // on to later indices.
+                        Debug.LogError("Given Parameter isn't a bool nor a trigger");
+                    }
+                }
+                paraIndex++;
+            }
+        }
+
+        #endregion Events 
+
+        #endregion Methods
+
+    }
+}
