@@ -1,0 +1,14 @@
+using System;
+
+namespace HorseHotel.GameLogic.Missions
+{
+    /// <summary>
+    /// Why a mission cannot be finished; None means it can.
+    /// </summary>
+    [Flags]
+    public enum MissionFinishError
+    {
+        None = 0,
+        AlreadyFinished = 1 << 0
+    }
+}

@@ -1,0 +1,8 @@
+namespace HorseHotel.GameLogic.Player
+{
+    public enum MissionAcceptResult
+    {
+        Accepted,
+        Failed
+    }
+}

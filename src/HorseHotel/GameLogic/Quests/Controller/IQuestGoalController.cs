@@ -1,0 +1,14 @@
+using HorseHotel.GameLogic.Quests.Records;
+
+namespace HorseHotel.GameLogic.Quests.Controller
+{
+    /// <summary>
+    /// Checks progress reports against one goal of a quest.
+    /// </summary>
+    public interface IQuestGoalController
+    {
+        QuestGoalRecord Record { get; }
+
+        bool CheckProgressEvent(QuestProgress progress);
+    }
+}
