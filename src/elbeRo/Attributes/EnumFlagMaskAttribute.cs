@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace elbeRo.Attributes
+{
+    /// <summary>
+    /// Shows a flags enum field as a mask (editor only).
+    /// </summary>
+    public class EnumFlagMaskAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace elbeRo.Attributes
+{
+    /// <summary>
+    /// Hides the field in the inspector while the named field has the given value (editor only).
+    /// </summary>
+    public class HideIfAttribute : PropertyAttribute
+    {
+        public readonly string fieldName;
+        public readonly bool value;
+
+        public HideIfAttribute(string fieldName, bool value)
+        {
+            this.fieldName = fieldName;
+            this.value = value;
+        }
+    }
+}

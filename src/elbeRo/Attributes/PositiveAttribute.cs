@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace elbeRo.Attributes
+{
+    /// <summary>
+    /// Keeps a number field at zero or above in the inspector (editor only).
+    /// </summary>
+    public class PositiveAttribute : PropertyAttribute
+    {
+    }
+}

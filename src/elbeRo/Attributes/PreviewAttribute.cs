@@ -1,0 +1,18 @@
+using System;
+using UnityEngine;
+
+namespace elbeRo.Attributes
+{
+    /// <summary>
+    /// Shows a preview of the referenced object of the given type (editor only).
+    /// </summary>
+    public class PreviewAttribute : PropertyAttribute
+    {
+        public readonly Type type;
+
+        public PreviewAttribute(Type type)
+        {
+            this.type = type;
+        }
+    }
+}

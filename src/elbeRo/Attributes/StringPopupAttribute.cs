@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace elbeRo.Attributes
+{
+    /// <summary>
+    /// Offers the given strings as choices for a string field (editor only).
+    /// </summary>
+    public class StringPopupAttribute : PropertyAttribute
+    {
+        public readonly string[] options;
+
+        public StringPopupAttribute(params string[] options)
+        {
+            this.options = options;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace elbeRo.Pooling
+{
+    /// <summary>
+    /// A plain object kept by ObjectPoolManager; it resets itself when returned.
+    /// </summary>
+    public interface IPoolObject
+    {
+        void OnReturnedToPool();
+    }
+}
