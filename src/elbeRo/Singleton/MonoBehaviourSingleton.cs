@@ -5,8 +5,8 @@ namespace elbeRo.Singleton
 {
     /// <summary>
     /// Component with a single instance in the scene. Instance is the object that woke first, or,
-    /// before any woke, the first one found in the scene (inactive objects included); it is cached
-    /// until that object is destroyed.
+    /// before any woke, the first active one found in the scene; it is cached until that object is
+    /// destroyed, so an instance that deactivates itself after Awake (dialogs) stays reachable.
     /// Order on the instance: Awake → OnAwake → OnInitialized; Start → OnStart;
     /// OnDestroy → OnShutdown.
     /// </summary>
@@ -20,7 +20,7 @@ namespace elbeRo.Singleton
             {
                 if (instance == null)
                 {
-                    instance = FindObjectOfType<T>(true);
+                    instance = FindObjectOfType<T>();
                 }
                 return instance;
             }

@@ -1,0 +1,9 @@
+namespace elbeRo.Platform.Ads
+{
+    /// <summary>
+    /// The game imports this namespace but uses none of its types; this keeps the namespace.
+    /// </summary>
+    internal static class NamespaceInfo
+    {
+    }
+}

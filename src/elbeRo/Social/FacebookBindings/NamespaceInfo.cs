@@ -1,0 +1,9 @@
+namespace elbeRo.Social.FacebookBindings
+{
+    /// <summary>
+    /// The game imports this namespace but uses none of its types; this keeps the namespace.
+    /// </summary>
+    internal static class NamespaceInfo
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace elbeRo.UI.Transition
+{
+    /// <summary>
+    /// An object that holds transitions (usually its children's).
+    /// </summary>
+    public interface ITransitionContainer
+    {
+        AbstractTransition[] Transitions { get; }
+    }
+}

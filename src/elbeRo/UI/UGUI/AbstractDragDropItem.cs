@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using elbeRo.General;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace elbeRo.UI.UGUI
+{
+    /// <summary>
+    /// An item the player drags; while dragged it is listed in DraggedItems.
+    /// </summary>
+    public abstract class AbstractDragDropItem : CachedMonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        private static readonly List<AbstractDragDropItem> draggedItems = new List<AbstractDragDropItem>();
+
+        private bool interactable = true;
+
+        /// <summary>
+        /// The items being dragged now.
+        /// </summary>
+        public static List<AbstractDragDropItem> DraggedItems
+        {
+            get { return draggedItems; }
+        }
+
+        public static bool IsAnyDrag
+        {
+            get { return draggedItems.Count > 0; }
+        }
+
+        public virtual bool Interactable
+        {
+            get { return interactable; }
+            set { interactable = value; }
+        }
+
+        /// <summary>
+        /// Lists the item as dragged when it is interactable.
+        /// </summary>
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            if (Interactable && !draggedItems.Contains(this))
+            {
+                draggedItems.Add(this);
+            }
+        }
+
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+        }
+
+        /// <summary>
+        /// Removes the item from the dragged ones; eventData is null when the drag is cancelled by
+        /// code.
+        /// </summary>
+        public virtual void OnEndDrag(PointerEventData eventData)
+        {
+            draggedItems.Remove(this);
+        }
+    }
+}

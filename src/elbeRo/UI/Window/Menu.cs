@@ -1,0 +1,50 @@
+using System;
+using elbeRo.General;
+using UnityEngine;
+
+namespace elbeRo.UI.Window
+{
+    /// <summary>
+    /// A screen of the UI, a child of the MenuManager, known by its GameObject's name. Activate and
+    /// Deactivate switch the GameObject and complete at once.
+    /// </summary>
+    public class Menu : CachedMonoBehaviour
+    {
+        private CanvasGroup canvasGroup;
+
+        public virtual void Activate(Action onComplete = null)
+        {
+            cachedGameObject.SetActive(true);
+            if (onComplete != null)
+            {
+                onComplete();
+            }
+        }
+
+        public virtual void Deactivate(Action onComplete = null)
+        {
+            cachedGameObject.SetActive(false);
+            if (onComplete != null)
+            {
+                onComplete();
+            }
+        }
+
+        /// <summary>
+        /// Turns input to the menu on or off through a CanvasGroup on it (added when missing).
+        /// </summary>
+        protected void SetInteractable(bool interactable)
+        {
+            if (canvasGroup == null)
+            {
+                canvasGroup = GetComponent<CanvasGroup>();
+                if (canvasGroup == null)
+                {
+                    canvasGroup = cachedGameObject.AddComponent<CanvasGroup>();
+                }
+            }
+            canvasGroup.interactable = interactable;
+            canvasGroup.blocksRaycasts = interactable;
+        }
+    }
+}
