@@ -1,18 +1,25 @@
 using System;
-using elbeRo.Serialization;
 using UnityEngine;
 
 namespace HorseHotel.GameLogic.World.Buildings
 {
     /// <summary>
     /// A place where a collectible can spawn. Saved collectibles find it again by its Guid, so the
-    /// Guid is part of the scene data.
+    /// Guid is part of the scene data and must be unique and stable.
     /// </summary>
     [Serializable]
-    public sealed class Spawnpoint : SerializedUnique
+    public sealed class Spawnpoint
     {
         public Vector3 position;
 
         public Quaternion rotation = Quaternion.identity;
+
+        [SerializeField]
+        private string guid;
+
+        public string Guid
+        {
+            get { return guid; }
+        }
     }
 }
