@@ -1,13 +1,126 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
 
 namespace HorseHotel.Host
 {
+    /// <summary>
+    /// The host example: builds the first scene, ticks frames, takes the player's input from
+    /// standard input and prints what the screen shows beside the game's log.
+    /// </summary>
     public static class Program
     {
+        public const float FrameTime = 1f / 30f;
+
+        private static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
+
         public static int Main(string[] args)
         {
-            Console.WriteLine("HorseHotel host: the start is not joined yet.");
+            SceneBuilder.Build();
+            Run(1f);
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (!Execute(line.Trim()))
+                {
+                    break;
+                }
+            }
+            EngineHost.ApplicationQuit();
             return 0;
+        }
+
+        /// <summary>Runs one input line; false on quit.</summary>
+        public static bool Execute(string line)
+        {
+            string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                return true;
+            }
+            Console.WriteLine("> " + line);
+            switch (parts[0])
+            {
+                case "quit":
+                    return false;
+                case "wait":
+                    Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
+                    break;
+                case "click":
+                case "drag":
+                    GameObject target = Find(parts.Length > 1 ? parts[1] : "");
+                    if (target == null)
+                    {
+                        Console.WriteLine("nothing named " + (parts.Length > 1 ? parts[1] : "") + " is shown");
+                    }
+                    else if (parts[0] == "click")
+                    {
+                        EngineHost.PointerClick(target);
+                    }
+                    else
+                    {
+                        EngineHost.Drag(target, parts.Skip(2).Select(ParsePoint).ToArray());
+                    }
+                    Run(FrameTime * 3);
+                    break;
+                default:
+                    Console.WriteLine("unknown input: " + line);
+                    break;
+            }
+            return true;
+        }
+
+        /// <summary>Ticks frames for the given time and prints the screens that open, close or change.</summary>
+        public static void Run(float seconds)
+        {
+            for (float t = 0; t < seconds; t += FrameTime)
+            {
+                EngineHost.Tick(FrameTime);
+                PrintScreen();
+            }
+        }
+
+        private static void PrintScreen()
+        {
+            foreach (GameObject screen in SceneBuilder.Screens)
+            {
+                string texts = screen && screen.activeInHierarchy ? string.Join(" | ", VisibleTexts(screen)) : null;
+                string before;
+                shown.TryGetValue(screen, out before);
+                if (texts != before)
+                {
+                    Console.WriteLine(texts == null ? "[screen] closed " + screen.name : "[screen] " + screen.name + ": " + texts);
+                    shown[screen] = texts;
+                }
+            }
+        }
+
+        private static IEnumerable<string> VisibleTexts(GameObject screen)
+        {
+            return screen.GetComponentsInChildren<Text>(false).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + "=" + t.text);
+        }
+
+        /// <summary>The shown object of that name, looked up in the screens opened last first.</summary>
+        public static GameObject Find(string name)
+        {
+            foreach (GameObject screen in SceneBuilder.Screens.Where(s => s && s.activeInHierarchy).Reverse())
+            {
+                Transform found = screen.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
+                if (found != null)
+                {
+                    return found.gameObject;
+                }
+            }
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.gameObject).FirstOrDefault();
+        }
+
+        private static Vector2 ParsePoint(string text)
+        {
+            string[] xy = text.Split(',');
+            return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
         }
     }
 }

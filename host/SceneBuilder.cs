@@ -1,0 +1,185 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace HorseHotel.Host
+{
+    /// <summary>
+    /// Does the host's part of the first scene: creates its objects (the start component, the
+    /// MenuManager with the menus and dialogs, the platform singletons) and fills their serialized
+    /// references with blank placeholders, as the scene file would.
+    /// </summary>
+    public static class SceneBuilder
+    {
+        private const BindingFlags InstanceFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+        /// <summary>Menus by the name that MenuManager.ActivateMenu uses.</summary>
+        private static readonly Dictionary<string, string> Menus = new Dictionary<string, string>
+        {
+            { "MainMenu", "HorseHotel.UI.Menus.MainMenu.UIMainMenu" },
+            { "HUD", "HorseHotel.UI.Menus.UIHUDMenu.UIHUDMenu" },
+        };
+
+        /// <summary>Scene singletons that live beside the menus.</summary>
+        private static readonly string[] SceneObjects =
+        {
+            "HorseHotel.UI.Shared.UICanvas",
+            "HorseHotel.Platform.IAP.IAPManager",
+            "HorseHotel.Platform.Social.Achievements.AchievementsManager",
+            "HorseHotel.Platform.Tracking",
+            "HorseHotel.Platform.Ads.AdsManager",
+            "HorseHotel.Platform.Localization.LanguageDetection",
+            "HorseHotel.Platform.QualityDetection",
+            "HorseHotel.Platform.PushNotifications.PushNotificationManager",
+        };
+
+        public static Assembly Game { get { return typeof(HorseHotel.GameStart).Assembly; } }
+
+        /// <summary>The MenuManager's children that are screens: menus and dialogs.</summary>
+        public static List<GameObject> Screens { get; } = new List<GameObject>();
+
+        public static GameObject Build()
+        {
+            Screens.Clear();
+            GameObject root = new GameObject("Scene");
+            root.SetActive(false);
+
+            foreach (string typeName in SceneObjects)
+            {
+                Type type = Game.GetType(typeName);
+                if (type != null)
+                {
+                    AddWired(new GameObject(type.Name), type).transform.SetParent(root.transform, false);
+                }
+            }
+
+            GameObject menuManager = new GameObject("MenuManager");
+            menuManager.transform.SetParent(root.transform, false);
+            AddWired(menuManager, typeof(elbeRo.UI.Window.MenuManager));
+            foreach (KeyValuePair<string, string> menu in Menus)
+            {
+                AddScreen(menuManager, menu.Key, Game.GetType(menu.Value), menu.Key == "MainMenu");
+            }
+            foreach (Type type in Game.GetTypes().Where(IsScreen).OrderBy(t => t.Name))
+            {
+                if (!Menus.ContainsValue(type.FullName))
+                {
+                    // Dialogs start active and hide themselves in Awake; menus start hidden.
+                    AddScreen(menuManager, type.Name, type, !typeof(elbeRo.UI.Window.Menu).IsAssignableFrom(type));
+                }
+            }
+
+            AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
+            root.SetActive(true);
+            return root;
+        }
+
+        private static bool IsScreen(Type type)
+        {
+            if (type.IsAbstract || type.IsGenericTypeDefinition)
+            {
+                return false;
+            }
+            if (typeof(elbeRo.UI.Window.Menu).IsAssignableFrom(type))
+            {
+                return true;
+            }
+            for (Type t = type.BaseType; t != null; t = t.BaseType)
+            {
+                if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(elbeRo.UI.Window.AbstractModalDialog<>))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static void AddScreen(GameObject parent, string name, Type type, bool active)
+        {
+            if (type == null)
+            {
+                return;
+            }
+            GameObject screen = new GameObject(name);
+            screen.AddComponent<RectTransform>();
+            screen.transform.SetParent(parent.transform, false);
+            screen.SetActive(active);
+            AddWired(screen, type);
+            Screens.Add(screen);
+        }
+
+        /// <summary>Adds the component while its object is inactive, fills its empty references, then lets Awake run.</summary>
+        public static GameObject AddWired(GameObject go, Type type)
+        {
+            bool active = go.activeSelf;
+            go.SetActive(false);
+            Component component = go.AddComponent(type);
+            Wire(component);
+            go.SetActive(active);
+            return go;
+        }
+
+        /// <summary>Every serialized reference that is still empty gets a blank placeholder named after its field.</summary>
+        public static void Wire(Component component)
+        {
+            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(InstanceFields | BindingFlags.DeclaredOnly))
+                {
+                    if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null)
+                    {
+                        continue;
+                    }
+                    if (field.GetValue(component) as UnityEngine.Object == null)
+                    {
+                        UnityEngine.Object placeholder = Placeholder(component.gameObject, field.Name, field.FieldType);
+                        if (placeholder != null)
+                        {
+                            field.SetValue(component, placeholder);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type)
+        {
+            if (type == typeof(GameObject))
+            {
+                return Child(owner, name);
+            }
+            if (type == typeof(Transform) || type == typeof(RectTransform))
+            {
+                return Child(owner, name).transform;
+            }
+            if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                GameObject child = Child(owner, name);
+                Component component = child.AddComponent(type);
+                if (typeof(MonoBehaviour).IsAssignableFrom(type))
+                {
+                    Wire(component);
+                }
+                return component;
+            }
+            if (type == typeof(Sprite) || type == typeof(Font) || type == typeof(AudioClip) || type == typeof(Texture2D))
+            {
+                UnityEngine.Object art = (UnityEngine.Object)Activator.CreateInstance(type, true);
+                art.name = name;
+                return art;
+            }
+            return null;
+        }
+
+        private static GameObject Child(GameObject owner, string name)
+        {
+            GameObject child = new GameObject(name);
+            child.AddComponent<RectTransform>();
+            child.transform.SetParent(owner.transform, false);
+            return child;
+        }
+    }
+}
