@@ -14,6 +14,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<KeyValuePair<Object, float>> delayedDestroys = new List<KeyValuePair<Object, float>>();
+        private static readonly List<Action> deferred = new List<Action>();
         private static float fixedAccumulator;
 
         /// <summary>Per-frame updaters of outside code (tweens), run after Update and coroutines, before LateUpdate.</summary>
@@ -35,6 +36,9 @@ namespace UnityEngine
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Action[] calls = deferred.ToArray();
+            deferred.Clear();
+            foreach (Action call in calls) call();
             RunStarts();
             fixedAccumulator += Time.deltaTime;
             while (fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
@@ -109,6 +113,9 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) if (c.owner.gameObject == go) c.done = true;
         }
 
+        /// <summary>Runs an action at the start of the next frame (messages from the platform host).</summary>
+        internal static void Defer(Action action) { deferred.Add(action); }
+
         internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
         internal static void DestroyLater(Object obj, float when) { delayedDestroys.Add(new KeyValuePair<Object, float>(obj, when)); }
 
@@ -134,10 +141,12 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             delayedDestroys.Clear();
+            deferred.Clear();
             fixedAccumulator = 0f;
             Resources.ClearCache();
             Time.Reset();
             Input.Reset();
+            pointerData.Clear();
             OnReset?.Invoke();
         }
 

@@ -1,0 +1,63 @@
+// Stand-in for Unity's Android bridge (AndroidJavaClass/AndroidJavaObject) and for the game's Android host activity, not the real thing.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        internal readonly string className;
+
+        public AndroidJavaObject(string className, params object[] args) : this(className) { }
+
+        protected AndroidJavaObject(string className)
+        {
+            // Only the game's host activity exists here; any other class is missing, as on a device without it.
+            if (className != AndroidHost.ActivityClass)
+                throw new Exception("java.lang.ClassNotFoundException: " + className);
+            this.className = className;
+        }
+
+        public T Call<T>(string methodName, params object[] args) { throw AndroidHost.NoMethod(methodName); }
+        public void Dispose() { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+
+        public void CallStatic(string methodName, params object[] args) { AndroidHost.Call(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args) { throw AndroidHost.NoMethod(methodName); }
+    }
+
+    /// <summary>What the game's Android activity "com.zalnerio.pro.MainActivity" does with the calls it gets.</summary>
+    internal static class AndroidHost
+    {
+        internal const string ActivityClass = "com.zalnerio.pro.MainActivity";
+
+        internal static void Call(string methodName, object[] args)
+        {
+            if (methodName != "ShowMsg") throw NoMethod(methodName);
+            string msg = args != null && args.Length > 0 ? Convert.ToString(args[0]) : "";
+            Console.WriteLine("[android] ShowMsg " + msg);
+            // The activity answers "spin" by starting the daily spin in the HUD (UnitySendMessage arrives on a later frame).
+            if (msg == "spin")
+            {
+                EngineHost.Defer(() =>
+                {
+                    GameObject hud = GameObject.Find("HUD");
+                    if (hud != null) hud.SendMessage("exeSpin", "", SendMessageOptions.DontRequireReceiver);
+                });
+            }
+        }
+
+        internal static Exception NoMethod(string methodName)
+        {
+            return new Exception("java.lang.NoSuchMethodError: no static method \"" + methodName + "\" in " + ActivityClass);
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement { internal static class Placeholder { } }
+namespace UnityEngine.Rendering { internal static class Placeholder { } }
+namespace UnityEngine.Assertions { internal static class Placeholder { } }
+namespace UnityEngine.SocialPlatforms { internal static class Placeholder { } }

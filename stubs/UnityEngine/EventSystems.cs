@@ -1,0 +1,184 @@
+// Stand-in for Unity (UnityEngine.EventSystems), not the real engine: event data and handler interfaces;
+// pointer input is delivered by the host through EngineHost.PointerClick/PointerDown/PointerUp/Drag.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+    }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public bool used { get; private set; }
+        public void Use() { used = true; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public int pointerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public GameObject pointerEnter { get; set; }
+        public GameObject pointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public Camera pressEventCamera { get; set; }
+        public InputButton button { get; set; }
+        public int clickCount { get; set; }
+        public bool dragging { get; set; }
+    }
+
+    public abstract class BaseInputModule : UIBehaviour { }
+
+    public abstract class PointerInputModule : BaseInputModule
+    {
+        public const int kMouseLeftId = -1;
+        /// <summary>Pointer data of the host's last pointer events, by pointer id (touch: finger id, mouse: -1).</summary>
+        protected Dictionary<int, PointerEventData> m_PointerData { get { return EngineHost.pointerData; } }
+
+        protected PointerEventData GetLastPointerEventData(int id)
+        {
+            m_PointerData.TryGetValue(id, out PointerEventData data);
+            return data;
+        }
+    }
+
+    public class StandaloneInputModule : PointerInputModule { }
+}
+
+namespace UnityEngine
+{
+    using System;
+    using System.Linq;
+    using UnityEngine.EventSystems;
+
+    public static partial class EngineHost
+    {
+        internal static readonly Dictionary<int, PointerEventData> pointerData = new Dictionary<int, PointerEventData>();
+
+        /// <summary>Frame step used by Drag between the points of a stroke.</summary>
+        public static float DragFrameTime { get; set; } = 1f / 30f;
+
+        private static int PointerId { get { return Input.touchSupported ? 0 : PointerInputModule.kMouseLeftId; } }
+
+        private static PointerEventData NewPointer(GameObject go, Vector2 position)
+        {
+            var data = new PointerEventData(EventSystem.current)
+            {
+                pointerId = PointerId, position = position, pressPosition = position, pointerEnter = go, pointerPress = go, clickCount = 1,
+                pressEventCamera = Camera.main
+            };
+            pointerData[data.pointerId] = data;
+            return data;
+        }
+
+        private static Vector2 ScreenPositionOf(GameObject go) { return go.transform.position; }
+
+        /// <summary>Runs the handler on the first object up the parent chain that has an active one (ExecuteEvents.ExecuteHierarchy).</summary>
+        private static GameObject Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+        {
+            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+            {
+                T[] handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
+                if (handlers.Length == 0) continue;
+                foreach (T h in handlers)
+                {
+                    try { call(h); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
+                return t.gameObject;
+            }
+            return null;
+        }
+
+        private static GameObject HandlerOf<T>(GameObject go) where T : class, IEventSystemHandler
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled)) return t.gameObject;
+            return null;
+        }
+
+        private static void SetPointerInput(Vector2 position, bool down, TouchPhase phase, Vector2 delta)
+        {
+            SetMouse(position, down);
+            if (Input.touchSupported)
+                Input.SetTouches(new[] { new Touch { fingerId = 0, position = position, deltaPosition = delta, deltaTime = DragFrameTime, tapCount = 1, phase = phase } });
+        }
+
+        /// <summary>A tap on the object: IPointerClickHandler up the parent chain (no Input state change, no frame).</summary>
+        public static void PointerClick(GameObject go)
+        {
+            PointerEventData data = NewPointer(go, ScreenPositionOf(go));
+            Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+        }
+
+        /// <summary>Presses on the object: Input mouse/touch goes down at its position, then IPointerDownHandler up the chain.</summary>
+        public static void PointerDown(GameObject go)
+        {
+            PointerEventData data = NewPointer(go, ScreenPositionOf(go));
+            SetPointerInput(data.position, true, TouchPhase.Began, Vector2.zero);
+            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+        }
+
+        /// <summary>Releases on the object: Input mouse/touch goes up, then IPointerUpHandler up the chain.</summary>
+        public static void PointerUp(GameObject go)
+        {
+            PointerEventData data = NewPointer(go, ScreenPositionOf(go));
+            SetPointerInput(data.position, false, TouchPhase.Ended, Vector2.zero);
+            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
+        }
+
+        /// <summary>
+        /// A stroke over the object along screen points: pointer down and begin drag at the first point, one drag event per
+        /// further point (with its delta), end drag and pointer up at the last; Input follows the stroke and a frame is ticked
+        /// after each step.
+        /// </summary>
+        public static void Drag(GameObject go, params Vector2[] screenPath)
+        {
+            if (screenPath == null || screenPath.Length == 0) return;
+            PointerEventData data = NewPointer(go, screenPath[0]);
+            GameObject dragTarget = HandlerOf<IDragHandler>(go) ?? HandlerOf<IBeginDragHandler>(go);
+            data.pointerDrag = dragTarget;
+            SetPointerInput(screenPath[0], true, TouchPhase.Began, Vector2.zero);
+            GameObject pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Tick(DragFrameTime);
+            data.dragging = true;
+            if (dragTarget != null) Execute<IBeginDragHandler>(dragTarget, h => h.OnBeginDrag(data));
+            for (int i = 1; i < screenPath.Length; i++)
+            {
+                data.delta = screenPath[i] - screenPath[i - 1];
+                data.position = screenPath[i];
+                SetPointerInput(data.position, true, TouchPhase.Moved, data.delta);
+                if (dragTarget != null) Execute<IDragHandler>(dragTarget, h => h.OnDrag(data));
+                Tick(DragFrameTime);
+            }
+            data.delta = Vector2.zero;
+            SetPointerInput(data.position, false, TouchPhase.Ended, Vector2.zero);
+            data.dragging = false;
+            if (dragTarget != null) Execute<IEndDragHandler>(dragTarget, h => h.OnEndDrag(data));
+            if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
+            Tick(DragFrameTime);
+        }
+    }
+}
