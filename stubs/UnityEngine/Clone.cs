@@ -73,7 +73,7 @@ namespace UnityEngine
             }
             else if (parent != null)
             {
-                if (worldPositionStays) { Vector3 p = rt.localPosition; Quaternion r = rt.localRotation; rt.SetParent(parent, false); rt.position = p; rt.rotation = r; }
+                if (worldPositionStays) { rt.SetParent(parent, false); rt.position = source.transform.position; rt.rotation = source.transform.rotation; }
                 else rt.SetParent(parent, false);
             }
             // Awake/OnEnable for what is active, as Instantiate does before returning.

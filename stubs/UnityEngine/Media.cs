@@ -29,12 +29,19 @@ namespace UnityEngine
         private float playTime, delay;
         private bool playing, paused;
 
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
+        [SerializeField] private AudioClip m_Clip;
+        [SerializeField] private float m_Volume = 1f;
+        [SerializeField] private float m_Pitch = 1f;
+        [SerializeField] private bool m_Loop;
+        [SerializeField] private bool m_Mute;
+        [SerializeField] private bool m_PlayOnAwake = true;
+
+        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
+        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
+        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
+        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
+        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
         public float spatialBlend { get; set; }
         public float panStereo { get; set; }
         public int priority { get; set; } = 128;
@@ -128,11 +135,13 @@ namespace UnityEngine
     /// <summary>Angular motion only: rotation (degrees, unbounded) integrates angularVelocity each fixed step; drag slows dynamic bodies.</summary>
     public sealed class Rigidbody2D : Component
     {
+        [SerializeField] private bool m_IsKinematic;
+        [SerializeField] private float m_AngularDrag = 0.05f;
         private float angle;
 
-        public bool isKinematic { get; set; }
+        public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
         public float angularVelocity { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
+        public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = value; } }
 
         public float rotation
         {

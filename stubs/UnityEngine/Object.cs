@@ -347,8 +347,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         internal override void Released() { StopAllCoroutines(); }
-
-        public void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object

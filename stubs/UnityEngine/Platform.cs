@@ -213,9 +213,12 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private static Camera mainCamera;
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
+        [SerializeField] private bool m_Orthographic = true;
+        [SerializeField] private float m_OrthographicSize = 5f;
+        [SerializeField] private float m_FieldOfView = 60f;
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 
         /// <summary>The first enabled camera on an active object (tag "MainCamera" preferred).</summary>
         public static Camera main
@@ -239,6 +242,11 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float half = HalfHeightAt(local.z), ppu = Screen.height / (2f * half);
             return new Vector3(Screen.width / 2f + local.x * ppu, Screen.height / 2f + local.y * ppu, local.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)

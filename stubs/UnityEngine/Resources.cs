@@ -27,11 +27,18 @@ namespace UnityEngine
             {
                 string file = Path.Combine(Root, path + ".json");
                 if (!File.Exists(file)) return null;
-                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+                try
                 {
-                    asset = new AssetReader(path).Read(doc.RootElement, systemTypeInstance);
+                    using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true }))
+                    {
+                        asset = new AssetReader(path).Read(doc.RootElement, systemTypeInstance);
+                    }
                 }
-                cache[path] = asset;
+                catch
+                {
+                    cache.Remove(path);
+                    throw;
+                }
             }
             if (systemTypeInstance.IsInstanceOfType(asset)) return asset;
             if (asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance)) return go.GetComponent(systemTypeInstance);
@@ -56,6 +63,7 @@ namespace UnityEngine
             private readonly Dictionary<string, JsonElement> idElements = new Dictionary<string, JsonElement>();
             private readonly Dictionary<string, object> idObjects = new Dictionary<string, object>();
             private readonly List<ScriptableObject> created = new List<ScriptableObject>();
+            private bool mainPending = true;
 
             public AssetReader(string path) { this.path = path; }
 
@@ -156,8 +164,14 @@ namespace UnityEngine
                 return obj;
             }
 
+            /// <summary>Records $id objects; the first object made is the main asset, cached at once so assets may refer to each other.</summary>
             private void Remember(JsonElement e, object obj)
             {
+                if (mainPending)
+                {
+                    mainPending = false;
+                    cache[path] = (Object)obj;
+                }
                 if (e.TryGetProperty("$id", out JsonElement id)) idObjects[id.GetString()] = obj;
             }
 
