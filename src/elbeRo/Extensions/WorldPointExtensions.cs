@@ -5,18 +5,33 @@ namespace elbeRo.Extensions
     public static class WorldPointExtensions
     {
         /// <summary>
-        /// The point on the rect's plane where the world position is seen on screen, using the
-        /// first camera that renders the layer (Camera.main when none does).
+        /// Unity's built-in layer of UI objects.
+        /// </summary>
+        private const int UILayer = 5;
+
+        /// <summary>
+        /// The point on the rect's plane where the world position is seen on screen. Objects on
+        /// the UI layer are taken as overlay UI (world position = screen position), others are seen
+        /// through Camera.main.
         /// </summary>
         public static Vector3 WorldToPointOnRectTransform(this Vector3 worldPosition, int layer, RectTransform rectTransform)
         {
-            Camera camera = FindCameraForLayer(layer);
-            if (camera == null)
+            Vector2 screenPoint;
+            if (layer == UILayer)
             {
-                return worldPosition;
+                screenPoint = new Vector2(worldPosition.x, worldPosition.y);
             }
-            Vector3 screenPoint = camera.WorldToScreenPoint(worldPosition);
-            return rectTransform.ScreenPointToWorldPoint(new Vector2(screenPoint.x, screenPoint.y));
+            else
+            {
+                Camera camera = Camera.main;
+                if (camera == null)
+                {
+                    return worldPosition;
+                }
+                Vector3 p = camera.WorldToScreenPoint(worldPosition);
+                screenPoint = new Vector2(p.x, p.y);
+            }
+            return rectTransform.ScreenPointToWorldPoint(screenPoint);
         }
 
         /// <summary>
@@ -28,22 +43,16 @@ namespace elbeRo.Extensions
         }
 
         /// <summary>
-        /// The center of the bounds of the object's renderers (children included), or its position
-        /// when it has none.
+        /// The world position of the center of a UI object's rect, or the object's position.
         /// </summary>
         public static Vector3 GetWorldCenter(this GameObject gameObject)
         {
-            Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
-            if (renderers.Length == 0)
+            RectTransform rectTransform = gameObject.transform as RectTransform;
+            if (rectTransform != null)
             {
-                return gameObject.transform.position;
+                return rectTransform.TransformPoint(rectTransform.rect.center);
             }
-            Bounds bounds = renderers[0].bounds;
-            for (int i = 1; i < renderers.Length; i++)
-            {
-                bounds.Encapsulate(renderers[i].bounds);
-            }
-            return bounds.center;
+            return gameObject.transform.position;
         }
 
         /// <summary>
@@ -62,19 +71,6 @@ namespace elbeRo.Extensions
                 default:
                     return new Vector2(rect.xMax, rect.yMin);
             }
-        }
-
-        private static Camera FindCameraForLayer(int layer)
-        {
-            Camera[] cameras = Camera.allCameras;
-            for (int i = 0; i < cameras.Length; i++)
-            {
-                if ((cameras[i].cullingMask & (1 << layer)) != 0)
-                {
-                    return cameras[i];
-                }
-            }
-            return Camera.main;
         }
     }
 }

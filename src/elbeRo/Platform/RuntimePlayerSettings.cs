@@ -4,9 +4,10 @@ using UnityEngine;
 namespace elbeRo.Platform
 {
     /// <summary>
-    /// Build settings readable at runtime. Bundle version and identifier come from Application;
-    /// other values (such as "gitShortCommit") come from the optional Resources asset
-    /// "RuntimePlayerSettings" (JSON: {"settings": [{"key": "...", "value": "..."}]}).
+    /// Player settings of the build, readable at runtime from the Resources asset
+    /// "RuntimePlayerSettings" that the build writes (JSON: {"bundleVersion": "1.0",
+    /// "bundleIdentifier": "...", "settings": [{"key": "gitShortCommit", "value": "..."}]}).
+    /// Without the asset every value is empty or its default.
     /// </summary>
     public sealed class RuntimePlayerSettings : ScriptableObject
     {
@@ -20,18 +21,36 @@ namespace elbeRo.Platform
         private const string ResourcePath = "RuntimePlayerSettings";
 
         [SerializeField]
+        private string bundleVersion = string.Empty;
+
+        [SerializeField]
+        private string bundleIdentifier = string.Empty;
+
+        [SerializeField]
         private Setting[] settings = new Setting[0];
 
         private static RuntimePlayerSettings asset;
 
         public static string BundleVersion
         {
-            get { return Application.version; }
+            get { return Asset != null ? Asset.bundleVersion : string.Empty; }
         }
 
         public static string BundleIdentifier
         {
-            get { return Application.identifier; }
+            get { return Asset != null ? Asset.bundleIdentifier : string.Empty; }
+        }
+
+        private static RuntimePlayerSettings Asset
+        {
+            get
+            {
+                if (asset == null)
+                {
+                    asset = Resources.Load<RuntimePlayerSettings>(ResourcePath);
+                }
+                return asset;
+            }
         }
 
         /// <summary>
@@ -39,13 +58,9 @@ namespace elbeRo.Platform
         /// </summary>
         public static string Get(string key, string defaultValue)
         {
-            if (asset == null)
+            if (Asset == null)
             {
-                asset = Resources.Load<RuntimePlayerSettings>(ResourcePath);
-                if (asset == null)
-                {
-                    return defaultValue;
-                }
+                return defaultValue;
             }
             for (int i = 0; i < asset.settings.Length; i++)
             {
