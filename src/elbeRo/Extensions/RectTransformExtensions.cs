@@ -6,7 +6,7 @@ namespace elbeRo.Extensions
     {
         /// <summary>
         /// The world point on the rect's plane under the screen point, seen by the camera of the
-        /// rect's canvas (none for an overlay canvas).
+        /// rect's canvas (none for an overlay canvas, whose worldCamera is null).
         /// </summary>
         public static Vector3 ScreenPointToWorldPoint(this RectTransform rectTransform, Vector2 screenPoint)
         {
@@ -26,11 +26,7 @@ namespace elbeRo.Extensions
         private static Camera GetCanvasCamera(RectTransform rectTransform)
         {
             Canvas canvas = rectTransform.GetComponentInParent<Canvas>();
-            if (canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay)
-            {
-                return null;
-            }
-            return canvas.worldCamera;
+            return canvas != null ? canvas.worldCamera : null;
         }
     }
 }

@@ -5,8 +5,8 @@ namespace elbeRo.Platform
     public static class RuntimeQualitySettings
     {
         /// <summary>
-        /// Chooses the quality level by the device's memory: the lowest level below 1 GB, the
-        /// highest from 2 GB, the middle one in between.
+        /// Chooses the quality level by the screen's pixel count: the lowest level below 1280x720,
+        /// the highest from 1920x1080, the middle one in between.
         /// </summary>
         public static void AutoChooseQualityLevel()
         {
@@ -15,13 +15,13 @@ namespace elbeRo.Platform
             {
                 return;
             }
-            int memory = SystemInfo.systemMemorySize;
+            int pixels = Screen.width * Screen.height;
             int level;
-            if (memory < 1024)
+            if (pixels < 1280 * 720)
             {
                 level = 0;
             }
-            else if (memory < 2048)
+            else if (pixels < 1920 * 1080)
             {
                 level = levels / 2;
             }
