@@ -61,7 +61,7 @@ namespace HorseHotel.Host
             AddWired(menuManager, typeof(elbeRo.UI.Window.MenuManager));
             foreach (KeyValuePair<string, string> menu in Menus)
             {
-                AddScreen(menuManager, menu.Key, Game.GetType(menu.Value), menu.Key == "MainMenu");
+                AddScreen(menuManager, menu.Key, Game.GetType(menu.Value), false);
             }
             foreach (Type type in Game.GetTypes().Where(IsScreen).OrderBy(t => t.Name))
             {

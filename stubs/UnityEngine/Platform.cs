@@ -40,6 +40,7 @@ namespace UnityEngine
         {
             string prefix = type == LogType.Log ? "" : "[" + type + "] ";
             Console.WriteLine(prefix + (message ?? "Null"));
+            Application.RaiseLogMessage((message ?? "Null").ToString(), type);
         }
     }
 
@@ -102,6 +103,19 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
         public static void Quit() { EngineHost.ApplicationQuit(); }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLogMessage(string message, LogType type) { if (logMessageReceived != null) logMessageReceived(message, Environment.StackTrace, type); }
+    }
+
+    /// <summary>Quality levels as a player's project settings would list them.</summary>
+    public static class QualitySettings
+    {
+        public static string[] names { get; set; } = { "Low", "Medium", "High" };
+        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+        private static int level;
     }
 
     public static class Screen

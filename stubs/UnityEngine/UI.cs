@@ -5,7 +5,10 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public sealed class Canvas : Behaviour { }
+    public sealed class Canvas : Behaviour
+    {
+        public Camera worldCamera { get; set; }
+    }
 
     public sealed class CanvasGroup : Behaviour
     {
