@@ -4,6 +4,7 @@ using System.Linq;
 using elbeRo.General;
 using UnityEngine;
 using UnityEngine.Audio;
+using Coroutine = elbeRo.General.Coroutine;
 
 namespace elbeRo.Audio
 {

@@ -1,0 +1,45 @@
+namespace OneDollar {
+	using System;
+	using System.Collections.Generic;
+	using UnityEngine;
+	using UnityEngine.UI;
+
+	/// <summary>
+	/// A named gesture template as shipped data. Points are screen positions with y growing
+	/// downward from the top edge, as the dressage input records them.
+	/// </summary>
+	[Serializable]
+	public class SerializedGesture {
+		public string gestureName;
+		public List<TimePoint> points = new List<TimePoint>();
+
+		/// <summary>
+		/// The points as a local-space path around the origin (the centroid), y pointing up,
+		/// scaled by <paramref name="scale"/> and converted from screen pixels into the units of
+		/// the canvas that <paramref name="canvasScaler"/> scales (divided by its scale factor).
+		/// </summary>
+		public Vector3[] GetPath(float scale, CanvasScaler canvasScaler) {
+			var path = new Vector3[points.Count];
+			if (points.Count == 0) {
+				return path;
+			}
+
+			float canvasScale = 1f;
+			if (canvasScaler) {
+				Canvas canvas = canvasScaler.GetComponent<Canvas>();
+				if (canvas && canvas.scaleFactor > 0f) {
+					canvasScale = canvas.scaleFactor;
+				}
+			}
+
+			Vector2 centroid = UnistrokeUtils.Centroid(UnistrokeUtils.ConvertList(points));
+			float factor = scale / canvasScale;
+
+			for (int i = 0; i < points.Count; i++) {
+				path[i] = new Vector3((points[i].x - centroid.x) * factor, (centroid.y - points[i].y) * factor, 0f);
+			}
+
+			return path;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+// Namespace imported by SocialNetworkingManager; no type of it is used.
+namespace elbeRo.General.DependencyManagement
+{
+}

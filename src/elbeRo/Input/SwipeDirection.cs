@@ -1,0 +1,14 @@
+namespace elbeRo.Input
+{
+    /// <summary>
+    /// Main direction of a swipe, as passed to SwipeManager.SwipeDelegate.
+    /// </summary>
+    public enum SwipeDirection
+    {
+        None,
+        Left,
+        Right,
+        Up,
+        Down
+    }
+}
