@@ -131,9 +131,9 @@ namespace OneDollar {
 				a += v1[i] * v2[i] + v1[i + 1] * v2[i + 1];
 				b += v1[i] * v2[i + 1] - v1[i + 1] * v2[i];
 			}
-			float angle = Mathf.Atan(b / a);
+			float angle = (float)System.Math.Atan(b / a);
 			float cosine = a * Mathf.Cos(angle) + b * Mathf.Sin(angle);
-			return Mathf.Acos(Mathf.Clamp(cosine, -1f, 1f));
+			return (float)System.Math.Acos(Mathf.Clamp(cosine, -1f, 1f));
 		}
 	}
 }

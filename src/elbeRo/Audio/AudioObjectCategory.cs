@@ -21,6 +21,13 @@ namespace elbeRo.Audio
         [NonSerialized]
         private float duckingVolume = 1f;
 
+        /// <summary>
+        /// For deserialization: keeps the field defaults (volume and ducking level 1).
+        /// </summary>
+        private AudioObjectCategory()
+        {
+        }
+
         public AudioObjectCategory(string name)
         {
             this.name = name;
