@@ -2,13 +2,10 @@ using System;
 
 namespace elbeRo.Utilities
 {
-    /// <summary>
-    /// Scene loading notifications shared by the framework's managers.
-    /// </summary>
     public static class SceneUtility
     {
         /// <summary>
-        /// Raised with the scene name when a scene load starts.
+        /// Raised with the scene name before a scene starts to load.
         /// </summary>
         public static event Action<string> OnStartLoadLevel;
     }

@@ -1,4 +1,0 @@
-// Namespace imported by AudioManager; no type of it is used.
-namespace elbeRo.Core.Events
-{
-}

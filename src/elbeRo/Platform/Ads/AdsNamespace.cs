@@ -1,4 +1,0 @@
-// Namespace imported by SocialNetworkingManager; no type of it is used.
-namespace elbeRo.Platform.Ads
-{
-}
