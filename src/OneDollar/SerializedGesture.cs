@@ -15,8 +15,8 @@ namespace OneDollar {
 
 		/// <summary>
 		/// The points as a local-space path around the origin (the centroid), y pointing up,
-		/// scaled by <paramref name="scale"/> and converted from screen pixels into the units of
-		/// the canvas that <paramref name="canvasScaler"/> scales (divided by its scale factor).
+		/// scaled by <paramref name="scale"/> and converted from screen pixels into the canvas units of
+		/// <paramref name="canvasScaler"/> (reference width / screen width; 1 without a scaler).
 		/// </summary>
 		public Vector3[] GetPath(float scale, CanvasScaler canvasScaler) {
 			var path = new Vector3[points.Count];
@@ -24,16 +24,13 @@ namespace OneDollar {
 				return path;
 			}
 
-			float canvasScale = 1f;
-			if (canvasScaler) {
-				Canvas canvas = canvasScaler.GetComponent<Canvas>();
-				if (canvas && canvas.scaleFactor > 0f) {
-					canvasScale = canvas.scaleFactor;
-				}
+			float pixelsToCanvas = 1f;
+			if (canvasScaler && Screen.width > 0 && canvasScaler.referenceResolution.x > 0f) {
+				pixelsToCanvas = canvasScaler.referenceResolution.x / Screen.width;
 			}
 
 			Vector2 centroid = UnistrokeUtils.Centroid(UnistrokeUtils.ConvertList(points));
-			float factor = scale / canvasScale;
+			float factor = scale * pixelsToCanvas;
 
 			for (int i = 0; i < points.Count; i++) {
 				path[i] = new Vector3((points[i].x - centroid.x) * factor, (centroid.y - points[i].y) * factor, 0f);

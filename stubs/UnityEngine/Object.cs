@@ -346,6 +346,9 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.Root == routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
+        /// <summary>Logs the message (Debug.Log).</summary>
+        public static void print(object message) { Debug.Log(message); }
+
         internal override void Released() { StopAllCoroutines(); }
     }
 

@@ -1,0 +1,18 @@
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Unity throws it when a destroyed object is used (AudioManager catches it around PlayOneShot).
+    /// </summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException()
+        {
+        }
+
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+}
