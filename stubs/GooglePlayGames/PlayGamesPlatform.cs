@@ -4,6 +4,7 @@ namespace GooglePlayGames
     public class PlayGamesPlatform
     {
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
-        public void SignOut() { }
+        /// <summary>Signs out of game services (the GameServices stand-in).</summary>
+        public void SignOut() { GameServices.GameServicesStandIn.SignOut(); }
     }
 }
