@@ -1,0 +1,9 @@
+namespace elbeRo.Graphs
+{
+    public interface INode
+    {
+        IGraph Parent { get; }
+
+        string UniqueName { get; }
+    }
+}

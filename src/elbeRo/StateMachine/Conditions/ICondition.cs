@@ -1,0 +1,9 @@
+namespace elbeRo.StateMachine.Conditions
+{
+    public interface ICondition
+    {
+        bool Enabled { get; }
+
+        bool Validate();
+    }
+}

@@ -1,0 +1,24 @@
+namespace elbeRo.StateMachine
+{
+    using System.Collections.Generic;
+
+    using elbeRo.Graphs;
+
+    public interface IStateMachine : IGraph
+    {
+        IState DefaultState { get; }
+
+        ITransition[] EntryTransitions { get; }
+
+        ITransition[] AnyStateTransitions { get; }
+
+        /// <summary>
+        /// This machine's any-state transitions, then those of its nested machines, depth first.
+        /// </summary>
+        List<ITransition> AnyStateTransitionsRecursive { get; }
+
+        IState FindStateByName(string uniqueName);
+
+        IState FindState(int guidHash);
+    }
+}

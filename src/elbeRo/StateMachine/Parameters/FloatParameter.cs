@@ -1,0 +1,9 @@
+namespace elbeRo.StateMachine.Parameters
+{
+    using System;
+
+    [Serializable]
+    public class FloatParameter : AbstractParameter<float>
+    {
+    }
+}
