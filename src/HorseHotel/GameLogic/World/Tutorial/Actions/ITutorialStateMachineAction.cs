@@ -1,14 +1,9 @@
-#region
-
-using elbeRo.StateMachine;
-
-#endregion
-
-
-
-namespace HorseHotel.GameLogic.World.Tutorial.Actions {
+namespace HorseHotel.GameLogic.World.Tutorial.Actions
+{
     /// <summary>
-    /// Marks minigame actions that tutorial graphs may use too.
+    /// Marks a state machine action that tutorials may use.
     /// </summary>
-    public interface ITutorialStateMachineAction : IAction {}
+    public interface ITutorialStateMachineAction
+    {
+    }
 }
