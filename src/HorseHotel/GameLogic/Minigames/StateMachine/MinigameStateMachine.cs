@@ -15,10 +15,9 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine {
     /// </summary>
     public sealed class MinigameStateMachine : SerializedStateMachine {
         /// <summary>
-        /// The cast assumes every node is a MinigameState; a graph holding other node types would
-        /// throw here.
+        /// The MinigameState nodes in node order; start, finish and cancel states are left out.
         /// </summary>
-        public MinigameState[] States => (MinigameState[]) nodes.ToArray();
+        public MinigameState[] States => nodes.FindAll( n => n is MinigameState ).ConvertAll( n => (MinigameState) n ).ToArray();
 
         public StartState StartState => FindFirstState<StartState>();
         public FinishState FinishState => FindFirstState<FinishState>();
