@@ -14,6 +14,9 @@ namespace HorseHotel.GameLogic.Minigames {
     public class MinigameSettings : StateMachineController {
         [SerializeField] private string id;
 
-        public string Id => id;
+        /// <summary>
+        /// The serialized id, or the asset name when that is empty (as IdAsset).
+        /// </summary>
+        public string Id => string.IsNullOrEmpty( id ) ? name : id;
     }
 }
