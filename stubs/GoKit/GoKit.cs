@@ -80,6 +80,8 @@ public abstract class AbstractGoTween
     public void destroy() { state = GoTweenState.Destroyed; }
     public void pause() { if (state == GoTweenState.Running) state = GoTweenState.Paused; }
     public void play() { if (state == GoTweenState.Paused) state = GoTweenState.Running; }
+    /// <summary>Moves the tween to a time within the current iteration and applies it.</summary>
+    public abstract void goTo(float time);
 }
 
 public class GoTween : AbstractGoTween
@@ -102,8 +104,7 @@ public class GoTween : AbstractGoTween
         if (isFrom) foreach (GoProperty.Instance p in props) p.Apply(0f);
     }
 
-    /// <summary>Moves the tween to a time within the current iteration and applies it.</summary>
-    public void goTo(float time)
+    public override void goTo(float time)
     {
         elapsed = iteration * duration + Mathf.Clamp(time, 0f, duration);
         Apply(time);

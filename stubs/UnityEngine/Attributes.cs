@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public abstract class PropertyAttribute : Attribute { }
+    public abstract class PropertyAttribute : Attribute { public int order { get; set; } }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

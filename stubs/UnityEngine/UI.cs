@@ -65,6 +65,8 @@ namespace UnityEngine.UI
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Type type { get { return m_Type; } set { m_Type = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+        /// <summary>Placeholder sprites carry no size, so the rect keeps its size.</summary>
+        public void SetNativeSize() { }
     }
 
     public class Selectable : UIBehaviour

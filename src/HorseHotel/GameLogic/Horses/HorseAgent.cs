@@ -51,7 +51,7 @@ namespace HorseHotel.GameLogic.Horses
         {
             if (Animator)
             {
-                Animator.Play(name, index);
+                Animator.Play(name);
             }
         }
 

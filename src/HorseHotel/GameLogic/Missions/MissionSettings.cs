@@ -80,11 +80,11 @@ namespace HorseHotel.GameLogic.Missions {
         [SerializeField]
         [EnumFlagMask]
         [Header( "Horse Settings" )]
-        private Gender gender = (Gender) -1;
+        private Gender gender = (Gender)(-1);
 
         [SerializeField]
         [EnumFlagMask]
-        private HorseDisease disease = (HorseDisease) -1;
+        private HorseDisease disease = (HorseDisease)(-1);
 
         [SerializeField]
         [MinMaxRange( 0.0f, 100.0f )]
@@ -275,11 +275,11 @@ namespace HorseHotel.GameLogic.Missions {
 
             [SerializeField]
             [EnumFlagMask( order = 1 )]
-            public OwnerType type = (OwnerType) -1;
+            public OwnerType type = (OwnerType)(-1);
 
             [SerializeField]
             [EnumFlagMask]
-            public Gender gender = (Gender) -1;
+            public Gender gender = (Gender)(-1);
 
             [SerializeField]
             public bool randomName = true;
