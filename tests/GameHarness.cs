@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Linq;
+using HorseHotel.Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace HorseHotel.Tests
+{
+    /// <summary>
+    /// Starts the game as the host example does, on a fresh scene and a fresh save file.
+    /// </summary>
+    public abstract class GameHarness : IDisposable
+    {
+        protected GameHarness()
+        {
+            EngineHost.Reset();
+            PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "horsehotel-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+            SceneBuilder.Build();
+            Program.Run(1f);
+        }
+
+        public void Dispose()
+        {
+            File.Delete(PlayerPrefs.FilePath);
+            EngineHost.Reset();
+        }
+
+        protected static void Input(string line)
+        {
+            Assert.True(Program.Execute(line));
+        }
+
+        protected static GameObject Screen(string name)
+        {
+            return SceneBuilder.Screens.Single(s => s.name == name);
+        }
+
+        protected static bool IsShown(string name)
+        {
+            return Screen(name).activeInHierarchy;
+        }
+
+        protected static string Text(string screen, string name)
+        {
+            return Screen(screen).GetComponentsInChildren<Text>(true).Single(t => t.name == name).text;
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using elbeRo.Database;
+using HorseHotel.GameLogic.Player;
+using HorseHotel.GameLogic.Quests;
+using HorseHotel.UI;
+using Xunit;
+
+namespace HorseHotel.Tests
+{
+    public class StartTests : GameHarness
+    {
+        [Fact]
+        public void StartRegistersDatabasesAndShowsMainMenu()
+        {
+            AbstractGenericObjectDatabase<QuestSettings> quests;
+            Assert.True(RuntimeDatabaseManager.TryGetDatabase(out quests));
+            Assert.NotNull(LocalPlayer.Instance);
+            Assert.False(LocalPlayer.Instance.IsInitialized);
+            Assert.True(IsShown("MainMenu"));
+            Assert.False(IsShown("HUD"));
+        }
+
+        [Fact]
+        public void PlayMakesANewPlayerAndShowsTheHud()
+        {
+            Input("click playButton");
+            Input("wait 3");
+
+            Assert.True(IsShown("HUD"));
+            Assert.False(IsShown("MainMenu"));
+            Assert.True(LocalPlayer.Instance.IsInitialized);
+            Assert.Equal("1", Text("HUD", "daysText"));
+            Assert.Equal(LocalPlayer.Instance.Record.Credits.ToCredits(), Text("HUD", "creditsText"));
+            Assert.Single(LocalPlayer.Instance.Record.Quests.ToArray());
+        }
+
+        [Fact]
+        public void HomeSavesAndPlayLoadsTheSave()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            LocalPlayer.Instance.AddCredits(75);
+            Input("click homeButton");
+            Input("wait 1");
+
+            Assert.True(IsShown("MainMenu"));
+            Assert.False(LocalPlayer.Instance.IsInitialized);
+            Assert.NotNull(LocalPlayer.LoadRecord());
+
+            Input("click playButton");
+            Input("wait 1");
+            Assert.Equal(75, LocalPlayer.Instance.Record.Credits);
+        }
+
+        [Fact]
+        public void CreditsAndItemsChangeThroughThePlayerAndReachTheHud()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            LocalPlayer player = LocalPlayer.Instance;
+
+            player.AddCredits(40);
+            Assert.False(player.RemoveCredits(41));
+            Assert.True(player.RemoveCredits(15));
+            Input("wait 3");
+            Assert.Equal(25, player.Record.Credits);
+            Assert.Equal(25.ToCredits(), Text("HUD", "creditsText"));
+        }
+    }
+}
