@@ -346,9 +346,10 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.Root == routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
-        internal override void Released() { StopAllCoroutines(); }
+        /// <summary>Logs the message (Debug.Log).</summary>
+        public static void print(object message) { Debug.Log(message); }
 
-        public void print(object message) { Debug.Log(message); }
+        internal override void Released() { StopAllCoroutines(); }
     }
 
     public class ScriptableObject : Object

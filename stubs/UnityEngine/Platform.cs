@@ -40,6 +40,7 @@ namespace UnityEngine
         {
             string prefix = type == LogType.Log ? "" : "[" + type + "] ";
             Console.WriteLine(prefix + (message ?? "Null"));
+            Application.RaiseLogMessage((message ?? "Null").ToString(), type);
         }
     }
 
@@ -76,7 +77,6 @@ namespace UnityEngine
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
@@ -103,6 +103,19 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
         public static void Quit() { EngineHost.ApplicationQuit(); }
+
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        public static event LogCallback logMessageReceived;
+        internal static void RaiseLogMessage(string message, LogType type) { if (logMessageReceived != null) logMessageReceived(message, Environment.StackTrace, type); }
+    }
+
+    /// <summary>Quality levels as a player's project settings would list them.</summary>
+    public static class QualitySettings
+    {
+        public static string[] names { get; set; } = { "Low", "Medium", "High" };
+        public static int GetQualityLevel() { return level; }
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
+        private static int level;
     }
 
     public static class Screen
@@ -213,9 +226,12 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         private static Camera mainCamera;
-        public bool orthographic { get; set; } = true;
-        public float orthographicSize { get; set; } = 5f;
-        public float fieldOfView { get; set; } = 60f;
+        [SerializeField] private bool m_Orthographic = true;
+        [SerializeField] private float m_OrthographicSize = 5f;
+        [SerializeField] private float m_FieldOfView = 60f;
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
 
         /// <summary>The first enabled camera on an active object (tag "MainCamera" preferred).</summary>
         public static Camera main
@@ -239,6 +255,11 @@ namespace UnityEngine
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
             float half = HalfHeightAt(local.z), ppu = Screen.height / (2f * half);
             return new Vector3(Screen.width / 2f + local.x * ppu, Screen.height / 2f + local.y * ppu, local.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position)
+        {
+            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
