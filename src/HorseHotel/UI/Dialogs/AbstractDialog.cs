@@ -57,7 +57,7 @@ public abstract class AbstractDialog<T> : AbstractModalDialog<T> where T : MonoB
         }
 
         // Escape and the Cancel button act only when UseBackButton is set.
-        if( Input.GetKeyUp(KeyCode.Escape) ||  Input.GetButtonUp("Cancel"))
+        if( UnityEngine.Input.GetKeyUp(KeyCode.Escape) ||  UnityEngine.Input.GetButtonUp("Cancel"))
         {
             if(UseBackButton)
             {

@@ -39,7 +39,7 @@ namespace HorseHotel.UI.Menus
         protected virtual void Update()
         {
             // Reacts to the release of either the Escape key or the Cancel input button.
-            if (Input.GetKeyUp(KeyCode.Escape) || Input.GetButtonUp("Cancel"))
+            if (UnityEngine.Input.GetKeyUp(KeyCode.Escape) || UnityEngine.Input.GetButtonUp("Cancel"))
             {
                 // Back is ignored during transitions and while a blocking dialog is open.
                 if (EnableBackButton && MonoBehaviourSingleton<MenuManager>.Instance.IsAnyBlockingDialogActive == false)
