@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using elbeRo.Database;
 using elbeRo.UI.Window;
+using HorseHotel.GameLogic.Player;
 using UnityEngine;
 
 namespace HorseHotel
@@ -30,6 +31,8 @@ namespace HorseHotel
                     RuntimeDatabaseManager.Register(database);
                 }
             }
+
+            LocalPlayer.Create();
         }
 
         private void Start()
