@@ -36,6 +36,26 @@ namespace HorseHotel.Host
             "HorseHotel.Platform.PushNotifications.PushNotificationManager",
         };
 
+        /// <summary>
+        /// Placeholders that must carry components, by "DeclaringType.field": the game looks these
+        /// components up on the placeholder (or on the pooled copies of a prefab placeholder).
+        /// </summary>
+        private static readonly Dictionary<string, string[]> PlaceholderComponents = new Dictionary<string, string[]>
+        {
+            { "UICanvas.collectMessagePrefab", new[] { "HorseHotel.UI.Shared.UIItemCollectMessage" } },
+            { "UISpinningWheel.itemPrefab", new[] { "HorseHotel.UI.Dialogs.UISpinningWheelItem" } },
+            { "UIMessageBoxDialog.buttonPrefab", new[] { "UnityEngine.UI.Text" } },
+            { "IAPShopDialog.shopItemPrefab", new[] { "HorseHotel.UI.Dialogs.IAP.IAPShopItem" } },
+            { "UIDailySpinDialog.wheel", new[] { "UnityEngine.Rigidbody2D" } },
+            { "UIQuestsDialog.items", new[] { "UnityEngine.Animator" } },
+        };
+
+        /// <summary>Arrays of components, by "DeclaringType.field", and how many placeholders they get.</summary>
+        private static readonly Dictionary<string, int> PlaceholderArrays = new Dictionary<string, int>
+        {
+            { "UIQuestsDialog.items", 3 },
+        };
+
         public static Assembly Game { get { return typeof(HorseHotel.GameStart).Assembly; } }
 
         /// <summary>The MenuManager's children that are screens: menus and dialogs.</summary>
@@ -117,6 +137,7 @@ namespace HorseHotel.Host
             bool active = go.activeSelf;
             go.SetActive(false);
             Component component = go.AddComponent(type);
+            ApplySceneData(component);
             Wire(component);
             go.SetActive(active);
             return go;
@@ -133,9 +154,20 @@ namespace HorseHotel.Host
                     {
                         continue;
                     }
-                    if (field.GetValue(component) as UnityEngine.Object == null)
+                    string key = t.Name + "." + field.Name;
+                    int count;
+                    if (field.FieldType.IsArray && field.GetValue(component) == null && PlaceholderArrays.TryGetValue(key, out count))
                     {
-                        UnityEngine.Object placeholder = Placeholder(component.gameObject, field.Name, field.FieldType);
+                        Array array = Array.CreateInstance(field.FieldType.GetElementType(), count);
+                        for (int i = 0; i < count; i++)
+                        {
+                            array.SetValue(Placeholder(component.gameObject, field.Name + i, field.FieldType.GetElementType(), key), i);
+                        }
+                        field.SetValue(component, array);
+                    }
+                    else if (field.GetValue(component) as UnityEngine.Object == null)
+                    {
+                        UnityEngine.Object placeholder = Placeholder(component.gameObject, field.Name, field.FieldType, key);
                         if (placeholder != null)
                         {
                             field.SetValue(component, placeholder);
@@ -145,11 +177,56 @@ namespace HorseHotel.Host
             }
         }
 
-        private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type)
+        /// <summary>
+        /// The scene's own values of a component (as a scene file holds them, e.g. a dialog's reward
+        /// setups): the serialized fields of the same component in the prefab Resources/Scene/&lt;TypeName&gt;,
+        /// if there is one, are copied onto it.
+        /// </summary>
+        private static void ApplySceneData(Component component)
         {
+            GameObject scene = Resources.Load<GameObject>("Scene/" + component.GetType().Name);
+            Component data = scene ? scene.GetComponent(component.GetType()) : null;
+            if (data == null)
+            {
+                return;
+            }
+            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(InstanceFields | BindingFlags.DeclaredOnly))
+                {
+                    if ((field.IsPublic || field.GetCustomAttribute<SerializeField>() != null) && field.GetValue(data) != null)
+                    {
+                        field.SetValue(component, field.GetValue(data));
+                    }
+                }
+            }
+        }
+
+        private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type, string key)
+        {
+            string[] carried;
+            PlaceholderComponents.TryGetValue(key, out carried);
             if (type == typeof(GameObject))
             {
-                return Child(owner, name);
+                GameObject prefab = Child(owner, name);
+                if (carried != null)
+                {
+                    // A template, as a prefab asset: only its pooled copies are awake.
+                    prefab.SetActive(false);
+                }
+                foreach (string typeName in carried ?? new string[0])
+                {
+                    Type componentType = Game.GetType(typeName) ?? typeof(GameObject).Assembly.GetType(typeName);
+                    if (componentType != null)
+                    {
+                        Component component = prefab.AddComponent(componentType);
+                        if (component is MonoBehaviour)
+                        {
+                            Wire(component);
+                        }
+                    }
+                }
+                return prefab;
             }
             if (type == typeof(Transform) || type == typeof(RectTransform))
             {
@@ -158,6 +235,10 @@ namespace HorseHotel.Host
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
                 GameObject child = Child(owner, name);
+                foreach (string typeName in carried ?? new string[0])
+                {
+                    child.AddComponent(Game.GetType(typeName) ?? typeof(GameObject).Assembly.GetType(typeName));
+                }
                 Component component = child.AddComponent(type);
                 if (typeof(MonoBehaviour).IsAssignableFrom(type))
                 {
