@@ -137,8 +137,8 @@ namespace HorseHotel.Host
             bool active = go.activeSelf;
             go.SetActive(false);
             Component component = go.AddComponent(type);
-            ApplySceneData(component);
             Wire(component);
+            ApplySceneData(component);
             go.SetActive(active);
             return go;
         }
@@ -178,26 +178,46 @@ namespace HorseHotel.Host
         }
 
         /// <summary>
-        /// The scene's own values of a component (as a scene file holds them, e.g. a dialog's reward
-        /// setups): the serialized fields of the same component in the prefab Resources/Scene/&lt;TypeName&gt;,
-        /// if there is one, are copied onto it.
+        /// The scene's own values (as a scene file holds them, e.g. a dialog's reward setups or its
+        /// wheel's drag): if Resources/Scene/&lt;TypeName&gt; is a prefab, the serialized values of its
+        /// components are copied onto the components of the same type, and its children onto the
+        /// children of the same name.
         /// </summary>
         private static void ApplySceneData(Component component)
         {
             GameObject scene = Resources.Load<GameObject>("Scene/" + component.GetType().Name);
-            Component data = scene ? scene.GetComponent(component.GetType()) : null;
-            if (data == null)
+            if (scene)
             {
-                return;
+                Overlay(component.gameObject, scene);
             }
-            for (Type t = component.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+        }
+
+        private static void Overlay(GameObject target, GameObject data)
+        {
+            foreach (Component source in data.GetComponents<Component>())
             {
-                foreach (FieldInfo field in t.GetFields(InstanceFields | BindingFlags.DeclaredOnly))
+                Component destination = target.GetComponent(source.GetType());
+                if (destination == null || source is Transform)
                 {
-                    if ((field.IsPublic || field.GetCustomAttribute<SerializeField>() != null) && field.GetValue(data) != null)
+                    continue;
+                }
+                for (Type t = source.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+                {
+                    foreach (FieldInfo field in t.GetFields(InstanceFields | BindingFlags.DeclaredOnly))
                     {
-                        field.SetValue(component, field.GetValue(data));
+                        if ((field.IsPublic || field.GetCustomAttribute<SerializeField>() != null) && field.GetValue(source) != null)
+                        {
+                            field.SetValue(destination, field.GetValue(source));
+                        }
                     }
+                }
+            }
+            foreach (Transform child in data.transform)
+            {
+                Transform match = target.transform.Find(child.name);
+                if (match != null)
+                {
+                    Overlay(match.gameObject, child.gameObject);
                 }
             }
         }
