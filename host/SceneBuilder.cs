@@ -21,6 +21,10 @@ namespace HorseHotel.Host
         {
             { "MainMenu", "HorseHotel.UI.Menus.MainMenu.UIMainMenu" },
             { "HUD", "HorseHotel.UI.Menus.UIHUDMenu.UIHUDMenu" },
+            { "MinigameStable", "HorseHotel.UI.Menus.MinigameStable.UIMinigameStable" },
+            { "MinigameStableGiveFood", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
+            { "MinigameStableGiveWater", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
+            { "MinigameStableRemoveDirt", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
         };
 
         /// <summary>Scene singletons that live beside the menus.</summary>
@@ -92,9 +96,16 @@ namespace HorseHotel.Host
                 }
             }
 
+            AddStable(root);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>The stable building in the world: a tap on it opens the stable minigame.</summary>
+        private static void AddStable(GameObject root)
+        {
+            AddWired(new GameObject("Stable"), typeof(HorseHotel.GameLogic.World.Buildings.Stable.StableController)).transform.SetParent(root.transform, false);
         }
 
         private static bool IsScreen(Type type)

@@ -98,7 +98,7 @@ namespace HorseHotel.GameLogic.Missions {
             int missionDuration = missionSettings.Duration.RandomRange( true );
             MissionRecord missionRecord = new MissionRecord( missionSettings, horseRecord, ownerRecord, newOwnerRecord, missionDuration );
 
-            if (missionRecord) {
+            if (horseRecord) {
                 horseRecord.Mission = missionRecord;
             }
 
