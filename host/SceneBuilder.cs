@@ -30,7 +30,7 @@ namespace HorseHotel.Host
         /// <summary>Scene singletons that live beside the menus.</summary>
         private static readonly string[] SceneObjects =
         {
-            "HorseHotel.UI.Shared.UICanvas",
+            "HorseHotel.UI.UICanvas",
             "HorseHotel.Platform.IAP.IAPManager",
             "HorseHotel.Platform.Social.Achievements.AchievementsManager",
             "HorseHotel.Platform.Tracking",
@@ -58,6 +58,7 @@ namespace HorseHotel.Host
         private static readonly Dictionary<string, int> PlaceholderArrays = new Dictionary<string, int>
         {
             { "UIQuestsDialog.items", 3 },
+            { "UIMissionFinishDialog.satisfactionIcons", 5 },
         };
 
         public static Assembly Game { get { return typeof(HorseHotel.GameStart).Assembly; } }
