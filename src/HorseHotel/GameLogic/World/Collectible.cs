@@ -44,10 +44,9 @@ namespace HorseHotel.GameLogic.World
 				collectCoroutine = Coroutine.Create(WaitAndCollect(3F));
 				collectCoroutine.OnJobComplete += delegate (bool wasKilled)
 				{
-					// This runs whether the coroutine finished or was killed. Killing it in
-					// OnReturnedToPool may therefore still reach Collect after the record has been
-					// cleared.
-					Collect();
+					// This runs whether the coroutine finished or was killed. Only a finished one
+					// collects: OnReturnedToPool kills it after the record has been cleared.
+					if (!wasKilled) Collect();
 				};
 			}
 		}
@@ -91,11 +90,11 @@ namespace HorseHotel.GameLogic.World
 				)
 			);
 
-			// The player is credited before the object goes back to the pool, and the pool
-			// callback then clears the record.
+			// The player is credited before the manager drops this instance and returns it to the
+			// pool, and the pool callback then clears the record.
 			Player.LocalPlayer.Instance.Collect(CollectibleRecord);
 
-			GameObjectPool.ReturnToPool(cachedGameObject);
+			CollectiblesManager.Instance.RemoveCollectible(CollectibleRecord);
 		}
 
 		// Coroutines
