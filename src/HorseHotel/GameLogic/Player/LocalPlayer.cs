@@ -39,6 +39,7 @@ namespace HorseHotel.GameLogic.Player
         {
             EventSystem.Instance.AddListener<ItemAddedEvent>(HandleItemAddedEvent);
             EventSystem.Instance.AddListener<ItemRemovedEvent>(HandleItemRemovedEvent);
+            EventSystem.Instance.AddListener<QuestChangedEvent>(HandleQuestChangedEvent);
         }
 
         public bool IsInitialized { get; private set; }
@@ -297,7 +298,8 @@ namespace HorseHotel.GameLogic.Player
         }
 
         /// <summary>
-        /// Collecting reports progress for collectible goals.
+        /// Collecting reports progress for collectible goals, with the collectible under "record"
+        /// as every reporter passes its record.
         /// </summary>
         public override bool Collect(CollectibleRecord collectibleRecord)
         {
@@ -305,7 +307,7 @@ namespace HorseHotel.GameLogic.Player
             if (result)
             {
                 QuestManager.ReportQuestProgress(
-                    QuestProgress.Create<CollectibleGoal>(1).AddParameter("itemRecord", collectibleRecord));
+                    QuestProgress.Create<CollectibleGoal>(1).AddParameter("record", collectibleRecord));
             }
 
             return result;
@@ -358,6 +360,17 @@ namespace HorseHotel.GameLogic.Player
             if (@event.Player == this && OnItemAdded != null)
             {
                 OnItemAdded(@event.Item);
+            }
+        }
+
+        /// <summary>
+        /// Progress on one of this player's quests pops up the quest update dialog.
+        /// </summary>
+        private void HandleQuestChangedEvent(QuestChangedEvent @event)
+        {
+            if (Record && Record.Quests.FindFirst(quest => quest == @event.Quest) != null)
+            {
+                UIQuestUpdateDialog.Instance.Show(@event.Quest);
             }
         }
 

@@ -26,7 +26,7 @@ namespace HorseHotel.GameLogic.Quests.Controller
             if (checkResult)
             {
                 CollectibleRecord collectibleRecord;
-                progress.TryGetValue("itemRecord", out collectibleRecord);
+                progress.TryGetValue("record", out collectibleRecord);
 
                 checkResult &= this.questGoal.Items.Count == 0 || (collectibleRecord && this.questGoal.Items.Contains(collectibleRecord.ItemRecord.ItemSettings));
             }
