@@ -26,7 +26,7 @@ namespace HorseHotel.Host
         /// <summary>Scene singletons that live beside the menus.</summary>
         private static readonly string[] SceneObjects =
         {
-            "HorseHotel.UI.Shared.UICanvas",
+            "HorseHotel.UI.UICanvas",
             "HorseHotel.Platform.IAP.IAPManager",
             "HorseHotel.Platform.Social.Achievements.AchievementsManager",
             "HorseHotel.Platform.Tracking",
@@ -92,9 +92,24 @@ namespace HorseHotel.Host
                 }
             }
 
+            AddWorld(root);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>
+        /// The world objects the scene holds, from Resources/Scene/World: WorldBounds, the
+        /// CollectiblesManager with its spawnpoints, and one Parcel per ParcelSettings with its
+        /// locked and unlocked models.
+        /// </summary>
+        private static void AddWorld(GameObject root)
+        {
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/World"), root.transform).name = "World";
+            // Collected items fly over the UI canvas, which is a RectTransform.
+            root.transform.Find("UICanvas").gameObject.AddComponent<RectTransform>();
+            // The unlock dialog's button shows whether the price is affordable on its Image.
+            Screens.Single(s => s.name == "UnlockParcelDialog").transform.Find("unlockButton").gameObject.AddComponent<UnityEngine.UI.Image>();
         }
 
         private static bool IsScreen(Type type)

@@ -48,5 +48,15 @@ namespace HorseHotel.Tests
         {
             return Screen(screen).GetComponentsInChildren<Text>(true).Single(t => t.name == name).text;
         }
+
+        /// <summary>Spawns a collectible of the item for the local player and returns its world object.</summary>
+        protected static HorseHotel.GameLogic.World.Collectible SpawnCollectible(string itemId, bool autoCollect)
+        {
+            HorseHotel.GameLogic.Items.ItemSettings item;
+            Assert.True(elbeRo.Database.RuntimeDatabaseManager.TryGetAsset(itemId, out item));
+            Assert.True(HorseHotel.GameLogic.World.CollectiblesManager.SpawnCollectible(HorseHotel.GameLogic.Player.LocalPlayer.Instance, Vector3.zero, Quaternion.identity, item, autoCollect));
+            var records = HorseHotel.GameLogic.Player.LocalPlayer.Instance.Record.Collectibles;
+            return UnityEngine.Object.FindObjectsOfType<HorseHotel.GameLogic.World.Collectible>().Single(c => c.CollectibleRecord == records[records.Count - 1]);
+        }
     }
 }

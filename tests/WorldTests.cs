@@ -1,0 +1,82 @@
+using System.Linq;
+using HorseHotel.GameLogic.Player;
+using HorseHotel.GameLogic.World;
+using HorseHotel.GameLogic.World.Paddock;
+using UnityEngine;
+using Xunit;
+
+namespace HorseHotel.Tests
+{
+    public class WorldTests : GameHarness
+    {
+        [Fact]
+        public void WaitingSpawnsACollectibleThatASavedGameKeepsAndATapCollects()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            CollectibleRecord record = LocalPlayer.Instance.Record.Collectibles.Single();
+            Input("click homeButton");
+            Input("wait 1");
+            Input("click playButton");
+            Input("wait 1");
+
+            Collectible collectible = Object.FindObjectsOfType<Collectible>().Single();
+            Assert.Equal(record.Guid, collectible.CollectibleRecord.Guid);
+            Input("click " + collectible.name);
+
+            Assert.Empty(LocalPlayer.Instance.Record.Collectibles);
+            Assert.False(collectible.gameObject.activeInHierarchy);
+            Assert.NotNull(LocalPlayer.Instance.FindFirstItem(item => item.ItemSettingsId == record.ItemRecord.ItemSettingsId));
+        }
+
+        [Fact]
+        public void UnlockingALockedParcelNeedsItsPriceAndIsSaved()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            Parcel parcel = GameObject.Find("Parcel2").GetComponent<Parcel>();
+            Input("click Parcel2");
+            Input("click unlockButton");
+            Assert.True(IsShown("UnlockParcelDialog"));
+            Assert.False(parcel.Record.IsUnlocked);
+
+            LocalPlayer.Instance.AddCredits(250);
+            Input("click unlockButton");
+            Assert.False(IsShown("UnlockParcelDialog"));
+            Assert.True(parcel.Record.IsUnlocked);
+            Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
+            Assert.Equal("Parcel2Unlocked(Clone)", parcel.ModelInstance.name);
+
+            Input("click homeButton");
+            Input("wait 1");
+            Input("click playButton");
+            Input("wait 1");
+            Assert.True(parcel.Record.IsUnlocked);
+            Input("click Parcel2");
+            Assert.False(IsShown("UnlockParcelDialog"));
+        }
+
+        [Fact]
+        public void AnAutoCollectCollectibleTappedEarlyOrClearedLogsNoError()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            int errors = 0;
+            Application.LogCallback count = (message, trace, type) => errors += type == LogType.Exception ? 1 : 0;
+            Application.logMessageReceived += count;
+            try
+            {
+                Input("click " + SpawnCollectible("Item.CollectibleApple", true).name);
+                SpawnCollectible("Item.CollectibleCarrot", true);
+                Input("click homeButton");
+                Input("wait 4");
+            }
+            finally
+            {
+                Application.logMessageReceived -= count;
+            }
+
+            Assert.Equal(0, errors);
+        }
+    }
+}
