@@ -1,5 +1,8 @@
 using System.Linq;
+using elbeRo.Database;
 using HorseHotel.GameLogic.Player;
+using HorseHotel.GameLogic.Quests;
+using HorseHotel.GameLogic.Quests.Records;
 using HorseHotel.GameLogic.World;
 using HorseHotel.GameLogic.World.Paddock;
 using UnityEngine;
@@ -35,6 +38,10 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Parcel parcel = GameObject.Find("Parcel2").GetComponent<Parcel>();
+            QuestSettings unlockQuest;
+            Assert.True(RuntimeDatabaseManager.TryGetAsset("Quest.UnlockParcel", out unlockQuest));
+            QuestRecord quest = new QuestRecord(unlockQuest, 0);
+            LocalPlayer.Instance.AcceptQuest(quest);
             Input("click Parcel2");
             Input("click unlockButton");
             Assert.True(IsShown("UnlockParcelDialog"));
@@ -46,6 +53,7 @@ namespace HorseHotel.Tests
             Assert.True(parcel.Record.IsUnlocked);
             Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
             Assert.Equal("Parcel2Unlocked(Clone)", parcel.ModelInstance.name);
+            Assert.True(quest.GetIsSucceeded());
 
             Input("click homeButton");
             Input("wait 1");
