@@ -129,9 +129,8 @@ namespace HorseHotel.UI.Dialogs
 					}
 
 					UGUIEventListener buttonEventListener = UGUIEventListener.Get(buttonInstance);
-					// The handler is added with += on each build. If the pool hands back an
-					// instance whose listener already holds it, one click runs the handler more
-					// than once.
+					// The handler is added on each build; CleanUp removes it before the instance goes
+					// back to the pool, so a reused button runs it once per click.
 					buttonEventListener.onPointerClick += HandleButtonClickedEvent;
 					buttonEventListener.Interactable = true;
 
@@ -170,6 +169,7 @@ namespace HorseHotel.UI.Dialogs
 			// them alive and untracked.
 			foreach (KeyValuePair<GameObject, Action> keyValuePair in this.buttonInstances)
 			{
+				UGUIEventListener.Get(keyValuePair.Key).onPointerClick -= HandleButtonClickedEvent;
 				GameObjectPool.ReturnToPool(keyValuePair.Key);
 			}
 

@@ -212,8 +212,9 @@ namespace HorseHotel.UI.Dialogs
 
 				transform.rotation = Quaternion.AngleAxis( angle, Vector3.forward );
 				// Only the speed of the last drag frame counts, and this becomes the spin velocity
-				// on release.
-				velocity           = ( angle - lastAngle ) / Time.deltaTime;
+				// on release. The step is wrapped to ±180°, so a drag across ±180° keeps its size
+				// and direction.
+				velocity           = ( Mathf.Repeat( angle - lastAngle + 180f, 360f ) - 180f ) / Time.deltaTime;
 				lastAngle          = angle;
 			}
 		}

@@ -162,15 +162,10 @@ namespace HorseHotel.UI.Dialogs.IAP {
         }
 
         /// <summary>
-        /// Everything added in Awake is removed here and the item is marked as seen, so a reused
-        /// row starts with no stale item or subscription.
+        /// The item is marked as seen and cleared, so a reused row starts with no stale item; the
+        /// handlers added in Awake stay, as Awake does not run again for a reused row.
         /// </summary>
         void OnReturnedToPool() {
-            IAPManager.Instance.OnPurchaseFinished -= HandlePurchaseFinishedEvent;
-
-            UGUIEventListener.Get(buyButton).onPointerClick -= HandleBuyButtonClickEvent;
-            UGUIEventListener.Get(cardButton).onPointerClick -= HandleBuyButtonClickEvent;
-            
             Item.IsNew = false;
             Item = null;
             
