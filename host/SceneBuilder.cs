@@ -92,9 +92,16 @@ namespace HorseHotel.Host
                 }
             }
 
+            AddPlatformParts();
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>What the platform screens' placeholders lack: the tutorial finger's animator.</summary>
+        private static void AddPlatformParts()
+        {
+            Screens.Single(s => s.name == "UITutorialFinger").transform.Find("finger").gameObject.AddComponent<Animator>();
         }
 
         private static bool IsScreen(Type type)

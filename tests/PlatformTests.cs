@@ -1,0 +1,209 @@
+using System;
+using System.IO;
+using System.Linq;
+using Billing;
+using elbeRo.Audio;
+using elbeRo.Localization;
+using elbeRo.Platform;
+using GameServices;
+using HorseHotel.GameLogic.Items;
+using HorseHotel.GameLogic.Player;
+using HorseHotel.GameLogic.World.Paddock;
+using HorseHotel.Platform.PushNotifications;
+using HorseHotel.UI.Dialogs;
+using HorseHotel.UI.Dialogs.IAP;
+using HorseHotel.UI.Menus.MinigameTreat;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace HorseHotel.Tests
+{
+    public class PlatformTests : GameHarness
+    {
+        [Fact]
+        public void DueSpinOpensTheWheelADragSpinsItAndAcceptAddsTheWonItem()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            Input("click dailySpinButton");
+            Assert.True(IsShown("UIDailySpinDialog"));
+
+            Input("drag wheel 100,0 71,71 0,100 -71,71");
+            Input("wait 5");
+            Assert.False(IsShown("UIDailySpinDialog"));
+            ItemSettings won = new[] { "SpinCoins", "SpinApple", "SpinCarrot" }.Select(n => Resources.Load<ItemSettings>("Items/" + n))
+                .Single(i => Localizer.Get(i.Name) == Text("UIRewardDialog", "nameText"));
+            int before = Held(won);
+
+            Input("click acceptButton");
+            Assert.Equal(before + won.Count * (won.GetComponent<CoinComponent>() ? won.Price : 1), Held(won));
+            Assert.True(LocalPlayer.Instance.Record.NextSpinTime > DateTime.Now);
+            Input("click dailySpinButton");
+            Assert.False(IsShown("UIDailySpinDialog"));
+        }
+
+        [Fact]
+        public void TheRewardedVideoDoublesTheReward()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            ItemSettings apple = Resources.Load<ItemSettings>("Items/SpinApple");
+            UIRewardDialog.Instance.Show(apple);
+            Input("wait 0.5");
+
+            Input("click rewardButton");
+            Input("wait 2");
+            Assert.Equal(2 * apple.Count, Held(apple));
+        }
+
+        [Fact]
+        public void ADragAcrossTheLeftSpinsTheWheelTheWayOfTheDrag()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            Input("click dailySpinButton");
+
+            Input("drag wheel -71,71 -100,1 -71,-71");
+            float velocity = Screen("UIDailySpinDialog").GetComponentInChildren<Rigidbody2D>().angularVelocity;
+            Assert.InRange(velocity, 360f, 1400f);
+        }
+
+        [Fact]
+        public void OptionsSlidersSetTheVolumesAndLogOutSignsOut()
+        {
+            Input("click optionsButton");
+            Input("wait 1");
+            Assert.False(Child("UIOptionsDialog", "restoreButton").activeSelf);
+
+            Child("UIOptionsDialog", "musicSlider").GetComponent<Slider>().value = 0.25f;
+            Child("UIOptionsDialog", "sfxSlider").GetComponent<Slider>().value = 0.5f;
+            Assert.Equal(0.25f, AudioManager.GetVolume(AudioManager.musicCategoryId));
+            Assert.Equal(0.5f, AudioManager.GetVolume(AudioManager.sfxCategoryId));
+
+            Input("click logOutButton");
+            Assert.False(GameServicesStandIn.IsSignedIn);
+            Assert.False(PlayerPrefsManager.GetBool("GooglePlay.LogInAutomatically", true));
+        }
+
+        [Fact]
+        public void AShopPurchaseIsRefusedUnpaidAndAPaidOneGrantsTheTreats()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            Assert.False(Child("HUD", "shopButton").activeSelf);
+            ItemSettings carrot = Resources.Load<ItemSettings>("Items/SpinCarrot");
+            IAPShopDialog.Instance.Show();
+            Input("wait 0.5");
+            Assert.Equal("0.99 EUR", Row("horsehotel.treatpack").transform.Find("priceText").GetComponent<Text>().text);
+
+            EngineHost.PointerClick(Row("horsehotel.treatpack").transform.Find("buyButton").gameObject);
+            Assert.Equal(0, Held(carrot));
+
+            BillingStandIn.AnswerPaidForTest("horsehotel.treatpack");
+            EngineHost.PointerClick(Row("horsehotel.treatpack").transform.Find("buyButton").gameObject);
+            Assert.Equal(carrot.Count, Held(carrot));
+        }
+
+        [Fact]
+        public void BuyStillWorksWhenTheShopIsOpenedAgain()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            IAPShopDialog.Instance.Show();
+            Input("wait 0.5");
+            Input("click closeButton");
+            IAPShopDialog.Instance.Show();
+            Input("wait 0.5");
+
+            BillingStandIn.AnswerPaidForTest("horsehotel.parcelbundle");
+            EngineHost.PointerClick(Row("horsehotel.parcelbundle").transform.Find("buyButton").gameObject);
+            Assert.True(LocalPlayer.Instance.Record.Parcels.LoadOrCreateRecord(Resources.Load<ParcelSettings>("Parcels/Parcel3")).IsUnlocked);
+        }
+
+        [Fact]
+        public void BuyingATreatAdvancesTheAchievement()
+        {
+            Input("click playButton");
+            Input("wait 1");
+            LocalPlayer.Instance.AddCredits(100);
+            UIShopDialog.Instance.Show(Resources.Load<ItemSettings>("Items/SpinApple"));
+            Input("wait 0.5");
+
+            Input("click buyButton");
+            Assert.Equal(1f, PlayerPrefsManager.GetFloat("Achievements.Progress.Treat_Buy", 0f));
+            Assert.True(GameServicesStandIn.GetReportedProgress("achievement_treat_buyer") >= 10f);
+        }
+
+        [Fact]
+        public void TheReviewBoxAnswersItsThreeButtons()
+        {
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
+            try
+            {
+                foreach (string answer in new[] { "Later", "No", "Yes" })
+                {
+                    PushNotificationManager.ReviewRequest();
+                    Input("wait 0.5");
+                    GameObject box = Screen("UIMessageBoxDialog");
+                    EngineHost.PointerClick(box.GetComponentsInChildren<Text>().Single(t => t.text == answer).gameObject);
+                    Input("wait 0.5");
+                    Assert.False(IsShown("UIMessageBoxDialog"));
+                    Assert.Equal(answer != "Later", PlayerPrefsManager.GetBool("Review.Done"));
+                    PlayerPrefsManager.SetBool("Review.Done", false);
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.Single(log.ToString().Split('\n'), l => l.Contains("OpenURL market://details?id=com.example.horsehotel"));
+        }
+
+        [Fact]
+        public void TutorialMessagesQueueAndTheFingerHidesWithItsTarget()
+        {
+            UITutorialMessage.Instance.Show("First", false, 1f);
+            UITutorialMessage.Instance.Show("Second", false, 1f);
+            Input("wait 0.5");
+            Assert.Equal("First", Text("UITutorialMessage", "messageText"));
+            Assert.False(UITutorialMessage.Instance.QueueIsEmpty);
+
+            Input("wait 1.5");
+            Assert.Equal("Second", Text("UITutorialMessage", "messageText"));
+            Assert.True(UITutorialMessage.Instance.QueueIsEmpty);
+            Input("click background");
+            Assert.False(IsShown("UITutorialMessage"));
+
+            GameObject target = new GameObject("target");
+            UITutorialFinger.Instance.Show(target);
+            Input("wait 0.5");
+            Assert.True(IsShown("UITutorialFinger"));
+            UnityEngine.Object.Destroy(target);
+            Input("wait 0.5");
+            Assert.False(IsShown("UITutorialFinger"));
+        }
+
+        private static GameObject Child(string screen, string name)
+        {
+            return Screen(screen).transform.Find(name).gameObject;
+        }
+
+        private static GameObject Row(string sku)
+        {
+            return Screen("IAPShopDialog").GetComponentsInChildren<IAPShopItem>().Single(r => r.Item.Sku == sku).gameObject;
+        }
+
+        private static int Held(ItemSettings item)
+        {
+            if (item.GetComponent<CoinComponent>())
+            {
+                return LocalPlayer.Instance.Record.Credits;
+            }
+            ItemRecord record = LocalPlayer.Instance.FindFirstItem(r => r.ItemSettingsId == item.Id);
+            return record != null ? record.Count : 0;
+        }
+    }
+}
