@@ -93,6 +93,7 @@ namespace HorseHotel.Host
             }
 
             AddWorld(root);
+            AddPlatformParts();
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
@@ -110,6 +111,12 @@ namespace HorseHotel.Host
             root.transform.Find("UICanvas").gameObject.AddComponent<RectTransform>();
             // The unlock dialog's button shows whether the price is affordable on its Image.
             Screens.Single(s => s.name == "UnlockParcelDialog").transform.Find("unlockButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+        }
+
+        /// <summary>What the platform screens' placeholders lack: the tutorial finger's animator.</summary>
+        private static void AddPlatformParts()
+        {
+            Screens.Single(s => s.name == "UITutorialFinger").transform.Find("finger").gameObject.AddComponent<Animator>();
         }
 
         private static bool IsScreen(Type type)
