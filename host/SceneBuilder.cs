@@ -92,6 +92,7 @@ namespace HorseHotel.Host
                 }
             }
 
+            AddAudio(root);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
@@ -224,6 +225,10 @@ namespace HorseHotel.Host
 
         private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type, string key)
         {
+            if (type == typeof(elbeRo.Audio.AudioObject))
+            {
+                return AudioObject(name);
+            }
             string[] carried;
             PlaceholderComponents.TryGetValue(key, out carried);
             if (type == typeof(GameObject))
@@ -273,6 +278,18 @@ namespace HorseHotel.Host
                 return art;
             }
             return null;
+        }
+
+        /// <summary>The scene's AudioManager; its categories and audio objects come from Resources/Scene/AudioManager.</summary>
+        private static void AddAudio(GameObject root)
+        {
+            AddWired(new GameObject("AudioManager"), typeof(elbeRo.Audio.AudioManager)).transform.SetParent(root.transform, false);
+        }
+
+        /// <summary>An audio object field refers to the shipped audio object of its name (Resources/Audio/&lt;field&gt;).</summary>
+        private static elbeRo.Audio.AudioObject AudioObject(string name)
+        {
+            return Resources.Load<elbeRo.Audio.AudioObject>("Audio/" + name);
         }
 
         private static GameObject Child(GameObject owner, string name)

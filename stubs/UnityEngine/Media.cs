@@ -67,10 +67,10 @@ namespace UnityEngine
             set { playTime = clip != null ? value / (float)clip.frequency : 0f; }
         }
 
-        /// <summary>Starts from the beginning, or resumes a paused source.</summary>
+        /// <summary>Restarts a playing source from the beginning, resumes a paused one, and starts a stopped one at its time.</summary>
         public void Play()
         {
-            if (!paused) playTime = 0f;
+            if (playing && !paused) playTime = 0f;
             paused = false;
             playing = clip != null;
             delay = 0f;
@@ -108,6 +108,8 @@ namespace UnityEngine
         private bool emissionEnabled = true;
         private bool playing, paused;
         private float playTime;
+        [SerializeField] private float m_Duration = 5f;
+        [SerializeField] private bool m_Looping = true;
 
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public bool isPlaying { get { return playing && !paused; } }
@@ -116,7 +118,7 @@ namespace UnityEngine
         public float time { get { return playTime; } set { playTime = value; } }
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { ForEach(withChildren, p => { p.playing = true; p.paused = false; }); }
+        public void Play(bool withChildren) { ForEach(withChildren, p => { if (!p.playing) p.playTime = 0f; p.playing = true; p.paused = false; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { ForEach(withChildren, p => { p.playing = p.paused = false; p.playTime = 0f; }); }
         public void Pause(bool withChildren = true) { ForEach(withChildren, p => p.paused = p.playing); }
@@ -129,7 +131,8 @@ namespace UnityEngine
             foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) act(p);
         }
 
-        internal override void EngineUpdate(float dt) { if (isPlaying) playTime += dt; }
+        /// <summary>A system that does not loop stops once its duration has passed (JSON: "duration", "looping", as main.duration and main.loop).</summary>
+        internal override void EngineUpdate(float dt) { if (isPlaying) playTime += dt; if (isPlaying && !m_Looping && playTime >= m_Duration) playing = false; }
     }
 
     /// <summary>Angular motion only: rotation (degrees, unbounded) integrates angularVelocity each fixed step; drag slows dynamic bodies.</summary>

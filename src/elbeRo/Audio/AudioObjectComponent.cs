@@ -343,7 +343,6 @@ namespace elbeRo.Audio
 			cachedAudio.ignoreListenerVolume = CurrentAudioObject.IgnoreListenerVolume;
 			cachedAudio.spread = CurrentAudioObject.Spread;
 			cachedAudio.velocityUpdateMode = CurrentAudioObject.VelocityUpdateMode;
-			cachedAudio.time = CurrentAudioObject.RandomStartSample.RandomRange();
 			cachedAudio.spatialBlend = CurrentAudioObject.SpatialBlend;
 			cachedAudio.reverbZoneMix = CurrentAudioObject.ReverbZoneMix;
 			cachedAudio.outputAudioMixerGroup = CurrentAudioObject.OutputAudioMixerGroup;
@@ -567,7 +566,7 @@ namespace elbeRo.Audio
 		{
 			CurrentAudioClip = clip;
 			cachedAudio.clip = CurrentAudioClip.clip;
-			cachedAudio.timeSamples = 0;
+			cachedAudio.time = CurrentAudioObject.RandomStartSample.RandomRange();
 			cachedAudio.pitch = GetPitch(CurrentAudioClip);
 			cachedAudio.panStereo = CurrentAudioClip.pan;
 			cachedAudio.loop = loop;
@@ -786,11 +785,6 @@ namespace elbeRo.Audio
 			currentVolumeMultiplier = 1f;
 			prePausePlaying = false;
 			Go.killAllTweensWithTarget(cachedAudio);
-			// Manager events are removed here; Awake does not run again on reuse, so
-			// re-subscription must happen elsewhere for mute and volume changes to reach a reused
-			// component.
-			AudioManager.OnMuted -= OnMuted;
-			AudioManager.OnVolumeChanged -= OnVolumeChanged;
 		}
 	}
 }

@@ -246,12 +246,15 @@ namespace elbeRo.EffectSystem {
 			if(delay > 0) {
 				yield return new WaitForSeconds(delay);
 			}
-			// Waits until the particle system itself reports it has finished.
-			cachedParticleSystem.Play();
+			// Waits until the particle system itself reports it has finished; a looped effect
+			// plays it again until stopped.
+			do {
+				cachedParticleSystem.Play();
 
-			while(cachedParticleSystem.isPlaying) {
-				yield return null;
-			}
+				while(cachedParticleSystem.isPlaying) {
+					yield return null;
+				}
+			} while(loop);
 		}
 		/// <summary>
 		/// Returns true only when it actually stopped; during application shutdown it only clears
@@ -275,8 +278,9 @@ namespace elbeRo.EffectSystem {
 				playbackCoroutine.KillCoroutine();
 				playbackCoroutine = null;
 			}
-			// Needs a particle instance; it is set once any PlayEffect has begun.
-			cachedParticleSystem.Stop(true);
+			if(cachedParticleSystem) {
+				cachedParticleSystem.Stop(true);
+			}
 		}
 		public bool Pause() {
 			if(!IsPaused) {
@@ -319,6 +323,7 @@ namespace elbeRo.EffectSystem {
 			cachedParticleSystem.time = 0.0f;
 			cachedParticleSystem.Clear(true);
 			GameObjectPool.ReturnToPool(cachedParticleSystem.gameObject);
+			cachedParticleSystem = null;
 			CurrentEffect = null;
 			CurrentEffectSettings = null;
 			IsPaused = false;

@@ -111,8 +111,8 @@ namespace elbeRo.Input {
                 } else {
                     swipe = m_swipes[fingerId];
                 }
-                swipe.Position = touchLocation;
                 swipe.Update();
+                swipe.Position = touchLocation;
                 removeKeys.Remove(fingerId);                
                 if (swipe.IsNew == true) {                                     
                     float minSwipeDistance = PlatformUtils.IsTablet ? minTabletSwipeDistance : minPhoneSwipeDistance;

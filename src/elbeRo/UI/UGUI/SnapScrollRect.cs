@@ -101,7 +101,7 @@ namespace elbeRo.UI.UGUI
 		private void Update ()
 		{
 			if (this.snap) {
-				if (Mathf.Abs (this.velocity.x) <= this.snapVelocity || Mathf.Abs (this.velocity.y) >= this.snapVelocity) {		
+				if (Mathf.Abs (this.velocity.x) <= this.snapVelocity && Mathf.Abs (this.velocity.y) <= this.snapVelocity) {		
 					this.snap = false;
 					currentFocus = GetSnapIndex (true);
 					var snapPoint = GetSnapPosition (currentFocus);
