@@ -94,6 +94,7 @@ namespace HorseHotel.Host
 
             AddWorld(root);
             AddPlatformParts();
+            AddAudio(root);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
@@ -246,6 +247,10 @@ namespace HorseHotel.Host
 
         private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type, string key)
         {
+            if (type == typeof(elbeRo.Audio.AudioObject))
+            {
+                return AudioObject(name);
+            }
             string[] carried;
             PlaceholderComponents.TryGetValue(key, out carried);
             if (type == typeof(GameObject))
@@ -295,6 +300,18 @@ namespace HorseHotel.Host
                 return art;
             }
             return null;
+        }
+
+        /// <summary>The scene's AudioManager; its categories and audio objects come from Resources/Scene/AudioManager.</summary>
+        private static void AddAudio(GameObject root)
+        {
+            AddWired(new GameObject("AudioManager"), typeof(elbeRo.Audio.AudioManager)).transform.SetParent(root.transform, false);
+        }
+
+        /// <summary>An audio object field refers to the shipped audio object of its name (Resources/Audio/&lt;field&gt;).</summary>
+        private static elbeRo.Audio.AudioObject AudioObject(string name)
+        {
+            return Resources.Load<elbeRo.Audio.AudioObject>("Audio/" + name);
         }
 
         private static GameObject Child(GameObject owner, string name)
