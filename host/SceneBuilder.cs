@@ -97,10 +97,33 @@ namespace HorseHotel.Host
                 }
             }
 
+            AddWorld(root);
+            AddPlatformParts();
+            AddAudio(root);
             AddStable(root);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>
+        /// The world objects the scene holds, from Resources/Scene/World: WorldBounds, the
+        /// CollectiblesManager with its spawnpoints, and one Parcel per ParcelSettings with its
+        /// locked and unlocked models.
+        /// </summary>
+        private static void AddWorld(GameObject root)
+        {
+            UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene/World"), root.transform).name = "World";
+            // Collected items fly over the UI canvas, which is a RectTransform.
+            root.transform.Find("UICanvas").gameObject.AddComponent<RectTransform>();
+            // The unlock dialog's button shows whether the price is affordable on its Image.
+            Screens.Single(s => s.name == "UnlockParcelDialog").transform.Find("unlockButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+        }
+
+        /// <summary>What the platform screens' placeholders lack: the tutorial finger's animator.</summary>
+        private static void AddPlatformParts()
+        {
+            Screens.Single(s => s.name == "UITutorialFinger").transform.Find("finger").gameObject.AddComponent<Animator>();
         }
 
         /// <summary>The stable building in the world: a tap on it opens the stable minigame.</summary>
@@ -236,6 +259,10 @@ namespace HorseHotel.Host
 
         private static UnityEngine.Object Placeholder(GameObject owner, string name, Type type, string key)
         {
+            if (type == typeof(elbeRo.Audio.AudioObject))
+            {
+                return AudioObject(name);
+            }
             string[] carried;
             PlaceholderComponents.TryGetValue(key, out carried);
             if (type == typeof(GameObject))
@@ -285,6 +312,18 @@ namespace HorseHotel.Host
                 return art;
             }
             return null;
+        }
+
+        /// <summary>The scene's AudioManager; its categories and audio objects come from Resources/Scene/AudioManager.</summary>
+        private static void AddAudio(GameObject root)
+        {
+            AddWired(new GameObject("AudioManager"), typeof(elbeRo.Audio.AudioManager)).transform.SetParent(root.transform, false);
+        }
+
+        /// <summary>An audio object field refers to the shipped audio object of its name (Resources/Audio/&lt;field&gt;).</summary>
+        private static elbeRo.Audio.AudioObject AudioObject(string name)
+        {
+            return Resources.Load<elbeRo.Audio.AudioObject>("Audio/" + name);
         }
 
         private static GameObject Child(GameObject owner, string name)

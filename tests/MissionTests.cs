@@ -3,6 +3,7 @@ using HorseHotel.GameLogic;
 using HorseHotel.GameLogic.Minigames;
 using HorseHotel.GameLogic.Missions;
 using HorseHotel.GameLogic.Player;
+using HorseHotel.GameLogic.Quests.Records;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -89,6 +90,8 @@ namespace HorseHotel.Tests
         {
             Input("click playButton");
             Input("wait 2");
+            Player.FinishQuest(Player.Record.Quests.ToArray().Single());
+            QuestRecord feedQuest = Player.Record.Quests.ToArray().Single();
             Input("click Stable");
             Assert.True(IsShown("MinigameStable"));
 
@@ -105,6 +108,8 @@ namespace HorseHotel.Tests
             Assert.True(IsShown("MinigameStable"));
             Assert.True(CheckMark("foodCheckMark") && CheckMark("waterCheckMark") && CheckMark("dirtCheckMark"));
             Assert.True(Player.HasFood && Player.HasWater && Player.IsClean);
+            Assert.Equal("Quest.FeedStable", feedQuest.Settings.Id);
+            Assert.True(feedQuest.GetIsSucceeded());
 
             Input("click backButton");
             Input("wait 1");
