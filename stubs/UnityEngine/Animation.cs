@@ -72,6 +72,8 @@ namespace UnityEngine
         public bool GetBool(int id) { return Get(id, p => p.m_DefaultBool); }
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetFloat(int id, float value) { values[id] = value; }
+        /// <summary>Damped: moves toward the value by deltaTime/dampTime of the way (all of it when dampTime is 0).</summary>
+        public void SetFloat(int id, float value, float dampTime, float deltaTime) { float v = GetFloat(id); SetFloat(id, dampTime > 0f ? v + (value - v) * Mathf.Clamp01(deltaTime / dampTime) : value); }
         public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public float GetFloat(int id) { return Get(id, p => p.m_DefaultFloat); }
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }

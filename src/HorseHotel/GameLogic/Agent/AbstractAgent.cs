@@ -32,11 +32,10 @@ namespace HorseHotel.GameLogic.Agent
         /// </summary>
         protected virtual void OnDestroy()
         {
-            Controller = null;
-            // Record is read through Controller, and Controller was cleared just above, so this is
-            // null and the record's link is not cleared here.
+            // Record is read through Controller, so the record's link is cleared first.
             if (Record != null)
                 Record.Controller = null;
+            Controller = null;
         }
 
         public virtual void MovePosition(Vector3 position)

@@ -36,7 +36,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 			if (onSurface && PointerEventData.pointerEnter != null && PointerEventData.pointerEnter.transform as RectTransform != null)
 			{
 				SurfaceRectTransform = PointerEventData.pointerEnter.transform as RectTransform;
-				surface = SurfaceRectTransform.gameObject;
+				surface.Value = SurfaceRectTransform.gameObject;
 			}
 			
 			Vector3 TempPosition;

@@ -20,7 +20,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 
 			if (AbstractDragDropItem.IsAnyDrag)
 			{
-				for (int i = 0; i < AbstractDragDropItem.DraggedItems.Count; i++)
+				for (int i = AbstractDragDropItem.DraggedItems.Count - 1; i >= 0; i--)
 				{
 					AbstractDragDropItem DragDropItem = AbstractDragDropItem.DraggedItems[i];
 
