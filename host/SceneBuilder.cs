@@ -21,12 +21,17 @@ namespace HorseHotel.Host
         {
             { "MainMenu", "HorseHotel.UI.Menus.MainMenu.UIMainMenu" },
             { "HUD", "HorseHotel.UI.Menus.UIHUDMenu.UIHUDMenu" },
+            { "MinigameCloseUp", "HorseHotel.UI.Menus.MinigameCloseUp.UIMinigameCloseUp" },
+            { "MinigameBrush", "HorseHotel.UI.Menus.MinigameBrush.UIMinigameBrush" },
+            { "MinigameTreat", "HorseHotel.UI.Menus.MinigameTreat.UIMinigameTreat" },
+            { "MinigameMedicine", "HorseHotel.UI.Menus.MinigameMedicine.UIMinigameMedicine" },
+            { "MinigamePet", "HorseHotel.UI.Menus.MinigamePet.UIMinigamePet" },
         };
 
         /// <summary>Scene singletons that live beside the menus.</summary>
         private static readonly string[] SceneObjects =
         {
-            "HorseHotel.UI.Shared.UICanvas",
+            "HorseHotel.UI.UICanvas",
             "HorseHotel.Platform.IAP.IAPManager",
             "HorseHotel.Platform.Social.Achievements.AchievementsManager",
             "HorseHotel.Platform.Tracking",
@@ -48,6 +53,7 @@ namespace HorseHotel.Host
             { "IAPShopDialog.shopItemPrefab", new[] { "HorseHotel.UI.Dialogs.IAP.IAPShopItem" } },
             { "UIDailySpinDialog.wheel", new[] { "UnityEngine.Rigidbody2D" } },
             { "UIQuestsDialog.items", new[] { "UnityEngine.Animator" } },
+            { "UIMinigameTreat.treatItemPrefab", new[] { "HorseHotel.UI.Menus.MinigameTreat.UIMinigameTreatDragDropItem2D" } },
         };
 
         /// <summary>Arrays of components, by "DeclaringType.field", and how many placeholders they get.</summary>
@@ -92,9 +98,60 @@ namespace HorseHotel.Host
                 }
             }
 
+            BuildCare(root, menuManager);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>
+        /// The care minigames' scene parts: the game camera, the input module, the brush and
+        /// medicine items of their menus, the treat list, the shop buttons' images and the canvas rect.
+        /// </summary>
+        private static void BuildCare(GameObject root, GameObject menuManager)
+        {
+            GameObject camera = new GameObject("GameCamera");
+            camera.transform.SetParent(root.transform, false);
+            camera.transform.position = new Vector3(0f, 0f, -10f);
+            camera.AddComponent<UnityEngine.Camera>();
+            AddWired(camera, typeof(HorseHotel.Camera.CameraController));
+            AddWired(new GameObject("EventSystem"), typeof(elbeRo.Input.AdvancedInputModule)).transform.SetParent(root.transform, false);
+
+            SetCareItem(menuManager, "MinigameBrush", "brushItem", typeof(HorseHotel.UI.Menus.MinigameBrush.UIMinigameBrushDragDropItem2D));
+            SetCareItem(menuManager, "MinigameMedicine", "medicineItem", typeof(HorseHotel.UI.Menus.MinigameMedicine.UIMinigameMedicineDragDropItem2D));
+            GameObject treat = menuManager.transform.Find("MinigameTreat").gameObject;
+            GameObject list = Child(treat, "layoutGroup");
+            SetField(treat.GetComponent<HorseHotel.UI.Menus.MinigameTreat.UIMinigameTreat>(), "layoutGroup", list.AddComponent<UnityEngine.UI.VerticalLayoutGroup>());
+            Transform shop = menuManager.transform.Find("UIShopDialog");
+            shop.Find("buyButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+            shop.Find("bundleButton").gameObject.AddComponent<UnityEngine.UI.Image>();
+            // The shop's bought items fly to a point of the canvas rect.
+            root.transform.Find("UICanvas").gameObject.AddComponent<RectTransform>();
+        }
+
+        /// <summary>The menu's one drag item (an image) as its list of drag items.</summary>
+        private static void SetCareItem(GameObject menuManager, string menuName, string itemName, Type itemType)
+        {
+            GameObject menu = menuManager.transform.Find(menuName).gameObject;
+            GameObject item = Child(menu, itemName);
+            item.AddComponent<UnityEngine.UI.Image>();
+            Component component = item.AddComponent(itemType);
+            System.Collections.IList items = (System.Collections.IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(itemType));
+            items.Add(component);
+            SetField(menu.GetComponent(Game.GetType(Menus[menuName])), "dragDropItems", items);
+        }
+
+        private static void SetField(Component component, string name, object value)
+        {
+            for (Type t = component.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, InstanceFields | BindingFlags.DeclaredOnly);
+                if (field != null)
+                {
+                    field.SetValue(component, value);
+                    return;
+                }
+            }
         }
 
         private static bool IsScreen(Type type)

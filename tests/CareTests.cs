@@ -1,0 +1,167 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using elbeRo.StateMachine.Parameters;
+using elbeRo.UI.UGUI;
+using HorseHotel.Camera;
+using HorseHotel.GameLogic.Horses;
+using HorseHotel.GameLogic.Items;
+using HorseHotel.GameLogic.Minigames;
+using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input;
+using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames;
+using HorseHotel.GameLogic.Player;
+using HorseHotel.Input;
+using HorseHotel.UI.Menus.MinigamePet;
+using UnityEngine;
+using Xunit;
+
+namespace HorseHotel.Tests
+{
+    public class CareTests : GameHarness
+    {
+        private HorseRecord horse;
+
+        /// <summary>Starts the game with a guest horse (all attributes at 50) and taps it.</summary>
+        private void OpenCloseUp()
+        {
+            Input("click playButton");
+            Input("wait 2");
+            Input("click cycleDayButton");
+            Input("wait 3");
+            Input("click acceptButton");
+            Input("wait 2");
+            horse = (Object.FindObjectOfType<HorseAgent>().Controller as HorseController).HorseRecord;
+            horse.Attributes.All.ForEach(a => a.Value = 50);
+            Input("click " + horse.Agent.Transform.name);
+        }
+
+        private int Value(HorseAttributeType type)
+        {
+            return horse.Attributes.GetAttribute(type).Value;
+        }
+
+        /// <summary>Screen point of the horse's brush zone (0 body, 1 mane, 2 face, 3 tail), plus an offset.</summary>
+        private string Zone(int index, float dx = 0f)
+        {
+            Vector3 p = CameraController.Instance.Camera.WorldToScreenPoint((horse.Controller as HorseController).BrushMinigameColliders[index].transform.position);
+            return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.x + dx, p.y);
+        }
+
+        [Fact]
+        public void TapOnTheHorseOpensItsCloseUp()
+        {
+            OpenCloseUp();
+
+            Assert.True(IsShown("MinigameCloseUp"));
+            Assert.False(IsShown("HUD"));
+            Assert.Equal(horse.GetLocalizedName(), Text("MinigameCloseUp", "horseName"));
+            Input("click horseFileButton");
+            Input("wait 1");
+            Assert.True(IsShown("UIHorseFileDialog"));
+            Assert.Equal(horse.GetLocalizedName(), Text("UIHorseFileDialog", "horseName"));
+            Input("click closeButton");
+            Input("click backButton");
+            Input("wait 1");
+            Assert.True(IsShown("HUD"));
+            Assert.Null(MinigameRuntimeManager.Current);
+        }
+
+        [Fact]
+        public void BrushingEveryZoneSpendsEnergyRaisesCareAndShowsTheResult()
+        {
+            OpenCloseUp();
+            int energy = Value(HorseAttributeType.Energy), care = Value(HorseAttributeType.Care);
+            Input("click brushButton");
+            Input("wait 1");
+
+            var path = new List<string>();
+            for (int zone = 0; zone < 4; zone++)
+            {
+                path.AddRange(Enumerable.Range(0, 5).Select(i => Zone(zone, i % 2 == 0 ? -50f : 50f)));
+            }
+            Input("drag brushItem " + string.Join(" ", path));
+
+            Assert.True(IsShown("UIMinigameResultDialog"));
+            Assert.Equal(energy - 10, Value(HorseAttributeType.Energy));
+            Assert.Equal(care + 10, Value(HorseAttributeType.Care));
+            Input("wait 4");
+            Assert.True(IsShown("MinigameCloseUp"));
+        }
+
+        [Fact]
+        public void TreatDraggedToTheHorseIsUsedAndRaisesItsAttribute()
+        {
+            OpenCloseUp();
+            var carrot = Resources.Load<ItemSettings>("Items/Carrot");
+            LocalPlayer.Instance.AddItem(new ItemRecord(carrot));
+            LocalPlayer.Instance.AddItem(new ItemRecord(carrot));
+            int trust = Value(HorseAttributeType.Trust), energy = Value(HorseAttributeType.Energy);
+            Input("click treatButton");
+            Input("wait 1");
+
+            Input("drag image " + Zone(3) + " " + Zone(2));
+
+            Assert.Equal(1, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot").Count);
+            Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
+            Assert.Equal(energy - 5, Value(HorseAttributeType.Energy));
+            Assert.True(IsShown("UIMinigameResultDialog"));
+        }
+
+        [Fact]
+        public void TreatShopSellsForCreditsAndRefusesWhenTheyAreShort()
+        {
+            OpenCloseUp();
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image 100,100");
+            Input("wait 1");
+            Assert.True(IsShown("UIShopDialog"));
+
+            Input("click buyButton");
+            Assert.Null(LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot"));
+            LocalPlayer.Instance.AddCredits(100);
+            Input("click buyButton");
+            Input("click bundleButton");
+            Input("wait 1");
+            Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
+            Assert.Equal(3, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot").Count);
+            Assert.Equal(2, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Apple").Count);
+        }
+
+        [Fact]
+        public void MedicineDraggedToTheHorseMarksItTreatedToday()
+        {
+            OpenCloseUp();
+            int health = Value(HorseAttributeType.Health);
+            Input("click medicineButton");
+            Input("wait 1");
+
+            Input("drag medicineItem " + Zone(3) + " " + Zone(2));
+
+            Assert.True(horse.RecievedMedicineToday);
+            Assert.Equal(health + 20, Value(HorseAttributeType.Health));
+            Input("wait 4");
+            Assert.True(IsShown("MinigameCloseUp"));
+            Assert.True(Screen("MinigameCloseUp").GetComponentsInChildren<UnityEngine.UI.Image>(true).Single(i => i.name == "medicineButtonTick").enabled);
+        }
+
+        [Fact]
+        public void PettingTheHorseShowsHeartsWhereTheFingerIs()
+        {
+            OpenCloseUp();
+            int trust = Value(HorseAttributeType.Trust);
+            Input("click petButton");
+            Input("wait 1");
+            Assert.False(UIMinigamePet.Instance.PetEffectActivated);
+
+            Input("drag MinigamePet 300,900 700,900 300,900 700,900 300,900 700,1000");
+
+            Assert.True(UIMinigamePet.Instance.PetEffectActivated);
+            var hearts = (ParticleSystem)typeof(UIMinigamePet).GetField("heartEffect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMinigamePet.Instance);
+            Assert.True(hearts.emission.enabled);
+            Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
+            Assert.True(IsShown("UIMinigameResultDialog"));
+        }
+    }
+}
