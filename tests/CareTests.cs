@@ -5,6 +5,7 @@ using System.Reflection;
 using elbeRo.StateMachine.Parameters;
 using elbeRo.UI.UGUI;
 using HorseHotel.Camera;
+using HorseHotel.Host;
 using HorseHotel.GameLogic.Horses;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Minigames;
@@ -162,6 +163,50 @@ namespace HorseHotel.Tests
             Assert.True(hearts.emission.enabled);
             Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
             Assert.True(IsShown("UIMinigameResultDialog"));
+        }
+
+        [Fact]
+        public void DestroyedHorseAgentUnlinksItsRecord()
+        {
+            OpenCloseUp();
+            Input("click backButton");
+
+            Object.Destroy(horse.Agent.Transform.gameObject);
+            Input("wait 0.1");
+
+            Assert.Null(horse.Controller);
+        }
+
+        [Fact]
+        public void GetInputPositionWritesTheSurfaceUnderThePointerToItsParameter()
+        {
+            OpenCloseUp();
+            var action = ScriptableObject.CreateInstance<GetInputPosition>();
+            var surface = new GameObjectParameter();
+            typeof(GetInputPosition).GetField("surface", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, surface);
+            typeof(GetInputPosition).GetField("position", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, new Vector3Parameter());
+            GameObject button = Program.Find("brushButton");
+            EngineHost.PointerDown(button);
+
+            action.OnStateEnter();
+
+            Assert.Same(surface, typeof(GetInputPosition).GetField("surface", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(action));
+            Assert.Same(button, surface.Value);
+        }
+
+        [Fact]
+        public void ClearDraggedItemsEndsAndDestroysEveryDraggedItem()
+        {
+            var items = Enumerable.Range(0, 3).Select(i => new GameObject("item" + i).AddComponent<DragDropItem2D>()).ToList();
+            items.ForEach(i => i.OnBeginDrag(null));
+            var action = ScriptableObject.CreateInstance<ClearDraggedItems>();
+            typeof(ClearDraggedItems).GetField("cancelDrag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, (BoolParameter)true);
+
+            action.OnStateEnter();
+            EngineHost.Tick(0.1f);
+
+            Assert.Empty(AbstractDragDropItem.DraggedItems);
+            Assert.All(items, i => Assert.True(i == null));
         }
     }
 }
