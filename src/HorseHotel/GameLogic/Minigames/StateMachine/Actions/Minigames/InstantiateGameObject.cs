@@ -4,7 +4,8 @@ using UnityEngine;
 namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 {
     /// <summary>
-    /// Instantiates the prefab (e.g. the 3D item that follows the finger) and writes the copy.
+    /// Instantiates the prefab (e.g. the 3D item that follows the finger) and writes the copy; null
+    /// when there is no prefab (an item without a 3D model).
     /// </summary>
     [AddComponentMenu("HorseHotel/Minigame/Instantiate GameObject")]
     public sealed class InstantiateGameObject : AbstractAction
@@ -19,7 +20,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
         {
             base.OnStateEnter();
 
-            result.Value = Instantiate(prefab.Value);
+            result.Value = prefab.Value ? Instantiate(prefab.Value) : null;
         }
     }
 }
