@@ -4,13 +4,13 @@ using UnityEngine;
 namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Menus
 {
     /// <summary>
-    /// Activates the menu of that name under the MenuManager when the state is entered; the
-    /// current menu is deactivated.
+    /// Activates the MenuManager's menu of that name; the current menu is deactivated.
     /// </summary>
     [AddComponentMenu("HorseHotel/Menus/Activate Menu")]
     public sealed class ActivateMenu : AbstractAction
     {
-        [SerializeField] private string menuName;
+        [SerializeField]
+        private string menuName;
 
         public override void OnStateEnter()
         {
