@@ -156,8 +156,8 @@ namespace OneDollar {
 
 			for (var i = 0; i < points.Count; ++i) {
 				var p = points[i];
-				if (box.x != 0) { p.x = p.x * (size.y / box.x); }
-				if (box.y != 0) { p.y = p.y * (size.y / box.y); }
+				if (box.width != 0) { p.x = p.x * (size.x / box.width); }
+				if (box.height != 0) { p.y = p.y * (size.y / box.height); }
 				scalePoints.Add(p);
 			}
 

@@ -35,9 +35,9 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Dressage {
 
                 // Each phase is drawn separately with its own count and a filter on the trick
                 // phase.
-                Queue<LungeTrickSettings> beginningTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.beginningTrickCount, e => e.Phase == LungeTrickPhase.Beginning);
-                Queue<LungeTrickSettings> middleTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.middleTrickCount, e => e.Phase == LungeTrickPhase.Middle);
-                Queue<LungeTrickSettings> endTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.endTrickCount, e => e.Phase == LungeTrickPhase.End);
+                Queue<LungeTrickSettings> beginningTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.beginningTrickCount, e => (e.Phase & LungeTrickPhase.Beginning) != 0);
+                Queue<LungeTrickSettings> middleTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.middleTrickCount, e => (e.Phase & LungeTrickPhase.Middle) != 0);
+                Queue<LungeTrickSettings> endTricks = (lungeTrickDatabase as LungeTrickDatabase).GetRandomTricks(this.endTrickCount, e => (e.Phase & LungeTrickPhase.End) != 0);
 
                 Queue<LungeTrickSettings> tricks = new Queue<LungeTrickSettings>();
                 // The loop runs once per requested trick; if a phase returns fewer tricks than
