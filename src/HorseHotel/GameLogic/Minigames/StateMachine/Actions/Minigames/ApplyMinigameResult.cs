@@ -1,14 +1,15 @@
 using HorseHotel.GameLogic.Horses;
-using elbeRo.Singleton;
+using HorseHotel.GameLogic.Items;
+using HorseHotel.GameLogic.Player;
 using elbeRo.StateMachine.Parameters;
 using UnityEngine;
 
 namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 {
     /// <summary>
-    /// Changes one attribute of the horse by amount × factor (rounded; e.g. a reward times the score,
-    /// or an energy cost times -1) and shows the change in the result dialog; finishes when the
-    /// dialog has hidden itself.
+    /// Ends a played minigame on the horse: spends its energy cost, feeds the treat (if one is
+    /// given), adds the attribute reward and shows the attribute's change in the result dialog.
+    /// Finished when the dialog has hidden again.
     /// </summary>
     [AddComponentMenu("HorseHotel/Minigame/Apply Minigame Result")]
     public sealed class ApplyMinigameResult : AbstractAction
@@ -16,33 +17,50 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
         [SerializeField]
         private InstanceParameter horse;
 
+        /// <summary>
+        /// The rewarded attribute; with a treat, the treat's attribute instead.
+        /// </summary>
         [SerializeField]
-        private HorseAttributeType attribute;
+        private HorseAttributeType attributeType;
 
         [SerializeField]
-        private IntParameter amount;
+        private IntParameter attributeReward;
 
         [SerializeField]
-        private FloatParameter factor;
+        private IntParameter energyCost;
+
+        [SerializeField]
+        private ObjectParameter treatItem;
 
         public override void OnStateEnter()
         {
             base.OnStateEnter();
 
-            HorseRecord record = (HorseRecord)horse.Value;
-            HorseAttribute horseAttribute = record.Attributes.GetAttribute(attribute);
-            int from = horseAttribute.Value;
-            horseAttribute.Value += Mathf.RoundToInt(amount.Value * factor.Value);
+            HorseRecord record = horse.Value as HorseRecord;
+            ItemSettings treat = treatItem.Value as ItemSettings;
+            HorseAttributeType type = treat ? treat.GetComponent<HorseAttributeComponent>().AttributeType : attributeType;
+            HorseAttribute attribute = record.Attributes.GetAttribute(type);
+            int from = attribute.Value;
+
+            record.Attributes.GetAttribute(HorseAttributeType.Energy).Value -= energyCost.Value;
+            if (treat)
+            {
+                LocalPlayer.Instance.GiveTreat(record, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == treat.Id));
+            }
+            attribute.Value += attributeReward.Value;
 
             IsFinished = false;
-            MonoBehaviourSingleton<UIMinigameResultDialog>.Instance.Show(record, attribute, from, horseAttribute.Value);
+            UIMinigameResultDialog.Instance.Show(record, type, from, attribute.Value);
         }
 
         public override void OnStateUpdated()
         {
             base.OnStateUpdated();
 
-            IsFinished = MonoBehaviourSingleton<UIMinigameResultDialog>.Instance.IsHiding;
+            if (!IsFinished && UIMinigameResultDialog.Instance.IsHiding)
+            {
+                IsFinished = true;
+            }
         }
     }
 }
