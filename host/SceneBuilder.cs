@@ -21,6 +21,9 @@ namespace HorseHotel.Host
         {
             { "MainMenu", "HorseHotel.UI.Menus.MainMenu.UIMainMenu" },
             { "HUD", "HorseHotel.UI.Menus.UIHUDMenu.UIHUDMenu" },
+            { "MinigameDressage", "HorseHotel.UI.Menus.MinigameDressage.UIMinigameDressage" },
+            { "MinigameLunge", "HorseHotel.UI.Menus.MinigameLunge.UIMinigameLunge" },
+            { "MinigameJumping", "HorseHotel.UI.Menus.MinigameJumping.UIMinigameJumping" },
         };
 
         /// <summary>Scene singletons that live beside the menus.</summary>
@@ -48,6 +51,8 @@ namespace HorseHotel.Host
             { "IAPShopDialog.shopItemPrefab", new[] { "HorseHotel.UI.Dialogs.IAP.IAPShopItem" } },
             { "UIDailySpinDialog.wheel", new[] { "UnityEngine.Rigidbody2D" } },
             { "UIQuestsDialog.items", new[] { "UnityEngine.Animator" } },
+            { "UIMinigameLunge.signifierPrefab", new[] { "UnityEngine.UI.Image", "HorseHotel.UI.Menus.MinigameLunge.UILungeTrickInputSignifier" } },
+            { "UILungeTrickInputSignifier.image", new[] { "UnityEngine.UI.Image" } },
         };
 
         /// <summary>Arrays of components, by "DeclaringType.field", and how many placeholders they get.</summary>
@@ -92,9 +97,33 @@ namespace HorseHotel.Host
                 }
             }
 
+            BuildSkill(root, menuManager);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
+        }
+
+        /// <summary>
+        /// The skill minigames' scene parts: the jumping ground (its start point at the origin, the
+        /// course along +z) and the dressage menu's row of trick ids, ticks and crosses.
+        /// </summary>
+        private static void BuildSkill(GameObject root, GameObject menuManager)
+        {
+            AddWired(new GameObject("JumpingGround"), typeof(HorseHotel.GameLogic.World.Buildings.JumpingGround)).transform.SetParent(root.transform, false);
+
+            Component dressage = menuManager.transform.Find("MinigameDressage").GetComponent<HorseHotel.UI.Menus.MinigameDressage.UIMinigameDressage>();
+            foreach (string field in new[] { "trickIds", "trickCheckMarks", "trickCrossMarks" })
+            {
+                FieldInfo info = dressage.GetType().GetField(field, InstanceFields);
+                var list = (IList)Activator.CreateInstance(info.FieldType);
+                for (int i = 0; i < 3; i++)
+                {
+                    var mark = (Component)Placeholder(dressage.gameObject, field + i, info.FieldType.GetGenericArguments()[0], "UIMinigameDressage." + field);
+                    mark.gameObject.SetActive(field == "trickIds");
+                    list.Add(mark);
+                }
+                info.SetValue(dressage, list);
+            }
         }
 
         private static bool IsScreen(Type type)
