@@ -57,8 +57,6 @@ namespace HorseHotel.Host
             { "UIDailySpinDialog.wheel", new[] { "UnityEngine.Rigidbody2D" } },
             { "UIQuestsDialog.items", new[] { "UnityEngine.Animator" } },
             { "UIMinigameTreat.treatItemPrefab", new[] { "HorseHotel.UI.Menus.MinigameTreat.UIMinigameTreatDragDropItem2D" } },
-            { "UIMinigameLunge.signifierPrefab", new[] { "UnityEngine.UI.Image", "HorseHotel.UI.Menus.MinigameLunge.UILungeTrickInputSignifier" } },
-            { "UILungeTrickInputSignifier.image", new[] { "UnityEngine.UI.Image" } },
         };
 
         /// <summary>Arrays of components, by "DeclaringType.field", and how many placeholders they get.</summary>
