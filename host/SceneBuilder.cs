@@ -30,6 +30,9 @@ namespace HorseHotel.Host
             { "MinigameStableGiveFood", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
             { "MinigameStableGiveWater", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
             { "MinigameStableRemoveDirt", "HorseHotel.UI.Menus.MinigameStableGiveFood.UIStableSubMinigame" },
+            { "MinigameDressage", "HorseHotel.UI.Menus.MinigameDressage.UIMinigameDressage" },
+            { "MinigameLunge", "HorseHotel.UI.Menus.MinigameLunge.UIMinigameLunge" },
+            { "MinigameJumping", "HorseHotel.UI.Menus.MinigameJumping.UIMinigameJumping" },
         };
 
         /// <summary>Scene singletons that live beside the menus.</summary>
@@ -108,6 +111,7 @@ namespace HorseHotel.Host
             AddAudio(root);
             BuildCare(root, menuManager);
             AddStable(root);
+            BuildSkill(root, menuManager);
             AddWired(new GameObject("GameStart"), typeof(HorseHotel.GameStart)).transform.SetParent(root.transform, false);
             root.SetActive(true);
             return root;
@@ -185,6 +189,29 @@ namespace HorseHotel.Host
         private static void AddStable(GameObject root)
         {
             AddWired(new GameObject("Stable"), typeof(HorseHotel.GameLogic.World.Buildings.Stable.StableController)).transform.SetParent(root.transform, false);
+        }
+
+        /// <summary>
+        /// The skill minigames' scene parts: the jumping ground (its start point at the origin, the
+        /// course along +z) and the dressage menu's row of trick ids, ticks and crosses.
+        /// </summary>
+        private static void BuildSkill(GameObject root, GameObject menuManager)
+        {
+            AddWired(new GameObject("JumpingGround"), typeof(HorseHotel.GameLogic.World.Buildings.JumpingGround)).transform.SetParent(root.transform, false);
+
+            Component dressage = menuManager.transform.Find("MinigameDressage").GetComponent<HorseHotel.UI.Menus.MinigameDressage.UIMinigameDressage>();
+            foreach (string field in new[] { "trickIds", "trickCheckMarks", "trickCrossMarks" })
+            {
+                FieldInfo info = dressage.GetType().GetField(field, InstanceFields);
+                var list = (IList)Activator.CreateInstance(info.FieldType);
+                for (int i = 0; i < 3; i++)
+                {
+                    var mark = (Component)Placeholder(dressage.gameObject, field + i, info.FieldType.GetGenericArguments()[0], "UIMinigameDressage." + field);
+                    mark.gameObject.SetActive(field == "trickIds");
+                    list.Add(mark);
+                }
+                info.SetValue(dressage, list);
+            }
         }
 
         private static bool IsScreen(Type type)
