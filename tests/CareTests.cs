@@ -23,20 +23,6 @@ namespace HorseHotel.Tests
     {
         private HorseRecord horse;
 
-        /// <summary>Starts the game with a guest horse (all attributes at 50) and taps it.</summary>
-        private void OpenCloseUp()
-        {
-            Input("click playButton");
-            Input("wait 2");
-            Input("click cycleDayButton");
-            Input("wait 3");
-            Input("click acceptButton");
-            Input("wait 2");
-            horse = (Object.FindObjectOfType<HorseAgent>().Controller as HorseController).HorseRecord;
-            horse.Attributes.All.ForEach(a => a.Value = 50);
-            Input("click " + horse.Agent.Transform.name);
-        }
-
         private int Value(HorseAttributeType type)
         {
             return horse.Attributes.GetAttribute(type).Value;
@@ -52,7 +38,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void TapOnTheHorseOpensItsCloseUp()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
 
             Assert.True(IsShown("MinigameCloseUp"));
             Assert.False(IsShown("HUD"));
@@ -71,7 +57,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void BrushingEveryZoneSpendsEnergyRaisesCareAndShowsTheResult()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             int energy = Value(HorseAttributeType.Energy), care = Value(HorseAttributeType.Care);
             Input("click brushButton");
             Input("wait 1");
@@ -93,7 +79,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void TreatDraggedToTheHorseIsUsedAndRaisesItsAttribute()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             var carrot = Resources.Load<ItemSettings>("Items/Carrot");
             LocalPlayer.Instance.AddItem(new ItemRecord(carrot));
             LocalPlayer.Instance.AddItem(new ItemRecord(carrot));
@@ -112,7 +98,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void TreatShopSellsForCreditsAndRefusesWhenTheyAreShort()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             Input("click treatButton");
             Input("wait 1");
             Input("drag image 100,100");
@@ -133,7 +119,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void MedicineDraggedToTheHorseMarksItTreatedToday()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             int health = Value(HorseAttributeType.Health);
             Input("click medicineButton");
             Input("wait 1");
@@ -150,7 +136,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void PettingTheHorseShowsHeartsWhereTheFingerIs()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             int trust = Value(HorseAttributeType.Trust);
             Input("click petButton");
             Input("wait 1");
@@ -168,7 +154,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void DestroyedHorseAgentUnlinksItsRecord()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             Input("click backButton");
 
             Object.Destroy(horse.Agent.Transform.gameObject);
@@ -180,7 +166,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void GetInputPositionWritesTheSurfaceUnderThePointerToItsParameter()
         {
-            OpenCloseUp();
+            horse = OpenCloseUp();
             var action = ScriptableObject.CreateInstance<GetInputPosition>();
             var surface = new GameObjectParameter();
             typeof(GetInputPosition).GetField("surface", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, surface);

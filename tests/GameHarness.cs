@@ -49,6 +49,27 @@ namespace HorseHotel.Tests
             return Screen(screen).GetComponentsInChildren<Text>(true).Single(t => t.name == name).text;
         }
 
+        /// <summary>Plays, cycles into day 2 and accepts the offered guest mission.</summary>
+        protected static void StartWithAcceptedMission()
+        {
+            Input("click playButton");
+            Input("wait 2");
+            Input("click cycleDayButton");
+            Input("wait 3");
+            Input("click acceptButton");
+            Input("wait 2");
+        }
+
+        /// <summary>Starts with a guest horse (all attributes at 50) and taps it: the close-up opens.</summary>
+        protected static HorseHotel.GameLogic.Horses.HorseRecord OpenCloseUp()
+        {
+            StartWithAcceptedMission();
+            var horse = (UnityEngine.Object.FindObjectOfType<HorseHotel.GameLogic.Horses.HorseAgent>().Controller as HorseHotel.GameLogic.Horses.HorseController).HorseRecord;
+            horse.Attributes.All.ForEach(a => a.Value = 50);
+            Input("click " + horse.Agent.Transform.name);
+            return horse;
+        }
+
         /// <summary>Spawns a collectible of the item for the local player and returns its world object.</summary>
         protected static HorseHotel.GameLogic.World.Collectible SpawnCollectible(string itemId, bool autoCollect)
         {

@@ -190,16 +190,6 @@ namespace HorseHotel.Tests
             Assert.Null(mission.Horse);
         }
 
-        private static void StartWithAcceptedMission()
-        {
-            Input("click playButton");
-            Input("wait 2");
-            Input("click cycleDayButton");
-            Input("wait 3");
-            Input("click acceptButton");
-            Input("wait 2");
-        }
-
         /// <summary>The blocked day opens the stable: feed, water, clean, leave.</summary>
         private static void CareForTheStable()
         {

@@ -95,12 +95,7 @@ namespace HorseHotel.Tests
 
         private static LocalPlayer PlayAndAcceptAMission()
         {
-            Input("click playButton");
-            Input("wait 1");
-            Input("click cycleDayButton");
-            Input("wait 3");
-            Input("click acceptButton");
-            Input("wait 1");
+            StartWithAcceptedMission();
             return LocalPlayer.Instance;
         }
 

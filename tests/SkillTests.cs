@@ -21,15 +21,7 @@ namespace HorseHotel.Tests
         /// <summary>Starts the game with a guest horse (all attributes at 50), taps it and starts the skill game.</summary>
         private void StartSkillGame(string button)
         {
-            Input("click playButton");
-            Input("wait 2");
-            Input("click cycleDayButton");
-            Input("wait 3");
-            Input("click acceptButton");
-            Input("wait 2");
-            horse = (UnityEngine.Object.FindObjectOfType<HorseAgent>().Controller as HorseController).HorseRecord;
-            horse.Attributes.All.ForEach(a => a.Value = 50);
-            Input("click " + horse.Agent.Transform.name);
+            horse = OpenCloseUp();
             Input("click " + button);
         }
 
