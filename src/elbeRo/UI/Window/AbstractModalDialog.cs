@@ -133,16 +133,7 @@ namespace elbeRo.UI.Window
         /// </summary>
         protected void SetInteractable(bool interactable)
         {
-            if (canvasGroup == null)
-            {
-                canvasGroup = GetComponent<CanvasGroup>();
-                if (canvasGroup == null)
-                {
-                    canvasGroup = cachedGameObject.AddComponent<CanvasGroup>();
-                }
-            }
-            canvasGroup.interactable = interactable;
-            canvasGroup.blocksRaycasts = interactable;
+            canvasGroup = Menu.SetInteractable(cachedGameObject, canvasGroup, interactable);
         }
     }
 }

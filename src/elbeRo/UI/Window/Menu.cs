@@ -35,16 +35,25 @@ namespace elbeRo.UI.Window
         /// </summary>
         protected void SetInteractable(bool interactable)
         {
+            canvasGroup = SetInteractable(cachedGameObject, canvasGroup, interactable);
+        }
+
+        /// <summary>
+        /// Shared with the dialogs: sets the window's CanvasGroup, adding one when missing.
+        /// </summary>
+        internal static CanvasGroup SetInteractable(GameObject window, CanvasGroup canvasGroup, bool interactable)
+        {
             if (canvasGroup == null)
             {
-                canvasGroup = GetComponent<CanvasGroup>();
+                canvasGroup = window.GetComponent<CanvasGroup>();
                 if (canvasGroup == null)
                 {
-                    canvasGroup = cachedGameObject.AddComponent<CanvasGroup>();
+                    canvasGroup = window.AddComponent<CanvasGroup>();
                 }
             }
             canvasGroup.interactable = interactable;
             canvasGroup.blocksRaycasts = interactable;
+            return canvasGroup;
         }
     }
 }
