@@ -1,3 +1,4 @@
+// Stand-in for Unity (UnityEngine.MissingReferenceException), not the real engine.
 using System;
 
 namespace UnityEngine
