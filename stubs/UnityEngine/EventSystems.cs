@@ -98,6 +98,7 @@ namespace UnityEngine
         /// <summary>Runs the handler on the first object up the parent chain that has an active one (ExecuteEvents.ExecuteHierarchy).</summary>
         private static GameObject Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
         {
+            if (go != null && !Raycastable(go)) return null;
             for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
             {
                 T[] handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
@@ -110,6 +111,17 @@ namespace UnityEngine
                 return t.gameObject;
             }
             return null;
+        }
+
+        /// <summary>As Unity's raycaster: an object under a CanvasGroup that blocks no raycasts is not hit.</summary>
+        private static bool Raycastable(GameObject go)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled && !group.blocksRaycasts) return false;
+            }
+            return true;
         }
 
         private static GameObject HandlerOf<T>(GameObject go) where T : class, IEventSystemHandler
