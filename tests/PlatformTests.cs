@@ -202,7 +202,8 @@ namespace HorseHotel.Tests
             {
                 return LocalPlayer.Instance.Record.Credits;
             }
-            ItemRecord record = LocalPlayer.Instance.FindFirstItem(r => r.ItemSettingsId == item.Id);
+            string id = new ItemRecord(item).ItemSettingsId;
+            ItemRecord record = LocalPlayer.Instance.FindFirstItem(r => r.ItemSettingsId == id);
             return record != null ? record.Count : 0;
         }
     }

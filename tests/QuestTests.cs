@@ -33,7 +33,7 @@ namespace HorseHotel.Tests
             Input("wait 1");
 
             Assert.Equal(credits + 50, player.Record.Credits);
-            Assert.NotNull(player.FindFirstItem(item => item.ItemSettingsId == "Item.CollectibleApple"));
+            Assert.NotNull(player.FindFirstItem(item => item.ItemSettingsId == "Apple"));
             Assert.Equal("Fill the stable's feed", SlotText(0, "descriptionText"));
             Assert.Equal("0/1", SlotText(0, "valueText"));
         }
@@ -59,15 +59,15 @@ namespace HorseHotel.Tests
             QuestRecord treat = Accept(player, "Quest.GiveApple");
             QuestRecord collect = Accept(player, "Quest.Collect");
             var horse = player.Record.Horses.ToArray()[0];
-            player.AddItem(Item("Item.CollectibleCarrot"));
-            player.AddItem(Item("Item.CollectibleApple"));
+            player.AddItem(Item("Carrot"));
+            player.AddItem(Item("Apple"));
 
-            Assert.True(player.GiveTreat(horse, Item("Item.CollectibleCarrot")));
+            Assert.True(player.GiveTreat(horse, Item("Carrot")));
             Assert.False(treat.GetIsSucceeded());
-            Assert.True(player.GiveTreat(horse, Item("Item.CollectibleApple")));
+            Assert.True(player.GiveTreat(horse, Item("Apple")));
             Assert.True(treat.GetIsSucceeded());
 
-            EngineHost.PointerClick(SpawnCollectible("Item.CollectibleApple", false).gameObject);
+            EngineHost.PointerClick(SpawnCollectible("Apple", false).gameObject);
             QuestGoalRecord goal;
             collect.TryGetGoalRecord(collect.Settings.GetGoal<CollectibleGoal>(), out goal);
             Assert.Equal(1, goal.Progress);

@@ -1,4 +1,5 @@
 using elbeRo.Database;
+using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.Quests;
 using HorseHotel.UI;
@@ -64,6 +65,19 @@ namespace HorseHotel.Tests
             Input("wait 3");
             Assert.Equal(25, player.Record.Credits);
             Assert.Equal(25.ToCredits(), Text("HUD", "creditsText"));
+
+            ItemSettings carrot;
+            Assert.True(RuntimeDatabaseManager.TryGetAsset("Carrot", out carrot));
+            int added = 0;
+            System.Action<ItemRecord> count = item => added++;
+            LocalPlayer.OnItemAdded += count;
+            player.AddItem(new ItemRecord(carrot));
+            player.AddItem(new ItemRecord(carrot));
+            LocalPlayer.OnItemAdded -= count;
+            Assert.Equal(2, added);
+            Assert.Equal(2 * carrot.Count, player.FindFirstItem(i => i.ItemSettingsId == "Carrot").Count);
+            Assert.True(player.RemoveItem(new ItemRecord(carrot)));
+            Assert.Equal(carrot.Count, player.FindFirstItem(i => i.ItemSettingsId == "Carrot").Count);
         }
     }
 }

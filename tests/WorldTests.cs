@@ -74,8 +74,8 @@ namespace HorseHotel.Tests
             Application.logMessageReceived += count;
             try
             {
-                Input("click " + SpawnCollectible("Item.CollectibleApple", true).name);
-                SpawnCollectible("Item.CollectibleCarrot", true);
+                Input("click " + SpawnCollectible("Apple", true).name);
+                SpawnCollectible("Carrot", true);
                 Input("click homeButton");
                 Input("wait 4");
             }
