@@ -16,11 +16,6 @@ namespace elbeRo.GameObjectStateMachine
 
         private StateMachineRuntime runtime;
 
-        public StateMachineRuntime Runtime
-        {
-            get { return this.runtime; }
-        }
-
         private void Start()
         {
             if ( this.controller != null )

@@ -53,12 +53,6 @@ namespace HorseHotel.GameLogic.Horses
         }
 
         [IgnoreDataMember]
-        public HorseDisease Disease
-        {
-            get { return disease; }
-        }
-
-        [IgnoreDataMember]
         public HorseAttributes Attributes
         {
             get { return attributes; }

@@ -7,9 +7,5 @@ namespace elbeRo.StateMachine.Parameters
     [Serializable]
     public class GameObjectParameter : AbstractParameter<GameObject>
     {
-        public static implicit operator GameObjectParameter(GameObject value)
-        {
-            return new GameObjectParameter { Value = value };
-        }
     }
 }

@@ -23,12 +23,6 @@ namespace HorseHotel.GameLogic.Quests.Records
         }
 
         [IgnoreDataMember]
-        public string GoalId
-        {
-            get { return goalId; }
-        }
-
-        [IgnoreDataMember]
         public int Progress
         {
             get { return progress; }

@@ -44,12 +44,6 @@ namespace HorseHotel.GameLogic.Quests.Records
         }
 
         [IgnoreDataMember]
-        public int Cycles
-        {
-            get { return cycles; }
-        }
-
-        [IgnoreDataMember]
         public bool Visited
         {
             get { return visited; }
