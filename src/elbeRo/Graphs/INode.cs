@@ -2,8 +2,6 @@ namespace elbeRo.Graphs
 {
     public interface INode
     {
-        IGraph Parent { get; }
-
         string UniqueName { get; }
     }
 }

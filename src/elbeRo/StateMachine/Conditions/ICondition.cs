@@ -2,8 +2,5 @@ namespace elbeRo.StateMachine.Conditions
 {
     public interface ICondition
     {
-        bool Enabled { get; }
-
-        bool Validate();
     }
 }

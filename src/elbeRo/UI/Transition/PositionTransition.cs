@@ -18,12 +18,12 @@ namespace elbeRo.UI.Transition
         [SerializeField]
         private float duration = 0.3f;
 
-        public override void TweenIn(float duration = -1f)
+        public void TweenIn(float duration = -1f)
         {
             TweenTo(inPosition, duration);
         }
 
-        public override void TweenOut(float duration = -1f)
+        public void TweenOut(float duration = -1f)
         {
             TweenTo(outPosition, duration);
         }

@@ -11,8 +11,6 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions {
     /// An action for minigame graphs.
     /// </summary>
     public interface IMinigameStateMachineAction : IAction {
-        MinigameRuntime Runtime { get; }
-
         /// <summary>
         /// False while the action waits for something; see ActionsFinishedCondition.
         /// </summary>
