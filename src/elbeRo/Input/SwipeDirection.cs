@@ -5,10 +5,5 @@ namespace elbeRo.Input
     /// </summary>
     public enum SwipeDirection
     {
-        None,
-        Left,
-        Right,
-        Up,
-        Down
     }
 }

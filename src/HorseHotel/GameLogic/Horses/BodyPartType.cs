@@ -6,7 +6,6 @@ namespace HorseHotel.GameLogic.Horses
     public enum BodyPartType
     {
         Head,
-        Neck,
         Back,
         FrontLegs,
         HindLegs,

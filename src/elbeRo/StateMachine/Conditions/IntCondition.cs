@@ -12,11 +12,8 @@ namespace elbeRo.StateMachine.Conditions
         public enum Comparison
         {
             Equal,
-            NotEqual,
             Greater,
-            GreaterOrEqual,
-            Less,
-            LessOrEqual
+            GreaterOrEqual
         }
 
         [SerializeField]
@@ -37,16 +34,10 @@ namespace elbeRo.StateMachine.Conditions
             {
                 case Comparison.Equal:
                     return a == b;
-                case Comparison.NotEqual:
-                    return a != b;
                 case Comparison.Greater:
                     return a > b;
-                case Comparison.GreaterOrEqual:
-                    return a >= b;
-                case Comparison.Less:
-                    return a < b;
                 default:
-                    return a <= b;
+                    return a >= b;
             }
         }
     }

@@ -13,7 +13,6 @@ namespace elbeRo.StateMachine.Parameters
         public enum Type
         {
             Any,
-            Value,
             ParameterReference
         }
 
