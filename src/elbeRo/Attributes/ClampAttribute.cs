@@ -7,13 +7,8 @@ namespace elbeRo.Attributes
     /// </summary>
     public class ClampAttribute : PropertyAttribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public ClampAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 }

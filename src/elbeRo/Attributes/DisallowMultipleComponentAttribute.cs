@@ -8,11 +8,8 @@ namespace elbeRo.Attributes
     [AttributeUsage(AttributeTargets.Class, Inherited = true)]
     public class DisallowMultipleComponentAttribute : Attribute
     {
-        public readonly Type type;
-
         public DisallowMultipleComponentAttribute(Type type)
         {
-            this.type = type;
         }
     }
 }

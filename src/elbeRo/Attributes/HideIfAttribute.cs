@@ -7,13 +7,8 @@ namespace elbeRo.Attributes
     /// </summary>
     public class HideIfAttribute : PropertyAttribute
     {
-        public readonly string fieldName;
-        public readonly bool value;
-
         public HideIfAttribute(string fieldName, bool value)
         {
-            this.fieldName = fieldName;
-            this.value = value;
         }
     }
 }

@@ -7,13 +7,8 @@ namespace elbeRo.Attributes
     /// </summary>
     public class MinMaxRangeAttribute : PropertyAttribute
     {
-        public readonly float min;
-        public readonly float max;
-
         public MinMaxRangeAttribute(float min, float max)
         {
-            this.min = min;
-            this.max = max;
         }
     }
 }

@@ -8,11 +8,8 @@ namespace elbeRo.Attributes
     /// </summary>
     public class PreviewAttribute : PropertyAttribute
     {
-        public readonly Type type;
-
         public PreviewAttribute(Type type)
         {
-            this.type = type;
         }
     }
 }

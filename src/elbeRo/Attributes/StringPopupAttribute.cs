@@ -7,11 +7,8 @@ namespace elbeRo.Attributes
     /// </summary>
     public class StringPopupAttribute : PropertyAttribute
     {
-        public readonly string[] options;
-
         public StringPopupAttribute(params string[] options)
         {
-            this.options = options;
         }
     }
 }
