@@ -1,4 +1,3 @@
-using HorseHotel.GameLogic.Quests.Records;
 using elbeRo.EventSystems.Events;
 
 namespace HorseHotel.Events.Quests
@@ -8,13 +7,5 @@ namespace HorseHotel.Events.Quests
     /// </summary>
     public class QuestFinished : GameEvent
     {
-        public QuestRecord Quest { get; set; }
-
-        public override void OnReturnedToPool()
-        {
-            base.OnReturnedToPool();
-
-            Quest = null;
-        }
     }
 }

@@ -318,7 +318,7 @@ namespace HorseHotel.GameLogic.Player
             bool result = base.AcceptQuest(questRecord);
             if (result)
             {
-                EventSystem.Instance.SendEvent<QuestStarted>(e => e.Quest = questRecord);
+                EventSystem.Instance.SendEvent<QuestStarted>();
             }
 
             return result;
@@ -329,7 +329,7 @@ namespace HorseHotel.GameLogic.Player
             bool result = base.FinishQuest(questRecord);
             if (result)
             {
-                EventSystem.Instance.SendEvent<QuestFinished>(e => e.Quest = questRecord);
+                EventSystem.Instance.SendEvent<QuestFinished>();
             }
 
             return result;

@@ -62,7 +62,7 @@ namespace HorseHotel.GameLogic.Quests
 
                     if (quest.GetIsSucceeded())
                     {
-                        EventSystem.Instance.SendEvent<QuestSucceeded>(e => e.Quest = quest);
+                        EventSystem.Instance.SendEvent<QuestSucceeded>();
 
                         AbstractPlayer player = currentPlayer as AbstractPlayer;
                         if (player != null)
