@@ -6,6 +6,7 @@ namespace HorseHotel.Events.Goals { }
 namespace HorseHotel.GameLogic.AssetDatabase { }
 namespace HorseHotel.GameLogic.Behaviour { }
 namespace HorseHotel.GameLogic.Characters { }
+namespace HorseHotel.GameLogic.Horses.Dressage { }
 namespace HorseHotel.GameLogic.Item { }
 namespace HorseHotel.GameLogic.Items.Tray { }
 namespace HorseHotel.GameLogic.Multiplayer.AI { }
@@ -14,3 +15,8 @@ namespace HorseHotel.GameLogic.Quests.Custom { }
 namespace HorseHotel.GameLogic.Rider { }
 namespace HorseHotel.GameLogic.World.Actions.Review { }
 namespace HorseHotel.GameLogic.World.Components { }
+namespace HorseHotel.Platform.Environment { }
+namespace HorseHotel.PlayerCharacter { }
+namespace HorseHotel.Presention.Physics { }
+namespace HorseHotel.UI.HUD { }
+namespace HorseHotel.UI.Menus.GamePlay { }

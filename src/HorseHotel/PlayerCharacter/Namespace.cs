@@ -1,4 +1,0 @@
-// The game imports this namespace but uses none of its types; declared here so the using
-// directive resolves.
-
-namespace HorseHotel.PlayerCharacter { }

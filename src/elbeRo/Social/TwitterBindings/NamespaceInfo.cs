@@ -1,9 +1,0 @@
-namespace elbeRo.Social.TwitterBindings
-{
-    /// <summary>
-    /// The game imports this namespace but uses none of its types; this keeps the namespace.
-    /// </summary>
-    internal static class NamespaceInfo
-    {
-    }
-}

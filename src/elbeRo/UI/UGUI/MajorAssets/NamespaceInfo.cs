@@ -1,9 +1,0 @@
-namespace elbeRo.UI.UGUI.MajorAssets
-{
-    /// <summary>
-    /// The game imports this namespace but uses none of its types; this keeps the namespace.
-    /// </summary>
-    internal static class NamespaceInfo
-    {
-    }
-}
