@@ -170,7 +170,6 @@ namespace elbeRo.Platform.IAP
                 {
                     iapData[skus[i]] = new IAPData
                     {
-                        sku = product.Sku,
                         title = product.Title,
                         description = product.Description,
                         price = product.Price,

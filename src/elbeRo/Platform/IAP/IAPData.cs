@@ -8,7 +8,6 @@ namespace elbeRo.Platform.IAP
     [Serializable]
     public class IAPData
     {
-        public string sku;
         public string title;
         public string description;
         /// <summary>Formatted price for display, e.g. "0.99 EUR".</summary>
