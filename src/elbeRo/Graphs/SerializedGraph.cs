@@ -132,36 +132,24 @@ namespace elbeRo.Graphs
             }
         }
 
-        /// <summary>
-        /// Searches this graph's nodes, then the nested graphs.
-        /// </summary>
         public INode FindNodeByName(string uniqueName)
         {
-            for ( int i = 0; i < this.nodes.Count; i++ )
-            {
-                if ( this.nodes[i] != null && this.nodes[i].UniqueName == uniqueName )
-                {
-                    return this.nodes[i];
-                }
-            }
-
-            for ( int i = 0; i < this.childGraphs.Count; i++ )
-            {
-                INode node = this.childGraphs[i].FindNodeByName(uniqueName);
-                if ( node != null )
-                {
-                    return node;
-                }
-            }
-
-            return null;
+            return FindNodeWhere(node => node.UniqueName == uniqueName);
         }
 
         public INode FindNode(int guidHash)
         {
+            return FindNodeWhere(node => node.GuidHash == guidHash);
+        }
+
+        /// <summary>
+        /// Searches this graph's nodes, then the nested graphs.
+        /// </summary>
+        private INode FindNodeWhere(Predicate<SerializedNode> match)
+        {
             for ( int i = 0; i < this.nodes.Count; i++ )
             {
-                if ( this.nodes[i] != null && this.nodes[i].GuidHash == guidHash )
+                if ( this.nodes[i] != null && match(this.nodes[i]) )
                 {
                     return this.nodes[i];
                 }
@@ -169,7 +157,7 @@ namespace elbeRo.Graphs
 
             for ( int i = 0; i < this.childGraphs.Count; i++ )
             {
-                INode node = this.childGraphs[i].FindNode(guidHash);
+                INode node = this.childGraphs[i].FindNodeWhere(match);
                 if ( node != null )
                 {
                     return node;
