@@ -59,12 +59,6 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Ticks frames of the given step until the given time has passed.</summary>
-        public static void Run(float seconds, float step = 1f / 30f)
-        {
-            for (float t = 0f; t < seconds - 1e-5f; t += step) Tick(step);
-        }
-
         private static IEnumerable<Component> Live()
         {
             return sceneComponents.Where(c => !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled)).ToArray();
@@ -153,9 +147,6 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every behaviour, as Unity does when the player quits.</summary>
         public static void ApplicationQuit() { Send("OnApplicationQuit", null); }
 
-        /// <summary>Sends OnApplicationPause(paused) to every behaviour.</summary>
-        public static void ApplicationPause(bool paused) { Send("OnApplicationPause", paused); }
-
         private static void Send(string message, object arg)
         {
             foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) Messages.Send(go, message, arg);
@@ -170,12 +161,10 @@ namespace UnityEngine
         private object waitFor;
         private int waitFrame;
         private float waitUntil;
-        internal IEnumerator Root { get; }
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            Root = routine;
             stack.Push(routine);
         }
 

@@ -41,15 +41,10 @@ namespace UnityEngine
         {
             return (T)Clone.Of(original, parent, worldPositionStays);
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)Clone.Of(original, null, false, position, rotation);
-        }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
             return (T)Clone.Of(original, parent, false, position, rotation);
         }
-        public static Object Instantiate(Object original) { return Clone.Of(original, null, false); }
 
         // ---- Destroy ----
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -60,7 +55,6 @@ namespace UnityEngine
             obj.pendingDestroy = true;
             EngineHost.QueueDestroy(obj);
         }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
             if (IsNull(obj)) return;
@@ -87,12 +81,7 @@ namespace UnityEngine
         private bool active = true;
         private Transform tr;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -189,8 +178,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -269,23 +256,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public bool CompareTag(string t) { return go.CompareTag(t); }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public void GetComponents<T>(List<T> results) { go.GetComponents(results); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            go.SendMessage(methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
 
         internal override void DestroyNow()
         {
@@ -343,7 +322,6 @@ namespace UnityEngine
             return EngineHost.StartCoroutine(this, routine);
         }
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.Root == routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         /// <summary>Logs the message (Debug.Log).</summary>
@@ -450,8 +428,6 @@ namespace UnityEngine
             cache[(type, name)] = found;
             return found;
         }
-
-        internal static bool Has(Object target, string name) { return Find(target.GetType(), name).Length > 0; }
 
         /// <summary>Calls a parameterless message; exceptions are logged as Unity does.</summary>
         internal static void Call(Object target, string name)
