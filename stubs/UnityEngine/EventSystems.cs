@@ -53,7 +53,6 @@ namespace UnityEngine.EventSystems
 
     public abstract class PointerInputModule : BaseInputModule
     {
-        public const int kMouseLeftId = -1;
         /// <summary>Pointer data of the host's last pointer events, by pointer id (touch: finger id, mouse: -1).</summary>
         protected Dictionary<int, PointerEventData> m_PointerData { get { return EngineHost.pointerData; } }
 
@@ -80,13 +79,11 @@ namespace UnityEngine
         /// <summary>Frame step used by Drag between the points of a stroke.</summary>
         public static float DragFrameTime { get; set; } = 1f / 30f;
 
-        private static int PointerId { get { return Input.touchSupported ? 0 : PointerInputModule.kMouseLeftId; } }
-
         private static PointerEventData NewPointer(GameObject go, Vector2 position)
         {
             var data = new PointerEventData(EventSystem.current)
             {
-                pointerId = PointerId, position = position, pressPosition = position, pointerEnter = go, pointerPress = go, clickCount = 1,
+                pointerId = 0, position = position, pressPosition = position, pointerEnter = go, pointerPress = go, clickCount = 1,
                 pressEventCamera = Camera.main
             };
             pointerData[data.pointerId] = data;
@@ -131,11 +128,10 @@ namespace UnityEngine
             return null;
         }
 
-        private static void SetPointerInput(Vector2 position, bool down, TouchPhase phase, Vector2 delta)
+        private static void SetPointerInput(Vector2 position, bool down, TouchPhase phase)
         {
             SetMouse(position, down);
-            if (Input.touchSupported)
-                Input.SetTouches(new[] { new Touch { fingerId = 0, position = position, deltaPosition = delta, deltaTime = DragFrameTime, tapCount = 1, phase = phase } });
+            Input.SetTouches(new[] { new Touch { fingerId = 0, position = position, phase = phase } });
         }
 
         /// <summary>A tap on the object: IPointerClickHandler up the parent chain (no Input state change, no frame).</summary>
@@ -149,7 +145,7 @@ namespace UnityEngine
         public static void PointerDown(GameObject go)
         {
             PointerEventData data = NewPointer(go, ScreenPositionOf(go));
-            SetPointerInput(data.position, true, TouchPhase.Began, Vector2.zero);
+            SetPointerInput(data.position, true, TouchPhase.Began);
             Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         }
 
@@ -157,7 +153,7 @@ namespace UnityEngine
         public static void PointerUp(GameObject go)
         {
             PointerEventData data = NewPointer(go, ScreenPositionOf(go));
-            SetPointerInput(data.position, false, TouchPhase.Ended, Vector2.zero);
+            SetPointerInput(data.position, false, TouchPhase.Ended);
             Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         }
 
@@ -172,7 +168,7 @@ namespace UnityEngine
             PointerEventData data = NewPointer(go, screenPath[0]);
             GameObject dragTarget = HandlerOf<IDragHandler>(go) ?? HandlerOf<IBeginDragHandler>(go);
             data.pointerDrag = dragTarget;
-            SetPointerInput(screenPath[0], true, TouchPhase.Began, Vector2.zero);
+            SetPointerInput(screenPath[0], true, TouchPhase.Began);
             GameObject pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             Tick(DragFrameTime);
             data.dragging = true;
@@ -181,12 +177,12 @@ namespace UnityEngine
             {
                 data.delta = screenPath[i] - screenPath[i - 1];
                 data.position = screenPath[i];
-                SetPointerInput(data.position, true, TouchPhase.Moved, data.delta);
+                SetPointerInput(data.position, true, TouchPhase.Moved);
                 if (dragTarget != null) Execute<IDragHandler>(dragTarget, h => h.OnDrag(data));
                 Tick(DragFrameTime);
             }
             data.delta = Vector2.zero;
-            SetPointerInput(data.position, false, TouchPhase.Ended, Vector2.zero);
+            SetPointerInput(data.position, false, TouchPhase.Ended);
             data.dragging = false;
             if (dragTarget != null) Execute<IEndDragHandler>(dragTarget, h => h.OnEndDrag(data));
             if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));

@@ -7,33 +7,23 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum LogType { Error, Warning, Log, Exception }
+    public enum HideFlags { HideInHierarchy = 1, NotEditable = 8, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
-        French, German, Greek, Hebrew, Icelandic = 19, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish,
-        Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese,
-        ChineseSimplified, ChineseTraditional, Unknown, Hungarian = 18
-    }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+    public enum SystemLanguage { English = 10 }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
+    public enum KeyCode { Escape = 27 }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get; set; } = true;
+        public static bool isDebugBuild { get; } = true;
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, context); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, context); }
         public static void LogError(object message) { Write(LogType.Error, message, null); }
-        public static void LogError(object message, Object context) { Write(LogType.Error, message, context); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception, null); }
-        public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception, context); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 
         private static void Write(LogType type, object message, Object context)
@@ -75,8 +65,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
@@ -93,16 +81,14 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+        public static RuntimePlatform platform { get; } = RuntimePlatform.Android;
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer; } }
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-persistent");
+        public static NetworkReachability internetReachability { get; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 
         public static void OpenURL(string url) { Console.WriteLine("[Application] OpenURL " + url); }
-        public static void Quit() { EngineHost.ApplicationQuit(); }
 
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         public static event LogCallback logMessageReceived;
@@ -112,33 +98,25 @@ namespace UnityEngine
     /// <summary>Quality levels as a player's project settings would list them.</summary>
     public static class QualitySettings
     {
-        public static string[] names { get; set; } = { "Low", "Medium", "High" };
-        public static int GetQualityLevel() { return level; }
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = Mathf.Clamp(index, 0, names.Length - 1); }
-        private static int level;
+        public static string[] names { get; } = { "Low", "Medium", "High" };
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges) { }
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 1080;
-        public static int height { get; set; } = 1920;
-        public static float dpi { get; set; } = 420f;
+        public static int width { get; } = 1080;
+        public static int height { get; } = 1920;
+        public static float dpi { get; } = 420f;
     }
 
     public struct Touch
     {
         private int m_FingerId;
         private Vector2 m_Position;
-        private Vector2 m_PositionDelta;
-        private float m_TimeDelta;
-        private int m_TapCount;
         private TouchPhase m_Phase;
 
         public int fingerId { get { return m_FingerId; } set { m_FingerId = value; } }
         public Vector2 position { get { return m_Position; } set { m_Position = value; } }
-        public Vector2 deltaPosition { get { return m_PositionDelta; } set { m_PositionDelta = value; } }
-        public float deltaTime { get { return m_TimeDelta; } set { m_TimeDelta = value; } }
-        public int tapCount { get { return m_TapCount; } set { m_TapCount = value; } }
         public TouchPhase phase { get { return m_Phase; } set { m_Phase = value; } }
     }
 
@@ -146,13 +124,11 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly bool[] mouseHeld = new bool[3], mouseDown = new bool[3], mouseUp = new bool[3];
-        private static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-        private static readonly HashSet<string> buttonsUp = new HashSet<string>();
         private static Touch[] touchList = new Touch[0];
 
         public static Vector3 mousePosition { get; internal set; }
-        public static bool touchSupported { get; internal set; } = true;
-        public static Vector3 acceleration { get; internal set; } = new Vector3(0f, 0f, -1f);
+        public static bool touchSupported { get; } = true;
+        public static Vector3 acceleration { get; } = new Vector3(0f, 0f, -1f);
         public static int touchCount { get { return touchList.Length; } }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
@@ -160,10 +136,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-        public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName) || (buttonName == "Cancel" && keysUp.Contains(KeyCode.Escape)); }
+        /// <summary>The host has no keys or buttons to press.</summary>
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetButtonUp(string buttonName) { return false; }
 
         internal static void SetMouseButton(int button, bool down)
         {
@@ -172,35 +147,23 @@ namespace UnityEngine
             mouseHeld[button] = down;
         }
 
-        internal static void SetKey(KeyCode key, bool down)
-        {
-            if (down && keysHeld.Add(key)) keysDown.Add(key);
-            if (!down && keysHeld.Remove(key)) keysUp.Add(key);
-        }
-
-        internal static void SetButtonUp(string name) { buttonsUp.Add(name); }
         internal static void SetTouches(Touch[] t) { touchList = t ?? new Touch[0]; }
 
         internal static void EndFrame()
         {
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseUp, 0, 3);
-            keysDown.Clear();
-            keysUp.Clear();
-            buttonsUp.Clear();
             // Began/Ended touches last one frame: afterwards a held touch is Stationary, an ended one is gone.
-            touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
-                .Select(t => { t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; return t; }).ToArray();
+            touchList = touchList.Where(t => t.phase != TouchPhase.Ended)
+                .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
         }
 
         internal static void Reset()
         {
             EndFrame();
             Array.Clear(mouseHeld, 0, 3);
-            keysHeld.Clear();
             touchList = new Touch[0];
             mousePosition = Vector3.zero;
-            acceleration = new Vector3(0f, 0f, -1f);
         }
     }
 
@@ -214,12 +177,6 @@ namespace UnityEngine
         }
         /// <summary>Sets the current touches (phases as the host wants them for this frame).</summary>
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
-        public static void SetTouchSupported(bool supported) { Input.touchSupported = supported; }
-        public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
-        /// <summary>Presses and releases Escape in this frame: GetKeyUp(Escape) and GetButtonUp("Cancel") are true.</summary>
-        public static void PressBack() { Input.SetKey(KeyCode.Escape, true); Input.SetKey(KeyCode.Escape, false); }
-        public static void SetAcceleration(Vector3 a) { Input.acceleration = a; }
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
     }
 
     /// <summary>A camera with a simple projection: orthographic (size = half height in world units) or perspective (fieldOfView).</summary>
@@ -229,9 +186,9 @@ namespace UnityEngine
         [SerializeField] private bool m_Orthographic = true;
         [SerializeField] private float m_OrthographicSize = 5f;
         [SerializeField] private float m_FieldOfView = 60f;
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+        public bool orthographic { get { return m_Orthographic; } }
+        public float orthographicSize { get { return m_OrthographicSize; } }
+        public float fieldOfView { get { return m_FieldOfView; } }
 
         /// <summary>The first enabled camera on an active object (tag "MainCamera" preferred).</summary>
         public static Camera main
@@ -257,11 +214,6 @@ namespace UnityEngine
             return new Vector3(Screen.width / 2f + local.x * ppu, Screen.height / 2f + local.y * ppu, local.z);
         }
 
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
-        }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             float half = HalfHeightAt(position.z), ppu = Screen.height / (2f * half);
@@ -280,10 +232,10 @@ namespace UnityEngine
 
         public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
         public Keyframe(float time, float value, float inTangent, float outTangent) { m_Time = time; m_Value = value; m_InTangent = inTangent; m_OutTangent = outTangent; }
-        public float time { get { return m_Time; } set { m_Time = value; } }
-        public float value { get { return m_Value; } set { m_Value = value; } }
-        public float inTangent { get { return m_InTangent; } set { m_InTangent = value; } }
-        public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
+        public float time { get { return m_Time; } }
+        public float value { get { return m_Value; } }
+        public float inTangent { get { return m_InTangent; } }
+        public float outTangent { get { return m_OutTangent; } }
     }
 
     /// <summary>Keys with Hermite interpolation by their tangents (infinite tangents step); clamped outside the keys.</summary>
@@ -293,9 +245,8 @@ namespace UnityEngine
         [SerializeField] private Keyframe[] m_Keys;
 
         public AnimationCurve(params Keyframe[] keys) { m_Keys = keys ?? new Keyframe[0]; }
-        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = value ?? new Keyframe[0]; } }
+        public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } }
         public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
 
         public float Evaluate(float time)
         {
