@@ -6,15 +6,10 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-public enum GoEaseType
-{
-    Linear, SineIn, SineOut, SineInOut, QuadIn, QuadOut, QuadInOut, CubicIn, CubicOut, CubicInOut, QuartIn, QuartOut, QuartInOut,
-    QuintIn, QuintOut, QuintInOut, ExpoIn, ExpoOut, ExpoInOut, CircIn, CircOut, CircInOut, ElasticIn, ElasticOut, ElasticInOut,
-    Punch, BackIn, BackOut, BackInOut, BounceIn, BounceOut, BounceInOut
-}
+public enum GoEaseType { Linear, QuadIn, QuadInOut, ExpoInOut, Punch }
 public enum GoLoopType { RestartFromBeginning, PingPong }
-[Flags] public enum GoShakeType { Position = 1, Scale = 2, Eulers = 4 }
-public enum GoUpdateType { Update, LateUpdate, FixedUpdate, TimeScaleIndependentUpdate }
+[Flags] public enum GoShakeType { Eulers = 4 }
+public enum GoUpdateType { Update, TimeScaleIndependentUpdate }
 public enum GoTweenState { Running, Paused, Complete, Destroyed }
 
 public static class Go
@@ -58,9 +53,9 @@ public class GoTweenConfig
     public GoTweenConfig localRotation(Vector3 endValue, bool isRelative = false) { return Add(new GoProperty("localEulerAngles", endValue, isRelative)); }
     public GoTweenConfig positionPath(GoSpline path, bool isRelative = false) { return Add(new GoProperty("position", path, isRelative)); }
     public GoTweenConfig localPositionPath(GoSpline path, bool isRelative = false) { return Add(new GoProperty("localPosition", path, isRelative)); }
-    public GoTweenConfig shake(Vector3 shakeMagnitude, GoShakeType shakeType = GoShakeType.Position, int frameMod = 1, bool useLocalProperties = false)
+    public GoTweenConfig shake(Vector3 shakeMagnitude, GoShakeType shakeType, int frameMod = 1, bool useLocalProperties = false)
     {
-        return Add(new GoProperty(shakeMagnitude, shakeType, frameMod, useLocalProperties));
+        return Add(new GoProperty(shakeMagnitude, frameMod, useLocalProperties));
     }
 
     public GoTweenConfig setEaseType(GoEaseType ease) { easeType = ease; return this; }
@@ -161,22 +156,21 @@ public class GoTween : AbstractGoTween
     }
 }
 
-/// <summary>A tweened property: a named float/Vector2/Vector3/Color/Quaternion, a spline path or a shake.</summary>
+/// <summary>A tweened property: a named float/Vector2/Vector3/Color, a spline path or a shake of the Euler angles.</summary>
 internal sealed class GoProperty
 {
     private readonly string name;
     private readonly object endValue;
     private readonly bool relative;
     private readonly GoSpline path;
-    private readonly GoShakeType shakeType;
     private readonly int frameMod;
     private readonly bool useLocal;
 
     public GoProperty(string name, object endValue, bool relative) { this.name = name; this.endValue = endValue; this.relative = relative; }
     public GoProperty(string name, GoSpline path, bool relative) { this.name = name; this.path = path; this.relative = relative; }
-    public GoProperty(Vector3 magnitude, GoShakeType type, int frameMod, bool useLocal)
+    public GoProperty(Vector3 magnitude, int frameMod, bool useLocal)
     {
-        endValue = magnitude; shakeType = type; this.frameMod = Math.Max(1, frameMod); this.useLocal = useLocal;
+        endValue = magnitude; this.frameMod = Math.Max(1, frameMod); this.useLocal = useLocal;
     }
 
     public Instance Prepare(object target, bool isFrom) { return new Instance(this, target, isFrom); }
@@ -204,18 +198,9 @@ internal sealed class GoProperty
             if (prop == null) throw new ArgumentException("GoKit: " + target.GetType().Name + " has no property " + def.name);
             object current = prop.GetValue(target);
             if (def.path != null) { pathOrigin = (Vector3)current; return; }
-            object cfg = Convert(def.endValue, prop.PropertyType);
-            object other = def.relative ? Add(current, cfg) : cfg;
+            object other = def.relative ? Add(current, def.endValue) : def.endValue;
             start = isFrom ? other : current;
             end = isFrom ? current : other;
-        }
-
-        private static object Convert(object v, Type t)
-        {
-            if (t == typeof(Vector2) && v is Vector3 v3) return (Vector2)v3;
-            if (t == typeof(Vector3) && v is Vector2 v2) return (Vector3)v2;
-            if (t == typeof(Quaternion) && v is Vector3 e) return Quaternion.Euler(e);
-            return v;
         }
 
         private static object Add(object a, object b)
@@ -226,7 +211,6 @@ internal sealed class GoProperty
                 case Vector2 v2: return v2 + (Vector2)b;
                 case Vector3 v3: return v3 + (Vector3)b;
                 case Color c: return c + (Color)b;
-                case Quaternion q: return q * (Quaternion)b;
                 default: throw new ArgumentException("GoKit: cannot tween " + a.GetType());
             }
         }
@@ -239,25 +223,14 @@ internal sealed class GoProperty
                 case Vector2 v2: return v2 + ((Vector2)b - v2) * t;
                 case Vector3 v3: return Vector3.LerpUnclamped(v3, (Vector3)b, t);
                 case Color c: return Color.LerpUnclamped(c, (Color)b, t);
-                case Quaternion q: return Quaternion.SlerpUnclamped(q, (Quaternion)b, t);
                 default: throw new ArgumentException("GoKit: cannot tween " + a.GetType());
             }
         }
 
         private Vector3 ShakeValue
         {
-            get
-            {
-                if ((def.shakeType & GoShakeType.Eulers) != 0) return def.useLocal ? tr.localEulerAngles : tr.eulerAngles;
-                if ((def.shakeType & GoShakeType.Scale) != 0) return tr.localScale;
-                return def.useLocal ? tr.localPosition : tr.position;
-            }
-            set
-            {
-                if ((def.shakeType & GoShakeType.Eulers) != 0) { if (def.useLocal) tr.localEulerAngles = value; else tr.eulerAngles = value; }
-                else if ((def.shakeType & GoShakeType.Scale) != 0) tr.localScale = value;
-                else if (def.useLocal) tr.localPosition = value; else tr.position = value;
-            }
+            get { return def.useLocal ? tr.localEulerAngles : tr.eulerAngles; }
+            set { if (def.useLocal) tr.localEulerAngles = value; else tr.eulerAngles = value; }
         }
 
         public void Apply(float eased, float linear = 0f)
@@ -329,44 +302,13 @@ internal static class GoEase
         const float PI = Mathf.PI;
         switch (type)
         {
-            case GoEaseType.SineIn: return 1f - Mathf.Cos(t * PI / 2f);
-            case GoEaseType.SineOut: return Mathf.Sin(t * PI / 2f);
-            case GoEaseType.SineInOut: return -0.5f * (Mathf.Cos(PI * t) - 1f);
             case GoEaseType.QuadIn: return t * t;
-            case GoEaseType.QuadOut: return -t * (t - 2f);
             case GoEaseType.QuadInOut: return t < 0.5f ? 2f * t * t : -2f * t * t + 4f * t - 1f;
-            case GoEaseType.CubicIn: return t * t * t;
-            case GoEaseType.CubicOut: return Pow(t - 1f, 3) + 1f;
-            case GoEaseType.CubicInOut: return t < 0.5f ? 4f * t * t * t : 0.5f * Pow(2f * t - 2f, 3) + 1f;
-            case GoEaseType.QuartIn: return Pow(t, 4);
-            case GoEaseType.QuartOut: return 1f - Pow(t - 1f, 4);
-            case GoEaseType.QuartInOut: return t < 0.5f ? 8f * Pow(t, 4) : 1f - 0.5f * Pow(2f * t - 2f, 4);
-            case GoEaseType.QuintIn: return Pow(t, 5);
-            case GoEaseType.QuintOut: return Pow(t - 1f, 5) + 1f;
-            case GoEaseType.QuintInOut: return t < 0.5f ? 16f * Pow(t, 5) : 0.5f * Pow(2f * t - 2f, 5) + 1f;
-            case GoEaseType.ExpoIn: return t <= 0f ? 0f : Pow(2f, 10f * (t - 1f));
-            case GoEaseType.ExpoOut: return t >= 1f ? 1f : 1f - Pow(2f, -10f * t);
             case GoEaseType.ExpoInOut:
                 if (t <= 0f || t >= 1f) return t <= 0f ? 0f : 1f;
                 return t < 0.5f ? 0.5f * Pow(2f, 20f * t - 10f) : 1f - 0.5f * Pow(2f, -20f * t + 10f);
-            case GoEaseType.CircIn: return 1f - Mathf.Sqrt(1f - t * t);
-            case GoEaseType.CircOut: return Mathf.Sqrt(1f - (t - 1f) * (t - 1f));
-            case GoEaseType.CircInOut: return t < 0.5f ? 0.5f * (1f - Mathf.Sqrt(1f - 4f * t * t)) : 0.5f * (Mathf.Sqrt(1f - Pow(2f * t - 2f, 2)) + 1f);
-            case GoEaseType.ElasticIn: return t <= 0f || t >= 1f ? t : -Pow(2f, 10f * (t - 1f)) * Mathf.Sin((t - 1.075f) * 2f * PI / 0.3f);
-            case GoEaseType.ElasticOut: return t <= 0f || t >= 1f ? t : Pow(2f, -10f * t) * Mathf.Sin((t - 0.075f) * 2f * PI / 0.3f) + 1f;
-            case GoEaseType.ElasticInOut: return t < 0.5f ? 0.5f * Evaluate(GoEaseType.ElasticIn, 2f * t) : 0.5f + 0.5f * Evaluate(GoEaseType.ElasticOut, 2f * t - 1f);
             // Punch starts and ends at 0: a kick towards the end value that dies down.
             case GoEaseType.Punch: return t <= 0f || t >= 1f ? 0f : Pow(2f, -10f * t) * Mathf.Sin(t * 2f * PI / 0.3f);
-            case GoEaseType.BackIn: return t * t * (2.70158f * t - 1.70158f);
-            case GoEaseType.BackOut: t -= 1f; return t * t * (2.70158f * t + 1.70158f) + 1f;
-            case GoEaseType.BackInOut: return t < 0.5f ? 0.5f * Evaluate(GoEaseType.BackIn, 2f * t) : 0.5f + 0.5f * Evaluate(GoEaseType.BackOut, 2f * t - 1f);
-            case GoEaseType.BounceIn: return 1f - Evaluate(GoEaseType.BounceOut, 1f - t);
-            case GoEaseType.BounceOut:
-                if (t < 1f / 2.75f) return 7.5625f * t * t;
-                if (t < 2f / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + 0.75f; }
-                if (t < 2.5f / 2.75f) { t -= 2.25f / 2.75f; return 7.5625f * t * t + 0.9375f; }
-                t -= 2.625f / 2.75f; return 7.5625f * t * t + 0.984375f;
-            case GoEaseType.BounceInOut: return t < 0.5f ? 0.5f * Evaluate(GoEaseType.BounceIn, 2f * t) : 0.5f + 0.5f * Evaluate(GoEaseType.BounceOut, 2f * t - 1f);
             default: return t;
         }
     }
