@@ -116,10 +116,7 @@ namespace UnityEngine
         internal Component AddComponentInternal(Type type, bool awake)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
-                    if (req != null && GetComponent(req) == null) AddComponentInternal(req, awake);
-            }
+                if (GetComponent(rc.m_Type0) == null) AddComponentInternal(rc.m_Type0, awake);
             if (typeof(Transform).IsAssignableFrom(type) && tr != null)
             {
                 if (type == tr.GetType() || type == typeof(Transform)) return tr;
