@@ -16,9 +16,9 @@ namespace UnityEngine
         [SerializeField] internal int m_DefaultInt;
         [SerializeField] internal bool m_DefaultBool;
 
-        public string name { get { return m_Name; } set { m_Name = value; } }
+        public string name { get { return m_Name; } }
         public int nameHash { get { return Animator.StringToHash(m_Name); } }
-        public AnimatorControllerParameterType type { get { return m_Type; } set { m_Type = value; } }
+        public AnimatorControllerParameterType type { get { return m_Type; } }
     }
 
     /// <summary>The controller asset: here only its parameter list (JSON: "parameters": [{"name","type"}]).</summary>
@@ -39,8 +39,6 @@ namespace UnityEngine
         private readonly Dictionary<int, object> values = new Dictionary<int, object>();
         private readonly HashSet<int> pendingTriggers = new HashSet<int>();
         private AnimatorStateInfo state;
-
-        public RuntimeAnimatorController runtimeAnimatorController { get { return m_Controller; } set { m_Controller = value; values.Clear(); } }
 
         /// <summary>Deterministic name hash (FNV-1a; Unity uses CRC32 — only equality matters here).</summary>
         public static int StringToHash(string name)

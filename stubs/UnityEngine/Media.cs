@@ -9,23 +9,21 @@ namespace UnityEngine.Audio
 namespace UnityEngine
 {
     public enum AudioSourceCurveType { CustomRolloff, SpatialBlend, ReverbZoneMix, Spread }
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
-    public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
+    public enum AudioRolloffMode { Logarithmic, Custom }
+    public enum AudioVelocityUpdateMode { Auto }
 
     /// <summary>A sound placeholder: only its length matters (JSON: {"$type":"UnityEngine.AudioClip","name":"..","length":1.5}).</summary>
     public class AudioClip : Object
     {
         [SerializeField] private float m_Length = 1f;
         [SerializeField] private int m_Frequency = 44100;
-        public float length { get { return m_Length; } set { m_Length = value; } }
+        public float length { get { return m_Length; } }
         public int frequency { get { return m_Frequency; } }
-        public int samples { get { return (int)(m_Length * m_Frequency); } }
     }
 
     /// <summary>Plays silently: isPlaying for the clip's length (scaled by pitch), time and timeSamples advance with Tick.</summary>
     public sealed class AudioSource : Behaviour
     {
-        private readonly AnimationCurve[] curves = new AnimationCurve[4];
         private float playTime, delay;
         private bool playing, paused;
 
@@ -79,10 +77,9 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
         public void Stop() { playing = paused = false; playTime = 0f; }
         public void Pause() { if (playing) paused = true; }
-        public void UnPause() { paused = false; }
 
-        public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { curves[(int)type] = curve; }
-        public AnimationCurve GetCustomCurve(AudioSourceCurveType type) { return curves[(int)type]; }
+        /// <summary>Nothing is heard here, so the curve is not kept.</summary>
+        public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }
 
         internal override void EngineUpdate(float dt)
         {
@@ -113,7 +110,6 @@ namespace UnityEngine
 
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public bool isPlaying { get { return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
         public int particleCount { get; private set; }
         public float time { get { return playTime; } set { playTime = value; } }
 
@@ -144,7 +140,7 @@ namespace UnityEngine
 
         public bool isKinematic { get { return m_IsKinematic; } set { m_IsKinematic = value; } }
         public float angularVelocity { get; set; }
-        public float angularDrag { get { return m_AngularDrag; } set { m_AngularDrag = value; } }
+        public float angularDrag { get { return m_AngularDrag; } }
 
         public float rotation
         {
@@ -176,8 +172,8 @@ namespace UnityEngine
     {
         [SerializeField] private int m_Width = 64;
         [SerializeField] private int m_Height = 64;
-        public int width { get { return m_Width; } set { m_Width = value; } }
-        public int height { get { return m_Height; } set { m_Height = value; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
     }
 
     public class Texture2D : Texture { }
