@@ -3,22 +3,16 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
-        internal readonly string className;
-
-        public AndroidJavaObject(string className, params object[] args) : this(className) { }
-
         protected AndroidJavaObject(string className)
         {
             // Only the game's host activity exists here; any other class is missing, as on a device without it.
             if (className != AndroidHost.ActivityClass)
                 throw new Exception("java.lang.ClassNotFoundException: " + className);
-            this.className = className;
         }
 
         public T Call<T>(string methodName, params object[] args) { throw AndroidHost.NoMethod(methodName); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

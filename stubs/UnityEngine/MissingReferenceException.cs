@@ -8,12 +8,5 @@ namespace UnityEngine
     /// </summary>
     public class MissingReferenceException : Exception
     {
-        public MissingReferenceException()
-        {
-        }
-
-        public MissingReferenceException(string message) : base(message)
-        {
-        }
     }
 }
