@@ -16,10 +16,9 @@ namespace UnityEngine
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         /// <summary>Folder that holds the asset files (host/tests may change it). Default: &lt;app dir&gt;/Resources.</summary>
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string Root { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
