@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public sealed class Canvas : Behaviour
     {
-        public Camera worldCamera { get; set; }
+        public Camera worldCamera { get; }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -45,25 +45,17 @@ namespace UnityEngine.UI
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] private string m_Text = "";
-        [SerializeField] private Font m_Font;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get { return m_Font; } set { m_Font = value; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         [SerializeField] private Sprite m_Sprite;
-        [SerializeField] private Type m_Type;
         [SerializeField] private float m_FillAmount = 1f;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Type type { get { return m_Type; } set { m_Type = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
         /// <summary>Placeholder sprites carry no size, so the rect keeps its size.</summary>
         public void SetNativeSize() { }
@@ -72,21 +64,10 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         [SerializeField] private bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public bool interactable { get { return m_Interactable; } }
     }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
-
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && interactable) m_OnClick.Invoke();
-        }
-    }
+    public class Button : Selectable { }
 
     public class Slider : Selectable
     {
@@ -97,9 +78,7 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Value;
         [SerializeField] private SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public SliderEvent onValueChanged { get { return m_OnValueChanged; } }
 
         /// <summary>Clamped to [minValue, maxValue]; a change invokes onValueChanged.</summary>
         public virtual float value
@@ -127,8 +106,7 @@ namespace UnityEngine.UI
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
+        public Vector2 velocity { get { return m_Velocity; } }
         public void StopMovement() { m_Velocity = Vector2.zero; }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
@@ -163,13 +141,11 @@ namespace UnityEngine.UI
     }
 
     public abstract class LayoutGroup : UIBehaviour { }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : LayoutGroup { }
     public class GridLayoutGroup : LayoutGroup { }
     public class CanvasScaler : UIBehaviour
     {
         [SerializeField] private Vector2 m_ReferenceResolution = new Vector2(800f, 600f);
-        public Vector2 referenceResolution { get { return m_ReferenceResolution; } set { m_ReferenceResolution = value; } }
+        public Vector2 referenceResolution { get { return m_ReferenceResolution; } }
     }
 }
