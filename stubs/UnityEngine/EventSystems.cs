@@ -7,9 +7,6 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -21,37 +18,25 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; }
     }
 
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public Camera pressEventCamera { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public bool dragging { get; set; }
     }
 
-    public abstract class BaseInputModule : UIBehaviour { }
-
-    public abstract class PointerInputModule : BaseInputModule
+    public abstract class PointerInputModule : UIBehaviour
     {
         /// <summary>Pointer data of the host's last pointer events, by pointer id (touch: finger id, mouse: -1).</summary>
         protected Dictionary<int, PointerEventData> m_PointerData { get { return EngineHost.pointerData; } }
@@ -83,7 +68,7 @@ namespace UnityEngine
         {
             var data = new PointerEventData(EventSystem.current)
             {
-                pointerId = 0, position = position, pressPosition = position, pointerEnter = go, pointerPress = go, clickCount = 1,
+                pointerId = 0, position = position, pointerEnter = go,
                 pressEventCamera = Camera.main
             };
             pointerData[data.pointerId] = data;
@@ -149,12 +134,11 @@ namespace UnityEngine
             Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
         }
 
-        /// <summary>Releases on the object: Input mouse/touch goes up, then IPointerUpHandler up the chain.</summary>
+        /// <summary>Releases on the object: Input mouse/touch goes up (the game has no pointer-up handlers).</summary>
         public static void PointerUp(GameObject go)
         {
             PointerEventData data = NewPointer(go, ScreenPositionOf(go));
             SetPointerInput(data.position, false, TouchPhase.Ended);
-            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
         }
 
         /// <summary>
@@ -167,11 +151,9 @@ namespace UnityEngine
             if (screenPath == null || screenPath.Length == 0) return;
             PointerEventData data = NewPointer(go, screenPath[0]);
             GameObject dragTarget = HandlerOf<IDragHandler>(go) ?? HandlerOf<IBeginDragHandler>(go);
-            data.pointerDrag = dragTarget;
             SetPointerInput(screenPath[0], true, TouchPhase.Began);
-            GameObject pressed = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
+            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             Tick(DragFrameTime);
-            data.dragging = true;
             if (dragTarget != null) Execute<IBeginDragHandler>(dragTarget, h => h.OnBeginDrag(data));
             for (int i = 1; i < screenPath.Length; i++)
             {
@@ -183,9 +165,7 @@ namespace UnityEngine
             }
             data.delta = Vector2.zero;
             SetPointerInput(data.position, false, TouchPhase.Ended);
-            data.dragging = false;
             if (dragTarget != null) Execute<IEndDragHandler>(dragTarget, h => h.OnEndDrag(data));
-            if (pressed != null) Execute<IPointerUpHandler>(pressed, h => h.OnPointerUp(data));
             Tick(DragFrameTime);
         }
     }
