@@ -78,21 +78,15 @@ namespace UnityEngine
         private static Vector2 ScreenPositionOf(GameObject go) { return go.transform.position; }
 
         /// <summary>Runs the handler on the first object up the parent chain that has an active one (ExecuteEvents.ExecuteHierarchy).</summary>
-        private static GameObject Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+        private static void Execute<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
         {
-            if (go != null && !Raycastable(go)) return null;
-            for (Transform t = go != null ? go.transform : null; t != null; t = t.parent)
+            GameObject target = go != null && Raycastable(go) ? HandlerOf<T>(go) : null;
+            if (target == null) return;
+            foreach (T h in Handlers<T>(target))
             {
-                T[] handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray();
-                if (handlers.Length == 0) continue;
-                foreach (T h in handlers)
-                {
-                    try { call(h); }
-                    catch (Exception e) { Debug.LogException(e); }
-                }
-                return t.gameObject;
+                try { call(h); }
+                catch (Exception e) { Debug.LogException(e); }
             }
-            return null;
         }
 
         /// <summary>As Unity's raycaster: an object under a CanvasGroup that blocks no raycasts is not hit.</summary>
@@ -109,9 +103,11 @@ namespace UnityEngine
         private static GameObject HandlerOf<T>(GameObject go) where T : class, IEventSystemHandler
         {
             for (Transform t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponents<T>().Any(h => !(h is Behaviour b) || b.isActiveAndEnabled)) return t.gameObject;
+                if (Handlers<T>(t.gameObject).Length > 0) return t.gameObject;
             return null;
         }
+
+        private static T[] Handlers<T>(GameObject go) { return go.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToArray(); }
 
         private static void SetPointerInput(Vector2 position, bool down, TouchPhase phase)
         {
