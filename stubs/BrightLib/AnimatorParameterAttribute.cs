@@ -6,8 +6,7 @@ namespace BrightLib.Properties
     /// <summary>Marks a string field as the name of an animator parameter of the given type on the Target animator field.</summary>
     public sealed class AnimatorParameterAttribute : PropertyAttribute
     {
-        public AnimatorParameterAttribute(AnimatorControllerParameterType type) { Type = type; }
-        public AnimatorControllerParameterType Type { get; }
+        public AnimatorParameterAttribute(AnimatorControllerParameterType type) { }
         public string Target { get; set; }
     }
 }

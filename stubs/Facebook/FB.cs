@@ -5,14 +5,13 @@ using UnityEngine;
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isUnityShown);
 
     public static class FB
     {
         public static bool IsInitialized { get; private set; }
 
         /// <summary>Initialises at once and calls back.</summary>
-        public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null)
+        public static void Init(InitDelegate onInitComplete)
         {
             IsInitialized = true;
             onInitComplete?.Invoke();
