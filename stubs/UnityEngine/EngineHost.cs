@@ -145,15 +145,13 @@ namespace UnityEngine
         }
 
         /// <summary>Sends OnApplicationQuit to every behaviour, as Unity does when the player quits.</summary>
-        public static void ApplicationQuit() { Send("OnApplicationQuit", null); }
-
-        private static void Send(string message, object arg)
+        public static void ApplicationQuit()
         {
-            foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) Messages.Send(go, message, arg);
+            foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) Messages.Send(go, "OnApplicationQuit", null);
         }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -206,15 +204,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 
     public static class Time
     {

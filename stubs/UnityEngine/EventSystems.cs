@@ -62,7 +62,7 @@ namespace UnityEngine
         internal static readonly Dictionary<int, PointerEventData> pointerData = new Dictionary<int, PointerEventData>();
 
         /// <summary>Frame step used by Drag between the points of a stroke.</summary>
-        public static float DragFrameTime { get; set; } = 1f / 30f;
+        public static float DragFrameTime { get; } = 1f / 30f;
 
         private static PointerEventData NewPointer(GameObject go, Vector2 position)
         {
