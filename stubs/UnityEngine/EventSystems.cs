@@ -16,19 +16,8 @@ namespace UnityEngine.EventSystems
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public class EventSystem : UIBehaviour
+    public class PointerEventData
     {
-        public static EventSystem current { get; }
-    }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
@@ -66,7 +55,7 @@ namespace UnityEngine
 
         private static PointerEventData NewPointer(GameObject go, Vector2 position)
         {
-            var data = new PointerEventData(EventSystem.current)
+            var data = new PointerEventData
             {
                 pointerId = 0, position = position, pointerEnter = go,
                 pressEventCamera = Camera.main

@@ -61,15 +61,9 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        [SerializeField] private bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } }
-    }
+    public class Button : UIBehaviour { }
 
-    public class Button : Selectable { }
-
-    public class Slider : Selectable
+    public class Slider : UIBehaviour
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
