@@ -176,14 +176,17 @@ namespace UnityEngine
 
             private GameObject ReadGameObject(JsonElement e)
             {
-                var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
-                Remember(e, go);
-                if (e.TryGetProperty("active", out JsonElement a)) go.SetActiveSilently(a.GetBoolean());
-                if (e.TryGetProperty("layer", out JsonElement l)) go.layer = l.GetInt32();
-                if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+                GameObject go = NewGameObject(e);
                 var fills = new List<KeyValuePair<Component, JsonElement>>();
                 BuildTree(go, e, fills);
                 foreach (var pair in fills) Fill(pair.Key, pair.Value);
+                return go;
+            }
+
+            private GameObject NewGameObject(JsonElement e)
+            {
+                var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
+                Remember(e, go);
                 return go;
             }
 
@@ -196,7 +199,6 @@ namespace UnityEngine
                     {
                         Component c = go.AddComponentInternal(FindType(ce.GetProperty("$type").GetString()), false);
                         Remember(ce, c);
-                        if (c is Behaviour b && ce.TryGetProperty("enabled", out JsonElement en)) b.SetEnabledSilently(en.GetBoolean());
                         fills.Add(new KeyValuePair<Component, JsonElement>(c, ce));
                     }
                 }
@@ -204,10 +206,7 @@ namespace UnityEngine
                 {
                     foreach (JsonElement ce in children.EnumerateArray())
                     {
-                        var child = new GameObject(ce.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
-                        Remember(ce, child);
-                        if (ce.TryGetProperty("active", out JsonElement a)) child.SetActiveSilently(a.GetBoolean());
-                        if (ce.TryGetProperty("layer", out JsonElement l)) child.layer = l.GetInt32();
+                        GameObject child = NewGameObject(ce);
                         child.transform.SetParent(go.transform, false);
                         BuildTree(child, ce, fills);
                     }
@@ -220,7 +219,7 @@ namespace UnityEngine
                 bool isObject = target is Object;
                 foreach (JsonProperty p in e.EnumerateObject())
                 {
-                    if (p.Name.StartsWith("$") || (isObject && (p.Name == "name" || p.Name == "enabled"))) continue;
+                    if (p.Name.StartsWith("$") || (isObject && p.Name == "name")) continue;
                     string alt = "m_" + char.ToUpperInvariant(p.Name[0]) + p.Name.Substring(1);
                     FieldInfo f = fields.FirstOrDefault(x => x.Name == p.Name) ?? fields.FirstOrDefault(x => x.Name == alt);
                     if (f == null)
