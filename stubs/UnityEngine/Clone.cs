@@ -43,6 +43,14 @@ namespace UnityEngine
             return t.IsSerializable && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
+        /// <summary>A new instance by the parameterless constructor (public or not), else one with no constructor run.</summary>
+        internal static object New(Type t)
+        {
+            if (t.IsValueType) return Activator.CreateInstance(t);
+            return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+        }
+
         internal static Object Of(Object original, Transform parent, bool worldPositionStays, Vector3? position = null, Quaternion? rotation = null)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -132,8 +140,7 @@ namespace UnityEngine
                 return nl;
             }
             if (!IsSerializable(t)) return v;
-            object copy = t.IsValueType ? v : (t.GetConstructor(Type.EmptyTypes) != null || t.GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t));
+            object copy = t.IsValueType ? v : New(t);
             if (t.IsValueType && (t.Namespace == "UnityEngine")) return v;
             CopyFields(v, copy, map, depth + 1);
             return copy;

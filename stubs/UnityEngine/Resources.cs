@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -120,16 +119,9 @@ namespace UnityEngine
                     return list;
                 }
                 if (e.TryGetProperty("$type", out JsonElement tn)) t = FindType(tn.GetString());
-                object value = t == typeof(Color) ? new Color(0f, 0f, 0f, 1f) : t == typeof(Quaternion) ? Quaternion.identity : New(t);
+                object value = t == typeof(Color) ? new Color(0f, 0f, 0f, 1f) : t == typeof(Quaternion) ? Quaternion.identity : Clone.New(t);
                 Fill(value, e);
                 return value;
-            }
-
-            private static object New(Type t)
-            {
-                if (t.IsValueType) return Activator.CreateInstance(t);
-                return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
             }
 
             private static object Cast(object o, Type t)
@@ -155,7 +147,7 @@ namespace UnityEngine
                 Type type = e.TryGetProperty("$type", out JsonElement tn) ? FindType(tn.GetString()) : t;
                 if (type == typeof(GameObject)) return ReadGameObject(e);
                 if (type.IsAbstract) throw new InvalidDataException("Resources: " + path + ": $type needed for " + t);
-                var obj = (Object)New(type);
+                var obj = (Object)Clone.New(type);
                 if (obj is ScriptableObject so) created.Add(so);
                 Remember(e, obj);
                 obj.name = e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "";
