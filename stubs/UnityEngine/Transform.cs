@@ -14,11 +14,9 @@ namespace UnityEngine
 
         protected Transform() { }
 
-        internal virtual void CopyFrom(Transform o)
+        internal void CopyFrom(Transform o)
         {
-            m_LocalPosition = o.m_LocalPosition;
-            m_LocalRotation = o.m_LocalRotation;
-            m_LocalScale = o.m_LocalScale;
+            CopyLocal(o);
             parentTransform = o.parentTransform;
             if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(o)] = this;
             children.AddRange(o.children);
