@@ -61,8 +61,7 @@ namespace UnityEngine
                 CopyFields(so, copy, map, 0);
                 copy.name = so.name + "(Clone)";
                 copy.hideFlags = so.hideFlags;
-                Messages.Call(copy, "Awake");
-                Messages.Call(copy, "OnEnable");
+                copy.Awaken();
                 return copy;
             }
             GameObject source = original is Component comp ? comp.gameObject : original as GameObject;

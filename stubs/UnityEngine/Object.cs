@@ -218,12 +218,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in Activation.Subtree(this).Reverse())
             {
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb && mb.awoken) Messages.Call(mb, "OnDestroy");
-                    c.Released();
-                    c.destroyed = true;
-                }
+                foreach (Component c in go.components.ToArray()) c.TearDown();
                 go.destroyed = true;
             }
             if (tr.parent != null) tr.parent.children.Remove(tr);
@@ -268,10 +263,16 @@ namespace UnityEngine
             if (destroyed) return;
             if (this is Transform) { go.DestroyNow(); return; }
             if (go.activeInHierarchy) Activation.Disable(this);
+            TearDown();
+            go.components.Remove(this);
+        }
+
+        /// <summary>OnDestroy (if it woke), the engine hook, then the component counts as destroyed.</summary>
+        internal void TearDown()
+        {
             if (this is MonoBehaviour mb && mb.awoken) Messages.Call(mb, "OnDestroy");
             Released();
             destroyed = true;
-            go.components.Remove(this);
         }
 
         /// <summary>Engine hook when the component goes away (coroutines stop, tweens end).</summary>
@@ -334,9 +335,15 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
-            Messages.Call(so, "Awake");
-            Messages.Call(so, "OnEnable");
+            so.Awaken();
             return so;
+        }
+
+        /// <summary>Awake, then OnEnable, as Unity calls them on a new or loaded asset.</summary>
+        internal void Awaken()
+        {
+            Messages.Call(this, "Awake");
+            Messages.Call(this, "OnEnable");
         }
 
         internal override void DestroyNow()

@@ -72,10 +72,7 @@ namespace UnityEngine
                 if (main != null && string.IsNullOrEmpty(main.name)) main.name = Path.GetFileName(path);
                 // sub-assets first, then the main one (it was created first)
                 foreach (ScriptableObject so in created.Skip(1).Concat(created.Take(1)))
-                {
-                    Messages.Call(so, "Awake");
-                    Messages.Call(so, "OnEnable");
-                }
+                    so.Awaken();
                 return main;
             }
 
