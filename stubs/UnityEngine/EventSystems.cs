@@ -100,7 +100,8 @@ namespace UnityEngine
 
         private static void SetPointerInput(Vector2 position, bool down, TouchPhase phase)
         {
-            SetMouse(position, down);
+            Input.mousePosition = position;
+            Input.SetMouseButton(0, down);
             Input.SetTouches(new[] { new Touch { fingerId = 0, position = position, phase = phase } });
         }
 

@@ -169,12 +169,6 @@ namespace UnityEngine
 
     public static partial class EngineHost
     {
-        /// <summary>Sets the mouse position and the state of the left button (or another button).</summary>
-        public static void SetMouse(Vector2 position, bool down, int button = 0)
-        {
-            Input.mousePosition = new Vector3(position.x, position.y, 0f);
-            Input.SetMouseButton(button, down);
-        }
         /// <summary>Sets the current touches (phases as the host wants them for this frame).</summary>
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
     }
