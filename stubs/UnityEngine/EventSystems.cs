@@ -27,7 +27,7 @@ namespace UnityEngine.EventSystems
 
     public abstract class PointerInputModule : UIBehaviour
     {
-        /// <summary>Pointer data of the host's last pointer events, by pointer id (touch: finger id, mouse: -1).</summary>
+        /// <summary>Pointer data of the host's last pointer events, by pointer id (the host's touch is 0).</summary>
         protected Dictionary<int, PointerEventData> m_PointerData { get { return EngineHost.pointerData; } }
 
         protected PointerEventData GetLastPointerEventData(int id)
