@@ -112,10 +112,15 @@ namespace UnityEngine
                 return parentTransform == null ? local : parentTransform.localToWorldMatrix * local;
             }
         }
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+        /// <summary>Undoes the parents' and then this transform's translation, rotation and scale.</summary>
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+        }
         public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
     }
 
