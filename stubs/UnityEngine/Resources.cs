@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -16,10 +15,9 @@ namespace UnityEngine
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
         /// <summary>Folder that holds the asset files (host/tests may change it). Default: &lt;app dir&gt;/Resources.</summary>
-        public static string Root { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+        public static string Root { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -74,10 +72,7 @@ namespace UnityEngine
                 if (main != null && string.IsNullOrEmpty(main.name)) main.name = Path.GetFileName(path);
                 // sub-assets first, then the main one (it was created first)
                 foreach (ScriptableObject so in created.Skip(1).Concat(created.Take(1)))
-                {
-                    Messages.Call(so, "Awake");
-                    Messages.Call(so, "OnEnable");
-                }
+                    so.Awaken();
                 return main;
             }
 
@@ -121,16 +116,9 @@ namespace UnityEngine
                     return list;
                 }
                 if (e.TryGetProperty("$type", out JsonElement tn)) t = FindType(tn.GetString());
-                object value = t == typeof(Color) ? new Color(0f, 0f, 0f, 1f) : t == typeof(Quaternion) ? Quaternion.identity : New(t);
+                object value = t == typeof(Color) ? new Color(0f, 0f, 0f, 1f) : t == typeof(Quaternion) ? Quaternion.identity : Clone.New(t);
                 Fill(value, e);
                 return value;
-            }
-
-            private static object New(Type t)
-            {
-                if (t.IsValueType) return Activator.CreateInstance(t);
-                return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
             }
 
             private static object Cast(object o, Type t)
@@ -156,7 +144,7 @@ namespace UnityEngine
                 Type type = e.TryGetProperty("$type", out JsonElement tn) ? FindType(tn.GetString()) : t;
                 if (type == typeof(GameObject)) return ReadGameObject(e);
                 if (type.IsAbstract) throw new InvalidDataException("Resources: " + path + ": $type needed for " + t);
-                var obj = (Object)New(type);
+                var obj = (Object)Clone.New(type);
                 if (obj is ScriptableObject so) created.Add(so);
                 Remember(e, obj);
                 obj.name = e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "";
@@ -177,14 +165,17 @@ namespace UnityEngine
 
             private GameObject ReadGameObject(JsonElement e)
             {
-                var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
-                Remember(e, go);
-                if (e.TryGetProperty("active", out JsonElement a)) go.SetActiveSilently(a.GetBoolean());
-                if (e.TryGetProperty("layer", out JsonElement l)) go.layer = l.GetInt32();
-                if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
+                GameObject go = NewGameObject(e);
                 var fills = new List<KeyValuePair<Component, JsonElement>>();
                 BuildTree(go, e, fills);
                 foreach (var pair in fills) Fill(pair.Key, pair.Value);
+                return go;
+            }
+
+            private GameObject NewGameObject(JsonElement e)
+            {
+                var go = new GameObject(e.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
+                Remember(e, go);
                 return go;
             }
 
@@ -197,7 +188,6 @@ namespace UnityEngine
                     {
                         Component c = go.AddComponentInternal(FindType(ce.GetProperty("$type").GetString()), false);
                         Remember(ce, c);
-                        if (c is Behaviour b && ce.TryGetProperty("enabled", out JsonElement en)) b.SetEnabledSilently(en.GetBoolean());
                         fills.Add(new KeyValuePair<Component, JsonElement>(c, ce));
                     }
                 }
@@ -205,10 +195,7 @@ namespace UnityEngine
                 {
                     foreach (JsonElement ce in children.EnumerateArray())
                     {
-                        var child = new GameObject(ce.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
-                        Remember(ce, child);
-                        if (ce.TryGetProperty("active", out JsonElement a)) child.SetActiveSilently(a.GetBoolean());
-                        if (ce.TryGetProperty("layer", out JsonElement l)) child.layer = l.GetInt32();
+                        GameObject child = NewGameObject(ce);
                         child.transform.SetParent(go.transform, false);
                         BuildTree(child, ce, fills);
                     }
@@ -221,7 +208,7 @@ namespace UnityEngine
                 bool isObject = target is Object;
                 foreach (JsonProperty p in e.EnumerateObject())
                 {
-                    if (p.Name.StartsWith("$") || (isObject && (p.Name == "name" || p.Name == "enabled"))) continue;
+                    if (p.Name.StartsWith("$") || (isObject && p.Name == "name")) continue;
                     string alt = "m_" + char.ToUpperInvariant(p.Name[0]) + p.Name.Substring(1);
                     FieldInfo f = fields.FirstOrDefault(x => x.Name == p.Name) ?? fields.FirstOrDefault(x => x.Name == alt);
                     if (f == null)

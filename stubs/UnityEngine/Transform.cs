@@ -14,11 +14,9 @@ namespace UnityEngine
 
         protected Transform() { }
 
-        internal virtual void CopyFrom(Transform o)
+        internal void CopyFrom(Transform o)
         {
-            m_LocalPosition = o.m_LocalPosition;
-            m_LocalRotation = o.m_LocalRotation;
-            m_LocalScale = o.m_LocalScale;
+            CopyLocal(o);
             parentTransform = o.parentTransform;
             if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(o)] = this;
             children.AddRange(o.children);
@@ -42,7 +40,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentTransform) return;
@@ -115,12 +112,16 @@ namespace UnityEngine
                 return parentTransform == null ? local : parentTransform.localToWorldMatrix * local;
             }
         }
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
         public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
-        public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+        /// <summary>Undoes the parents' and then this transform's translation, rotation and scale.</summary>
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            if (parentTransform != null) p = parentTransform.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition);
+            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+        }
         public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
     }
 
     /// <summary>
@@ -155,8 +156,6 @@ namespace UnityEngine
         }
         public Vector2 anchorMin { get { return m_AnchorMin; } set { Vector2 a = anchoredPosition; m_AnchorMin = value; anchoredPosition = a; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { Vector2 a = anchoredPosition; m_AnchorMax = value; anchoredPosition = a; } }
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
 
         public Rect rect
         {
