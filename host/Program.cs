@@ -46,6 +46,10 @@ namespace HorseHotel.Host
             {
                 case "quit":
                     return false;
+                case "back":
+                    EngineHost.PressBack();
+                    Run(FrameTime * 3);
+                    break;
                 case "wait":
                     Run(float.Parse(parts[1], CultureInfo.InvariantCulture));
                     break;

@@ -50,6 +50,11 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Assert.Equal(75, LocalPlayer.Instance.Record.Credits);
+
+            Input("back");
+            Input("wait 1");
+            Assert.True(IsShown("MainMenu"));
+            Assert.False(LocalPlayer.Instance.IsInitialized);
         }
 
         [Fact]

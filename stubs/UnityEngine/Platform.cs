@@ -136,9 +136,11 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return mouseHeld[button]; }
         public static bool GetMouseButtonDown(int button) { return mouseDown[button]; }
         public static bool GetMouseButtonUp(int button) { return mouseUp[button]; }
-        /// <summary>The host has no keys or buttons to press.</summary>
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
+        private static bool backReleased;
+
+        /// <summary>Escape is the device's back button, the only key the host presses; "Cancel" is the same button.</summary>
+        public static bool GetKeyUp(KeyCode key) { return key == KeyCode.Escape && backReleased; }
+        public static bool GetButtonUp(string buttonName) { return buttonName == "Cancel" && backReleased; }
 
         internal static void SetMouseButton(int button, bool down)
         {
@@ -148,9 +150,11 @@ namespace UnityEngine
         }
 
         internal static void SetTouches(Touch[] t) { touchList = t ?? new Touch[0]; }
+        internal static void PressBack() { backReleased = true; }
 
         internal static void EndFrame()
         {
+            backReleased = false;
             Array.Clear(mouseDown, 0, 3);
             Array.Clear(mouseUp, 0, 3);
             // Began/Ended touches last one frame: afterwards a held touch is Stationary, an ended one is gone.
@@ -171,6 +175,8 @@ namespace UnityEngine
     {
         /// <summary>Sets the current touches (phases as the host wants them for this frame).</summary>
         public static void SetTouches(params Touch[] touches) { Input.SetTouches(touches); }
+        /// <summary>Presses and releases the back button (Escape) in this frame.</summary>
+        public static void PressBack() { Input.PressBack(); }
     }
 
     /// <summary>A camera with a simple projection: orthographic (size = half height in world units) or perspective (fieldOfView).</summary>
