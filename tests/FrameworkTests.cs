@@ -165,8 +165,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void DayCycleDucksTheMusicAndPlaysTheNightSoundInItsCategory()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             Input("click cycleDayButton");
             Input("wait 0.3");
 

@@ -49,15 +49,24 @@ namespace HorseHotel.Tests
             return Screen(screen).GetComponentsInChildren<Text>(true).Single(t => t.name == name).text;
         }
 
-        /// <summary>Plays, cycles into day 2 and accepts the offered guest mission.</summary>
+        /// <summary>Plays a new player and takes in the tutorial's first guest mission.</summary>
         protected static void StartWithAcceptedMission()
         {
             Input("click playButton");
             Input("wait 2");
-            Input("click cycleDayButton");
-            Input("wait 3");
+            Input("click okButton");
             Input("click acceptButton");
             Input("wait 2");
+        }
+
+        /// <summary>Plays a new player and skips the tutorial's first guest mission: no guest horse yet.</summary>
+        protected static void PlaySkippingTheTutorial()
+        {
+            Input("click playButton");
+            Input("wait 2");
+            Input("click okButton");
+            Input("click skipButton");
+            Input("wait 1");
         }
 
         /// <summary>Starts with a guest horse (all attributes at 50) and taps it: the close-up opens.</summary>

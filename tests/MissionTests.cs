@@ -20,8 +20,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void NewDayOffersAMissionForTheFreeHorseSlot()
         {
-            Input("click playButton");
-            Input("wait 2");
+            PlaySkippingTheTutorial();
             Assert.Equal(1, Player.AvailableHorseSlots);
 
             Input("click cycleDayButton");
@@ -50,8 +49,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void SkipDeniesTheMission()
         {
-            Input("click playButton");
-            Input("wait 2");
+            PlaySkippingTheTutorial();
             Input("click cycleDayButton");
             Input("wait 3");
             Input("click skipButton");
@@ -70,7 +68,7 @@ namespace HorseHotel.Tests
 
             Input("click cycleDayButton");
             Input("wait 1");
-            Assert.Equal("2", Text("HUD", "daysText"));
+            Assert.Equal("1", Text("HUD", "daysText"));
             Assert.True(IsShown("MinigameStable"));
             Assert.False(CheckMark("foodCheckMark") || CheckMark("waterCheckMark") || CheckMark("dirtCheckMark"));
 
@@ -82,14 +80,13 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.True(CheckMark("foodCheckMark"));
             Assert.False(CheckMark("waterCheckMark") || CheckMark("dirtCheckMark"));
-            Assert.Equal(2, Player.Record.Days);
+            Assert.Equal(1, Player.Record.Days);
         }
 
         [Fact]
         public void TappingTheStableFeedsWatersAndCleansIt()
         {
-            Input("click playButton");
-            Input("wait 2");
+            PlaySkippingTheTutorial();
             Player.FinishQuest(Player.Record.Quests.ToArray().Single());
             QuestRecord feedQuest = Player.Record.Quests.ToArray().Single();
             Input("click Stable");
@@ -144,7 +141,7 @@ namespace HorseHotel.Tests
 
             Assert.Equal(reward, Player.Record.Credits);
             Assert.Null(mission.Horse.Controller);
-            Assert.Equal((2 + mission.Duration).ToString(), Text("HUD", "daysText"));
+            Assert.Equal((1 + mission.Duration).ToString(), Text("HUD", "daysText"));
             Assert.DoesNotContain(mission, Player.Record.Missions.ToArray());
             Assert.True(IsShown("UIMissionStartDialog"));
         }

@@ -9,7 +9,6 @@ using GameServices;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.World.Paddock;
-using HorseHotel.Platform.PushNotifications;
 using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Dialogs.IAP;
 using HorseHotel.UI.Menus.MinigameTreat;
@@ -136,23 +135,25 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void TheReviewBoxAnswersItsThreeButtons()
+        public void ADayStartAsksForAReviewAgainAfterLaterAndNotAfterYes()
         {
             TextWriter console = Console.Out;
             StringWriter log = new StringWriter();
             Console.SetOut(log);
             try
             {
-                foreach (string answer in new[] { "Later", "No", "Yes" })
+                PlaySkippingTheTutorial();
+                foreach (string answer in new[] { "Later", "Yes", null })
                 {
-                    PushNotificationManager.ReviewRequest();
+                    Input("click cycleDayButton");
+                    Input("wait 3");
+                    Input("click skipButton");
                     Input("wait 0.5");
-                    GameObject box = Screen("UIMessageBoxDialog");
-                    EngineHost.PointerClick(box.GetComponentsInChildren<Text>().Single(t => t.text == answer).gameObject);
-                    Input("wait 0.5");
-                    Assert.False(IsShown("UIMessageBoxDialog"));
-                    Assert.Equal(answer != "Later", PlayerPrefsManager.GetBool("Review.Done"));
-                    PlayerPrefsManager.SetBool("Review.Done", false);
+                    Assert.Equal(answer != null, IsShown("UIMessageBoxDialog"));
+                    if (answer != null)
+                    {
+                        EngineHost.PointerClick(Screen("UIMessageBoxDialog").GetComponentsInChildren<Text>().Single(t => t.text == answer).gameObject);
+                    }
                 }
             }
             finally
@@ -163,27 +164,25 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void TutorialMessagesQueueAndTheFingerHidesWithItsTarget()
+        public void ANewPlayersFirstPlayRunsTheTutorialWithItsFirstMissionOnce()
         {
-            UITutorialMessage.Instance.Show("First", false, 1f);
-            UITutorialMessage.Instance.Show("Second", false, 1f);
-            Input("wait 0.5");
-            Assert.Equal("First", Text("UITutorialMessage", "messageText"));
-            Assert.False(UITutorialMessage.Instance.QueueIsEmpty);
-
-            Input("wait 1.5");
-            Assert.Equal("Second", Text("UITutorialMessage", "messageText"));
-            Assert.True(UITutorialMessage.Instance.QueueIsEmpty);
-            Input("click background");
+            Input("click playButton");
+            Input("wait 1");
+            Assert.True(IsShown("UITutorialDialog"));
+            Input("click okButton");
+            Assert.True(IsShown("UITutorialFinger"));
+            Input("click acceptButton");
+            Assert.False(IsShown("UITutorialFinger"));
+            Assert.True(IsShown("UITutorialMessage"));
+            Assert.Equal("Mission.First", LocalPlayer.Instance.Record.Missions.ToArray().Single().Settings.Id);
+            Input("wait 5");
             Assert.False(IsShown("UITutorialMessage"));
 
-            GameObject target = new GameObject("target");
-            UITutorialFinger.Instance.Show(target);
-            Input("wait 0.5");
-            Assert.True(IsShown("UITutorialFinger"));
-            UnityEngine.Object.Destroy(target);
-            Input("wait 0.5");
-            Assert.False(IsShown("UITutorialFinger"));
+            Input("click homeButton");
+            Input("wait 1");
+            Input("click playButton");
+            Input("wait 1");
+            Assert.False(IsShown("UITutorialDialog"));
         }
 
         private static GameObject Child(string screen, string name)

@@ -37,8 +37,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void HomeSavesAndPlayLoadsTheSave()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             LocalPlayer.Instance.AddCredits(75);
             Input("click homeButton");
             Input("wait 1");

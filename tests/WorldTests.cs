@@ -35,8 +35,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void UnlockingALockedParcelNeedsItsPriceAndIsSaved()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             Parcel parcel = GameObject.Find("Parcel2").GetComponent<Parcel>();
             QuestSettings unlockQuest;
             Assert.True(RuntimeDatabaseManager.TryGetAsset("Quest.UnlockParcel", out unlockQuest));

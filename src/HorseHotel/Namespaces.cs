@@ -13,7 +13,6 @@ namespace HorseHotel.GameLogic.Multiplayer.AI { }
 namespace HorseHotel.GameLogic.Player.Progress { }
 namespace HorseHotel.GameLogic.Quests.Custom { }
 namespace HorseHotel.GameLogic.Rider { }
-namespace HorseHotel.GameLogic.World.Actions.Review { }
 namespace HorseHotel.GameLogic.World.Components { }
 namespace HorseHotel.Platform.Environment { }
 namespace HorseHotel.PlayerCharacter { }

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace HorseHotel.GameLogic.Minigames
 {
 	/// <summary>
-	/// Runtime minigame database that also holds three fixed minigames used elsewhere in the game.
+	/// Runtime minigame database that also holds four fixed minigames used elsewhere in the game.
 	/// </summary>
 	public sealed class MinigameDatabase : AbstractGenericObjectDatabase<MinigameSettings>
 	{
@@ -43,6 +43,16 @@ namespace HorseHotel.GameLogic.Minigames
 				return (database as MinigameDatabase).startMissionsMinigame;
 			}
 		}
+
+		public static MinigameSettings TutorialMinigame
+		{
+			get
+			{
+				AbstractGenericObjectDatabase<MinigameSettings> database;
+				RuntimeDatabaseManager.TryGetDatabase(out database);
+				return (database as MinigameDatabase).tutorialMinigame;
+			}
+		}
 		#region Fields
 
 		[SerializeField]
@@ -56,6 +66,10 @@ namespace HorseHotel.GameLogic.Minigames
 		[SerializeField]
 		[VerifyNotNull]
 		private MinigameSettings startMissionsMinigame;
+
+		[SerializeField]
+		[VerifyNotNull]
+		private MinigameSettings tutorialMinigame;
 
 
 		#endregion

@@ -16,8 +16,8 @@ using elbeRo.Singleton;
 
 namespace HorseHotel.GameLogic.Missions {
     /// <summary>
-    /// Builds mission records from mission settings and starts the mission minigame on each day
-    /// cycle.
+    /// Builds mission records from mission settings, starts the tutorial for a new player and the
+    /// mission minigame on each day cycle.
     /// </summary>
     public sealed class MissionManager : AbstractSingleton< MissionManager > {
         public static bool StartMissionsOnDayCycle {
@@ -25,10 +25,18 @@ namespace HorseHotel.GameLogic.Missions {
             set;
         }
 
+        /// <summary>
+        /// Starts the tutorial for a player whose tutorials do not hold it yet.
+        /// </summary>
         public static void Initialize( IPlayer player ) {
             StartMissionsOnDayCycle = true;
 
             PlayerRecord playerRecord = player.Record;
+            MinigameSettings tutorial = MinigameDatabase.TutorialMinigame;
+
+            if (playerRecord.Tutorials.FindFirst( id => id == tutorial.Id ) == null) {
+                MinigameRuntimeManager.StartMinigame( tutorial, null );
+            }
         }
 
         public static void Clear() { }
