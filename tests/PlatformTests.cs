@@ -9,6 +9,7 @@ using GameServices;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.World.Paddock;
+using HorseHotel.Host;
 using HorseHotel.Platform.PushNotifications;
 using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Dialogs.IAP;
@@ -84,6 +85,16 @@ namespace HorseHotel.Tests
             Input("click logOutButton");
             Assert.False(GameServicesStandIn.IsSignedIn);
             Assert.False(PlayerPrefsManager.GetBool("GooglePlay.LogInAutomatically", true));
+
+            Input("click closeButton");
+            Input("click playButton");
+            Input("wait 1");
+            Input("click homeButton");
+            EngineHost.Reset();
+            PlayerPrefs.FilePath = PlayerPrefs.FilePath;
+            SceneBuilder.Build();
+            Program.Run(1f);
+            Assert.False(GameServicesStandIn.IsSignedIn);
         }
 
         [Fact]

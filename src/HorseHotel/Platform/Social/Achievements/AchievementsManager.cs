@@ -41,12 +41,10 @@ public class AchievementsManager : AbstractAchievementsManager<AchievementsManag
 
     protected override void OnStart()
     {
-        // The stored preference replaces this default, but LoginOnAwake alone still forces a
-        // sign-in.
         bool loginAutomatically = LoginOnAwake;                // Default will be the login on awake bool attribute
         loginAutomatically = PlayerPrefsManager.GetBool("GooglePlay.LogInAutomatically", LoginOnAwake);    // Will write over with what is stored!
         
-        if(LoginOnAwake ||  loginAutomatically)
+        if(loginAutomatically)
         {
             // Pending and current progress are checked after Initialize whether sign-in succeeded
             // or not; checks run without notifications.
