@@ -316,6 +316,11 @@ namespace HorseHotel.Tests
 
             Assert.Equal(new Vector2(0f, -3f), snapped);
             Assert.Equal(-900f, content.anchoredPosition.y, 2);
+
+            scroll.FocusIndex(new Vector2(0f, -1f));
+            Tick(30);
+            Assert.Equal(new Vector2(0f, -1f), snapped);
+            Assert.Equal(-300f, content.anchoredPosition.y, 2);
         }
 
         [Fact]

@@ -114,6 +114,7 @@ namespace elbeRo.UI.UGUI
 		#region Public Methods
 		public void FocusIndex(Vector2 snapIndex, bool animate = true)
 		{
+			currentFocus = snapIndex;
 			var snapPoint = GetSnapPosition (snapIndex);
 			SnapContentToPoint (snapPoint, animate);
 		}
@@ -182,8 +183,7 @@ namespace elbeRo.UI.UGUI
 					.anchoredPosition (point)
 					.onComplete (t => {
 					if (onSnapFinished != null) {
-						// This reports currentFocus, which FocusIndex never sets. The immediate
-						// (non-animated) path never raises this event.
+						// The immediate (non-animated) path never raises this event.
 						onSnapFinished (currentFocus);
 					}
 				}));
