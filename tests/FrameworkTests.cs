@@ -239,6 +239,15 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
+        public void ASequenceKeepsOnlyItsCurrentPartUnderTheEffect()
+        {
+            EffectComponent effect = EffectManager.Play(Resources.Load<EffectSettings>("Tests/SequenceEffect"));
+            Tick(20);
+
+            Assert.Equal(new[] { "PartB(Clone)" }, effect.transform.Cast<Transform>().Select(t => t.name));
+        }
+
+        [Fact]
         public void LocalizerTranslatesPicksRandomIdsAndTellsTheMenus()
         {
             Input("click playButton");

@@ -234,8 +234,10 @@ namespace elbeRo.EffectSystem {
 		private IEnumerator PlayEffect(Effect effect, bool loop = false) {
 			// NOTE: we save the current effect, probably there's a smarter way of doing this
 			CurrentEffect = effect;
-			// Each call spawns a new pooled instance and replaces cachedParticleSystem without
-			// returning the previous one.
+			// Each call returns the previous pooled instance and spawns a new one.
+			if(cachedParticleSystem) {
+				GameObjectPool.ReturnToPool(cachedParticleSystem.gameObject);
+			}
 			GameObject instance = GameObjectPool.Instantiate(CurrentEffect.Prefab, this.transform);
 			instance.transform.localPosition = Vector3.zero;
 			instance.transform.localRotation = Quaternion.identity;
