@@ -204,6 +204,17 @@ namespace elbeRo.Platform.Social
 
 		public static void InitTwitter(string twitterKey, string twitterSecret)
 		{
+			Type managerType = Type.GetType("Prime31.TwitterManager,Assembly-CSharp-firstpass");
+			if (managerType != null)
+			{
+				// Each plugin event gets the private handler named Twitter_ plus the event's name.
+				foreach (EventInfo eventInfo in managerType.GetEvents(BindingFlags.Public | BindingFlags.Static))
+				{
+					MethodInfo handler = typeof(SocialNetworkingManager).GetMethod("Twitter_" + eventInfo.Name, BindingFlags.Static | BindingFlags.NonPublic);
+					if (handler != null)
+						eventInfo.AddEventHandler(null, Delegate.CreateDelegate(eventInfo.EventHandlerType, null, handler));
+				}
+			}
 			Type pluginType = GetTwitterPlatformType();
 			if (pluginType != null)
 			{
