@@ -238,6 +238,15 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
+        public void ASequenceKeepsOnlyItsCurrentPartUnderTheEffect()
+        {
+            EffectComponent effect = EffectManager.Play(Resources.Load<EffectSettings>("Tests/SequenceEffect"));
+            Tick(20);
+
+            Assert.Equal(new[] { "PartB(Clone)" }, effect.transform.Cast<Transform>().Select(t => t.name));
+        }
+
+        [Fact]
         public void LocalizerTranslatesPicksRandomIdsAndTellsTheMenus()
         {
             Input("click playButton");
@@ -315,6 +324,11 @@ namespace HorseHotel.Tests
 
             Assert.Equal(new Vector2(0f, -3f), snapped);
             Assert.Equal(-900f, content.anchoredPosition.y, 2);
+
+            scroll.FocusIndex(new Vector2(0f, -1f));
+            Tick(30);
+            Assert.Equal(new Vector2(0f, -1f), snapped);
+            Assert.Equal(-300f, content.anchoredPosition.y, 2);
         }
 
         [Fact]
@@ -385,11 +399,36 @@ namespace HorseHotel.Tests
             Tick(2);
             Assert.False(twitter);
             Assert.False(SocialNetworkingManager.IsFacebookSessionValid);
+
+            ResolveEventHandler firstpass = (sender, args) => args.Name.StartsWith("Assembly-CSharp-firstpass") ? typeof(Prime31.TwitterManager).Assembly : null;
+            AppDomain.CurrentDomain.AssemblyResolve += firstpass;
+            SocialNetworkingManager.Initialize();
+            SocialNetworkingManager.LoginToTwitter(ok => twitter = ok);
+            Tick(2);
+            AppDomain.CurrentDomain.AssemblyResolve -= firstpass;
+            Assert.True(twitter);
         }
 
         private static IEnumerator Wait(AssetBundleLoadOperation operation)
         {
             yield return operation;
         }
+    }
+}
+
+namespace Prime31
+{
+    /// <summary>A Twitter plugin as SocialNetworkingManager looks it up by name: its login dialog succeeds at once.</summary>
+    public static class TwitterAndroid
+    {
+        public static void init(string key, string secret) { }
+        public static bool isLoggedIn() { return false; }
+        public static void showLoginDialog() { TwitterManager.LogIn(); }
+    }
+
+    public static class TwitterManager
+    {
+        public static event Action<string> loginSucceededEvent;
+        internal static void LogIn() { loginSucceededEvent("player"); }
     }
 }
