@@ -352,8 +352,9 @@ namespace HorseHotel.Host
                 GameObject prefab = Child(owner, name);
                 if (carried != null)
                 {
-                    // A template, as a prefab asset: only its pooled copies are awake.
+                    // A template, as a prefab asset: not a child of what clones it, and only its pooled copies are awake.
                     prefab.SetActive(false);
+                    prefab.transform.SetParent(null, false);
                 }
                 foreach (string typeName in carried ?? new string[0])
                 {
