@@ -55,13 +55,16 @@ namespace HorseHotel.Host
                     break;
                 case "click":
                 case "drag":
-                    GameObject target = Find(parts.Length > 1 ? parts[1] : "");
+                    GameObject target = Hit(Find(parts.Length > 1 ? parts[1] : ""));
                     if (target == null)
                     {
                         Console.WriteLine("nothing named " + (parts.Length > 1 ? parts[1] : "") + " is shown");
                     }
                     else if (parts[0] == "click")
                     {
+                        // A tap, as Unity's input module sends it: pointer down, up, then click.
+                        EngineHost.PointerDown(target);
+                        EngineHost.PointerUp(target);
                         EngineHost.PointerClick(target);
                     }
                     else
@@ -119,6 +122,18 @@ namespace HorseHotel.Host
                 }
             }
             return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.gameObject).FirstOrDefault();
+        }
+
+        /// <summary>What a tap on the object hits: while a modal dialog is shown, one outside the top-most dialog hits that dialog's blocker.</summary>
+        private static GameObject Hit(GameObject target)
+        {
+            GameObject dialog = SceneBuilder.Screens.LastOrDefault(s => s && s.activeInHierarchy && s.GetComponent<elbeRo.UI.Window.IModalDialog>() != null);
+            if (target == null || dialog == null || dialog.GetComponentsInChildren<Transform>().Contains(target.transform))
+            {
+                return target;
+            }
+            Transform blocker = dialog.transform.Find("blocker");
+            return blocker != null ? blocker.gameObject : dialog;
         }
 
         private static Vector2 ParsePoint(string text)

@@ -101,7 +101,7 @@ namespace HorseHotel.Tests
             horse = OpenCloseUp();
             Input("click treatButton");
             Input("wait 1");
-            Input("drag image 100,100");
+            Input("click image");
             Input("wait 1");
             Assert.True(IsShown("UIShopDialog"));
 

@@ -66,6 +66,7 @@ namespace HorseHotel.Tests
             StartWithAcceptedMission();
             var horse = (UnityEngine.Object.FindObjectOfType<HorseHotel.GameLogic.Horses.HorseAgent>().Controller as HorseHotel.GameLogic.Horses.HorseController).HorseRecord;
             horse.Attributes.All.ForEach(a => a.Value = 50);
+            Input("wait 2");
             Input("click " + horse.Agent.Transform.name);
             return horse;
         }

@@ -67,6 +67,7 @@ namespace HorseHotel.Tests
         public void EmptyStableRefusesTheDayAndShowsWhatIsMissing()
         {
             StartWithAcceptedMission();
+            Input("wait 2");
 
             Input("click cycleDayButton");
             Input("wait 1");
@@ -97,6 +98,7 @@ namespace HorseHotel.Tests
 
             Input("click goToFoodButton");
             Assert.True(IsShown("MinigameStableGiveFood"));
+            Input("wait 3");
             Input("click backButton");
             Input("click goToWaterButton");
             Assert.True(IsShown("MinigameStableGiveWater"));
@@ -124,6 +126,7 @@ namespace HorseHotel.Tests
             StartWithAcceptedMission();
             MissionRecord mission = Player.Record.Missions.ToArray().Single();
             int reward = (mission.Duration * GameSettings.RewardPerDay + mission.RandomRewardCredits) * 2;
+            Input("wait 2");
 
             // Days count from 1: the mission's last day is the one before the cycle that finishes it.
             for (int day = 1; day <= mission.Duration; day++)
