@@ -17,6 +17,12 @@ namespace HorseHotel.Host
 
         private static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
 
+        static Program()
+        {
+            // The screens print as each frame passes, also the frames of a drag.
+            EngineHost.Ticked += PrintScreen;
+        }
+
         public static int Main(string[] args)
         {
             SceneBuilder.Build();
@@ -86,7 +92,6 @@ namespace HorseHotel.Host
             for (float t = 0; t < seconds; t += FrameTime)
             {
                 EngineHost.Tick(FrameTime);
-                PrintScreen();
             }
         }
 
@@ -110,18 +115,13 @@ namespace HorseHotel.Host
             return screen.GetComponentsInChildren<Text>(false).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + "=" + t.text);
         }
 
-        /// <summary>The shown object of that name, looked up in the screens opened last first.</summary>
+        /// <summary>The shown object of that name, looked up in the screens opened last first; NAME#N is the N-th shown object of that name.</summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject screen in SceneBuilder.Screens.Where(s => s && s.activeInHierarchy).Reverse())
-            {
-                Transform found = screen.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
-                if (found != null)
-                {
-                    return found.gameObject;
-                }
-            }
-            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.gameObject).FirstOrDefault();
+            string[] nameAndIndex = name.Split('#');
+            IEnumerable<Transform> inScreens = SceneBuilder.Screens.Where(s => s && s.activeInHierarchy).Reverse().SelectMany(s => s.GetComponentsInChildren<Transform>(false));
+            return inScreens.Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy)).Where(t => t.name == nameAndIndex[0])
+                .Select(t => t.gameObject).Distinct().Skip(nameAndIndex.Length > 1 ? int.Parse(nameAndIndex[1], CultureInfo.InvariantCulture) - 1 : 0).FirstOrDefault();
         }
 
         /// <summary>What a tap on the object hits: while a modal dialog is shown, one outside the top-most dialog hits that dialog's blocker.</summary>
@@ -136,9 +136,15 @@ namespace HorseHotel.Host
             return blocker != null ? blocker.gameObject : dialog;
         }
 
+        /// <summary>A point "x,y" in screen pixels, or the name of a shown object: its screen point (a world object's through the game camera).</summary>
         private static Vector2 ParsePoint(string text)
         {
             string[] xy = text.Split(',');
+            if (xy.Length == 1)
+            {
+                Transform shownObject = Find(text).transform;
+                return shownObject is RectTransform ? shownObject.position : HorseHotel.Camera.CameraController.Instance.Camera.WorldToScreenPoint(shownObject.position);
+            }
             return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
         }
     }

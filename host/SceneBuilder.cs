@@ -146,8 +146,9 @@ namespace HorseHotel.Host
             GameObject camera = new GameObject("GameCamera");
             camera.transform.SetParent(root.transform, false);
             camera.transform.position = new Vector3(0f, 0f, -10f);
-            camera.AddComponent<UnityEngine.Camera>();
             AddWired(camera, typeof(HorseHotel.Camera.CameraController));
+            // The controller's camera frames the world (WorldBounds ±20, a horse's parts at its edge) on the portrait screen: x ±22.5, y ±40.
+            SetField(camera.GetComponent<HorseHotel.Camera.CameraController>().Camera, "m_OrthographicSize", 40f);
             AddWired(new GameObject("EventSystem"), typeof(elbeRo.Input.AdvancedInputModule)).transform.SetParent(root.transform, false);
 
             SetCareItem(menuManager, "MinigameBrush", "brushItem", typeof(HorseHotel.UI.Menus.MinigameBrush.UIMinigameBrushDragDropItem2D));

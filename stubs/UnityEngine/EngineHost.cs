@@ -21,6 +21,8 @@ namespace UnityEngine
         internal static event Action<float> PerFrame;
         /// <summary>Called by Reset so outside code can drop its state.</summary>
         internal static event Action OnReset;
+        /// <summary>Raised at the end of each frame (the host prints the screen).</summary>
+        public static event Action Ticked;
 
         internal static void Register(GameObject go) { sceneObjects.Add(go); }
         internal static void RegisterComponent(Component c) { sceneComponents.Add(c); }
@@ -57,6 +59,7 @@ namespace UnityEngine
                 if (pair.Value <= Time.time) { delayedDestroys.Remove(pair); Object.Destroy(pair.Key); }
             FlushDestroys();
             Input.EndFrame();
+            Ticked?.Invoke();
         }
 
         private static IEnumerable<Component> Live()

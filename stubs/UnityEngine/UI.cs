@@ -63,7 +63,7 @@ namespace UnityEngine.UI
 
     public class Button : UIBehaviour { }
 
-    public class Slider : UIBehaviour
+    public class Slider : UIBehaviour, IPointerDownHandler, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
 
@@ -85,6 +85,16 @@ namespace UnityEngine.UI
                 m_Value = v;
                 m_OnValueChanged.Invoke(v);
             }
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData) { OnDrag(eventData); }
+
+        /// <summary>As Unity's Slider (left to right, on an overlay canvas): the value from the pointer's position across the slider's rect.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            RectTransform rt = (RectTransform)transform;
+            RectTransformUtility.ScreenPointToWorldPointInRectangle(rt, eventData.position, null, out Vector3 world);
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, (rt.InverseTransformPoint(world).x - rt.rect.x) / rt.rect.width);
         }
     }
 
