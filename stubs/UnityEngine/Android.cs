@@ -5,14 +5,22 @@ namespace UnityEngine
 {
     public class AndroidJavaObject
     {
-        protected AndroidJavaObject(string className)
+        protected readonly string className;
+
+        protected internal AndroidJavaObject(string className)
         {
-            // Only the game's host activity exists here; any other class is missing, as on a device without it.
-            if (className != AndroidHost.ActivityClass)
+            // Only the game's host activity and java.util.Locale exist here; any other class is missing, as on a device without it.
+            if (className != AndroidHost.ActivityClass && className != AndroidHost.LocaleClass)
                 throw new Exception("java.lang.ClassNotFoundException: " + className);
+            this.className = className;
         }
 
-        public T Call<T>(string methodName, params object[] args) { throw AndroidHost.NoMethod(methodName); }
+        /// <summary>A Locale's toString() is the default locale; no other method exists here.</summary>
+        public T Call<T>(string methodName, params object[] args)
+        {
+            if (className == AndroidHost.LocaleClass && methodName == "toString") return (T)(object)AndroidHost.DefaultLocale();
+            throw AndroidHost.NoMethod(methodName);
+        }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
@@ -20,13 +28,26 @@ namespace UnityEngine
         public AndroidJavaClass(string className) : base(className) { }
 
         public void CallStatic(string methodName, params object[] args) { AndroidHost.Call(methodName, args); }
-        public T CallStatic<T>(string methodName, params object[] args) { throw AndroidHost.NoMethod(methodName); }
+        /// <summary>Locale.getDefault() gives the default Locale; the activity has no static method with a result.</summary>
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            if (className == AndroidHost.LocaleClass && methodName == "getDefault") return (T)(object)new AndroidJavaObject(AndroidHost.LocaleClass);
+            throw AndroidHost.NoMethod(methodName);
+        }
     }
 
     /// <summary>What the game's Android activity "com.zalnerio.pro.MainActivity" does with the calls it gets.</summary>
     internal static class AndroidHost
     {
         internal const string ActivityClass = "com.zalnerio.pro.MainActivity";
+        internal const string LocaleClass = "java.util.Locale";
+
+        /// <summary>The default locale as the JVM makes it from this machine's LANG: "en_US.UTF-8" gives en_US, and the C or POSIX locale en_US.</summary>
+        internal static string DefaultLocale()
+        {
+            string lang = (Environment.GetEnvironmentVariable("LANG") ?? "").Split('.', '@')[0];
+            return lang == "" || lang == "C" || lang == "POSIX" ? "en_US" : lang;
+        }
 
         internal static void Call(string methodName, object[] args)
         {
