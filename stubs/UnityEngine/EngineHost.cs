@@ -147,10 +147,11 @@ namespace UnityEngine
             OnReset?.Invoke();
         }
 
-        /// <summary>Sends OnApplicationQuit to every behaviour, as Unity does when the player quits.</summary>
+        /// <summary>Sends OnApplicationQuit to every behaviour and saves the PlayerPrefs, as Unity does when the player quits.</summary>
         public static void ApplicationQuit()
         {
             foreach (GameObject go in SceneObjects()) if (go.activeInHierarchy) Messages.Send(go, "OnApplicationQuit", null);
+            PlayerPrefs.Save();
         }
     }
 
