@@ -17,6 +17,9 @@ namespace HorseHotel.Host
 
         private static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
 
+        /// <summary>The player's program lets its frames take real time (the game reads the clock); tests tick them at once.</summary>
+        private static bool realTime;
+
         static Program()
         {
             // The screens print as each frame passes, also the frames of a drag.
@@ -25,6 +28,7 @@ namespace HorseHotel.Host
 
         public static int Main(string[] args)
         {
+            realTime = true;
             SceneBuilder.Build();
             Run(1f);
             string line;
@@ -86,12 +90,17 @@ namespace HorseHotel.Host
             return true;
         }
 
-        /// <summary>Ticks frames for the given time and prints the screens that open, close or change.</summary>
+        /// <summary>Ticks frames for the given time, in the player's program paced to the real clock.</summary>
         public static void Run(float seconds)
         {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             for (float t = 0; t < seconds; t += FrameTime)
             {
                 EngineHost.Tick(FrameTime);
+                if (realTime)
+                {
+                    System.Threading.Thread.Sleep(Math.Max(0, (int)((t + FrameTime) * 1000f - clock.ElapsedMilliseconds)));
+                }
             }
         }
 
