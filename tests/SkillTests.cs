@@ -98,8 +98,8 @@ namespace HorseHotel.Tests
                 UILungeTrickInputSignifier open = circles.FirstOrDefault(c => c.transform.Find("image").GetComponent<Image>().enabled);
                 if (open != null && trick != 2)
                 {
-                    EngineHost.PointerDown(open.transform.Find("button").gameObject);
-                    EngineHost.PointerUp(open.transform.Find("button").gameObject);
+                    EngineHost.PointerDown(open.gameObject);
+                    EngineHost.PointerUp(open.gameObject);
                 }
                 return IsShown("UIMinigameResultDialog");
             }, 20f);

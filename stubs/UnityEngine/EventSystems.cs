@@ -78,9 +78,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>As Unity's raycaster: an object under a CanvasGroup that blocks no raycasts is not hit.</summary>
+        /// <summary>As Unity's raycaster: an object whose own graphic is no raycast target, or under a CanvasGroup that blocks no raycasts, is not hit.</summary>
         private static bool Raycastable(GameObject go)
         {
+            UI.Graphic graphic = go.GetComponent<UI.Graphic>();
+            if (graphic != null && !graphic.raycastTarget) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
