@@ -99,7 +99,7 @@ namespace HorseHotel.Host
                 EngineHost.Tick(FrameTime);
                 if (realTime)
                 {
-                    System.Threading.Thread.Sleep(Math.Max(0, (int)((t + FrameTime) * 1000f - clock.ElapsedMilliseconds)));
+                    System.Threading.Thread.Sleep(System.Math.Max(0, (int)((t + FrameTime) * 1000f - clock.ElapsedMilliseconds)));
                 }
             }
         }
