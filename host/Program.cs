@@ -17,8 +17,18 @@ namespace HorseHotel.Host
 
         private static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
 
+        /// <summary>The player's program lets its frames take real time (the game reads the clock); tests tick them at once.</summary>
+        private static bool realTime;
+
+        static Program()
+        {
+            // The screens print as each frame passes, also the frames of a drag.
+            EngineHost.Ticked += PrintScreen;
+        }
+
         public static int Main(string[] args)
         {
+            realTime = true;
             SceneBuilder.Build();
             Run(1f);
             string line;
@@ -55,13 +65,16 @@ namespace HorseHotel.Host
                     break;
                 case "click":
                 case "drag":
-                    GameObject target = Find(parts.Length > 1 ? parts[1] : "");
+                    GameObject target = Hit(Find(parts.Length > 1 ? parts[1] : ""));
                     if (target == null)
                     {
                         Console.WriteLine("nothing named " + (parts.Length > 1 ? parts[1] : "") + " is shown");
                     }
                     else if (parts[0] == "click")
                     {
+                        // A tap, as Unity's input module sends it: pointer down, up, then click.
+                        EngineHost.PointerDown(target);
+                        EngineHost.PointerUp(target);
                         EngineHost.PointerClick(target);
                     }
                     else
@@ -77,13 +90,17 @@ namespace HorseHotel.Host
             return true;
         }
 
-        /// <summary>Ticks frames for the given time and prints the screens that open, close or change.</summary>
+        /// <summary>Ticks frames for the given time, in the player's program paced to the real clock.</summary>
         public static void Run(float seconds)
         {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
             for (float t = 0; t < seconds; t += FrameTime)
             {
                 EngineHost.Tick(FrameTime);
-                PrintScreen();
+                if (realTime)
+                {
+                    System.Threading.Thread.Sleep(System.Math.Max(0, (int)((t + FrameTime) * 1000f - clock.ElapsedMilliseconds)));
+                }
             }
         }
 
@@ -107,23 +124,36 @@ namespace HorseHotel.Host
             return screen.GetComponentsInChildren<Text>(false).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + "=" + t.text);
         }
 
-        /// <summary>The shown object of that name, looked up in the screens opened last first.</summary>
+        /// <summary>The shown object of that name, looked up in the screens opened last first; NAME#N is the N-th shown object of that name.</summary>
         public static GameObject Find(string name)
         {
-            foreach (GameObject screen in SceneBuilder.Screens.Where(s => s && s.activeInHierarchy).Reverse())
-            {
-                Transform found = screen.GetComponentsInChildren<Transform>(false).FirstOrDefault(t => t.name == name);
-                if (found != null)
-                {
-                    return found.gameObject;
-                }
-            }
-            return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name && t.gameObject.activeInHierarchy).Select(t => t.gameObject).FirstOrDefault();
+            string[] nameAndIndex = name.Split('#');
+            IEnumerable<Transform> inScreens = SceneBuilder.Screens.Where(s => s && s.activeInHierarchy).Reverse().SelectMany(s => s.GetComponentsInChildren<Transform>(false));
+            return inScreens.Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy)).Where(t => t.name == nameAndIndex[0])
+                .Select(t => t.gameObject).Distinct().Skip(nameAndIndex.Length > 1 ? int.Parse(nameAndIndex[1], CultureInfo.InvariantCulture) - 1 : 0).FirstOrDefault();
         }
 
+        /// <summary>What a tap on the object hits: while a modal dialog is shown, one outside the top-most dialog hits that dialog's blocker.</summary>
+        private static GameObject Hit(GameObject target)
+        {
+            GameObject dialog = SceneBuilder.Screens.LastOrDefault(s => s && s.activeInHierarchy && s.GetComponent<elbeRo.UI.Window.IModalDialog>() != null);
+            if (target == null || dialog == null || dialog.GetComponentsInChildren<Transform>().Contains(target.transform))
+            {
+                return target;
+            }
+            Transform blocker = dialog.transform.Find("blocker");
+            return blocker != null ? blocker.gameObject : dialog;
+        }
+
+        /// <summary>A point "x,y" in screen pixels, or the name of a shown object: its screen point (a world object's through the game camera).</summary>
         private static Vector2 ParsePoint(string text)
         {
             string[] xy = text.Split(',');
+            if (xy.Length == 1)
+            {
+                Transform shownObject = Find(text).transform;
+                return shownObject is RectTransform ? shownObject.position : HorseHotel.Camera.CameraController.Instance.Camera.WorldToScreenPoint(shownObject.position);
+            }
             return new Vector2(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
         }
     }

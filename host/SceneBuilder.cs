@@ -146,8 +146,9 @@ namespace HorseHotel.Host
             GameObject camera = new GameObject("GameCamera");
             camera.transform.SetParent(root.transform, false);
             camera.transform.position = new Vector3(0f, 0f, -10f);
-            camera.AddComponent<UnityEngine.Camera>();
             AddWired(camera, typeof(HorseHotel.Camera.CameraController));
+            // The controller's camera frames the world (WorldBounds ±20, a horse's parts at its edge) on the portrait screen: x ±22.5, y ±40.
+            SetField(camera.GetComponent<HorseHotel.Camera.CameraController>().Camera, "m_OrthographicSize", 40f);
             AddWired(new GameObject("EventSystem"), typeof(elbeRo.Input.AdvancedInputModule)).transform.SetParent(root.transform, false);
 
             SetCareItem(menuManager, "MinigameBrush", "brushItem", typeof(HorseHotel.UI.Menus.MinigameBrush.UIMinigameBrushDragDropItem2D));
@@ -352,8 +353,9 @@ namespace HorseHotel.Host
                 GameObject prefab = Child(owner, name);
                 if (carried != null)
                 {
-                    // A template, as a prefab asset: only its pooled copies are awake.
+                    // A template, as a prefab asset: not a child of what clones it, and only its pooled copies are awake.
                     prefab.SetActive(false);
+                    prefab.transform.SetParent(null, false);
                 }
                 foreach (string typeName in carried ?? new string[0])
                 {
