@@ -168,6 +168,7 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Input("click cycleDayButton");
+            Assert.True(IsShown("UIDayCycleDialog"));
             Input("wait 0.3");
 
             AudioObjectComponent night = Playing("nightAudio");
@@ -180,7 +181,8 @@ namespace HorseHotel.Tests
             Assert.Equal(0.5f, source.volume);
             Assert.True(source.mute);
 
-            Input("wait 3");
+            Input("wait 1.5");
+            Assert.True(IsShown("UIMissionStartDialog"));
             Assert.Null(Playing("nightAudio"));
             Assert.Equal(1f, AudioManager.GetVolume(AudioManager.musicCategoryId));
         }

@@ -203,7 +203,7 @@ namespace HorseHotel.Tests
             Input("wait 1");
         }
 
-        /// <summary>Counts how often the dialog it sits on is shown (the night passes within a frame).</summary>
+        /// <summary>Counts how often the dialog it sits on is shown.</summary>
         private sealed class ShownCounter : MonoBehaviour
         {
             public int Count;

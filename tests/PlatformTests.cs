@@ -28,6 +28,7 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Input("click dailySpinButton");
             Assert.True(IsShown("UIDailySpinDialog"));
+            Input("wait 0.5");
 
             Input("drag wheel 100,0 71,71 0,100 -71,71");
             Input("wait 5");
@@ -63,6 +64,7 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Input("click dailySpinButton");
+            Input("wait 0.5");
 
             Input("drag wheel -71,71 -100,1 -71,-71");
             float velocity = Screen("UIDailySpinDialog").GetComponentInChildren<Rigidbody2D>().angularVelocity;
@@ -175,6 +177,7 @@ namespace HorseHotel.Tests
             Assert.Equal("Second", Text("UITutorialMessage", "messageText"));
             Assert.True(UITutorialMessage.Instance.QueueIsEmpty);
             Input("click background");
+            Input("wait 0.5");
             Assert.False(IsShown("UITutorialMessage"));
 
             GameObject target = new GameObject("target");

@@ -43,12 +43,14 @@ namespace HorseHotel.Tests
             QuestRecord quest = new QuestRecord(unlockQuest, 0);
             LocalPlayer.Instance.AcceptQuest(quest);
             Input("click Parcel2");
+            Input("wait 0.5");
             Input("click unlockButton");
             Assert.True(IsShown("UnlockParcelDialog"));
             Assert.False(parcel.Record.IsUnlocked);
 
             LocalPlayer.Instance.AddCredits(250);
             Input("click unlockButton");
+            Input("wait 0.5");
             Assert.False(IsShown("UnlockParcelDialog"));
             Assert.True(parcel.Record.IsUnlocked);
             Assert.Equal(50, LocalPlayer.Instance.Record.Credits);

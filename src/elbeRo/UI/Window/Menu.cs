@@ -43,6 +43,17 @@ namespace elbeRo.UI.Window
         /// </summary>
         internal static CanvasGroup SetInteractable(GameObject window, CanvasGroup canvasGroup, bool interactable)
         {
+            canvasGroup = GetCanvasGroup(window, canvasGroup);
+            canvasGroup.interactable = interactable;
+            canvasGroup.blocksRaycasts = interactable;
+            return canvasGroup;
+        }
+
+        /// <summary>
+        /// The window's CanvasGroup: the one given, else the window's own, added when missing.
+        /// </summary>
+        internal static CanvasGroup GetCanvasGroup(GameObject window, CanvasGroup canvasGroup)
+        {
             if (canvasGroup == null)
             {
                 canvasGroup = window.GetComponent<CanvasGroup>();
@@ -51,8 +62,6 @@ namespace elbeRo.UI.Window
                     canvasGroup = window.AddComponent<CanvasGroup>();
                 }
             }
-            canvasGroup.interactable = interactable;
-            canvasGroup.blocksRaycasts = interactable;
             return canvasGroup;
         }
     }
