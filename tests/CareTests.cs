@@ -96,6 +96,30 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
+        public void ATreatPickedUpWhileTheResultShowsIsFedAsItselfOnTheNextVisit()
+        {
+            horse = OpenCloseUp();
+            foreach (string treat in new[] { "Carrot", "Carrot", "Apple" })
+            {
+                LocalPlayer.Instance.AddItem(new ItemRecord(Resources.Load<ItemSettings>("Items/" + treat)));
+            }
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image " + Zone(3) + " " + Zone(2));
+            // The carrot is picked up while the result shows; the menu closes during the stroke.
+            Input("drag image " + string.Join(" ", Enumerable.Repeat("100,100", 150)));
+            Assert.False(AbstractDragDropItem.IsAnyDrag);
+            int trust = Value(HorseAttributeType.Trust);
+
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image " + Zone(3) + " " + Zone(2));
+            Assert.Null(LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot"));
+            Assert.Equal(1, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Apple").Count);
+            Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
+        }
+
+        [Fact]
         public void TreatShopSellsForCreditsAndRefusesWhenTheyAreShort()
         {
             horse = OpenCloseUp();

@@ -15,22 +15,36 @@ namespace elbeRo.UI.UGUI
         private bool interactable = true;
 
         /// <summary>
-        /// The items being dragged now.
+        /// The items being dragged now. An item disabled or destroyed has ended its drag, as Unity
+        /// ends a drag whose object goes away, and is dropped from the list.
         /// </summary>
         public static List<AbstractDragDropItem> DraggedItems
         {
-            get { return draggedItems; }
+            get
+            {
+                draggedItems.RemoveAll(item => !(item && item.isActiveAndEnabled));
+                return draggedItems;
+            }
         }
 
         public static bool IsAnyDrag
         {
-            get { return draggedItems.Count > 0; }
+            get { return DraggedItems.Count > 0; }
         }
 
         public virtual bool Interactable
         {
             get { return interactable; }
             set { interactable = value; }
+        }
+
+        /// <summary>
+        /// An item enabled again is not dragged: its drag ended when it was disabled.
+        /// </summary>
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            draggedItems.Remove(this);
         }
 
         /// <summary>
