@@ -13,6 +13,7 @@ using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input;
 using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.Input;
+using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Menus.MinigamePet;
 using UnityEngine;
 using Xunit;
@@ -47,6 +48,9 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.True(IsShown("UIHorseFileDialog"));
             Assert.Equal(horse.GetLocalizedName(), Text("UIHorseFileDialog", "horseName"));
+            var bars = (List<UIHorseFileDialog.HorseAttributeTypeAndBar>)typeof(UIHorseFileDialog).GetField("bars", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIHorseFileDialog.Instance);
+            Assert.Equal(new[] { "Agility", "Care", "Health", "Strength", "Trust" }, bars.Select(b => b.text.text));
+            Assert.All(bars, b => Assert.Equal(0.5f, b.bar.fillAmount));
             Input("click closeButton");
             Input("click backButton");
             Input("wait 1");
