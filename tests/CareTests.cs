@@ -36,6 +36,12 @@ namespace HorseHotel.Tests
             return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.x + dx, p.y);
         }
 
+        /// <summary>A stroke to and fro over the horse's body, shifted sideways by dx.</summary>
+        private string Stroke(float dx)
+        {
+            return string.Join(" ", Enumerable.Range(0, 6).Select(i => Zone(0, dx + (i % 2 == 0 ? -90f : 90f))));
+        }
+
         [Fact]
         public void TapOnTheHorseOpensItsCloseUp()
         {
@@ -170,8 +176,10 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.False(UIMinigamePet.Instance.PetEffectActivated);
 
-            Input("drag MinigamePet 300,900 700,900 300,900 700,900 300,900 700,1000");
+            Input("drag MinigamePet " + Stroke(700f));
+            Assert.False(UIMinigamePet.Instance.PetEffectActivated);
 
+            Input("drag MinigamePet " + Stroke(0f));
             Assert.True(UIMinigamePet.Instance.PetEffectActivated);
             var hearts = (ParticleSystem)typeof(UIMinigamePet).GetField("heartEffect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMinigamePet.Instance);
             Assert.True(hearts.emission.enabled);
