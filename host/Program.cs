@@ -133,16 +133,15 @@ namespace HorseHotel.Host
                 .Select(t => t.gameObject).Distinct().Skip(nameAndIndex.Length > 1 ? int.Parse(nameAndIndex[1], CultureInfo.InvariantCulture) - 1 : 0).FirstOrDefault();
         }
 
-        /// <summary>What a tap on the object hits: while a modal dialog is shown, one outside the top-most dialog hits that dialog's blocker.</summary>
+        /// <summary>What a tap on the object hits: while a modal dialog with a blocker is shown, one outside the top-most such dialog hits its blocker.</summary>
         private static GameObject Hit(GameObject target)
         {
-            GameObject dialog = SceneBuilder.Screens.LastOrDefault(s => s && s.activeInHierarchy && s.GetComponent<elbeRo.UI.Window.IModalDialog>() != null);
+            GameObject dialog = SceneBuilder.Screens.LastOrDefault(s => s && s.activeInHierarchy && s.GetComponent<elbeRo.UI.Window.IModalDialog>() != null && s.transform.Find("blocker") != null);
             if (target == null || dialog == null || dialog.GetComponentsInChildren<Transform>().Contains(target.transform))
             {
                 return target;
             }
-            Transform blocker = dialog.transform.Find("blocker");
-            return blocker != null ? blocker.gameObject : dialog;
+            return dialog.transform.Find("blocker").gameObject;
         }
 
         /// <summary>A point "x,y" in screen pixels, or the name of a shown object: its screen point (a world object's through the game camera).</summary>

@@ -70,6 +70,12 @@ namespace HorseHotel.Host
             { "UIMissionFinishDialog.satisfactionIcons", 5 },
         };
 
+        /// <summary>
+        /// References the scene leaves empty, by "Type.field": the tutorial finger and message point at what
+        /// to tap next, so they have no blocker to catch that tap.
+        /// </summary>
+        private static readonly string[] EmptyReferences = { "UITutorialFinger.blocker", "UITutorialMessage.blocker" };
+
         public static Assembly Game { get { return typeof(HorseHotel.GameStart).Assembly; } }
 
         /// <summary>The MenuManager's children that are screens: menus and dialogs.</summary>
@@ -273,6 +279,10 @@ namespace HorseHotel.Host
                         continue;
                     }
                     string key = t.Name + "." + field.Name;
+                    if (EmptyReferences.Contains(component.GetType().Name + "." + field.Name))
+                    {
+                        continue;
+                    }
                     int count;
                     if (field.FieldType.IsArray && field.GetValue(component) == null && PlaceholderArrays.TryGetValue(key, out count))
                     {

@@ -13,6 +13,7 @@ using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input;
 using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.Input;
+using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Menus.MinigamePet;
 using UnityEngine;
 using Xunit;
@@ -35,6 +36,12 @@ namespace HorseHotel.Tests
             return string.Format(CultureInfo.InvariantCulture, "{0},{1}", p.x + dx, p.y);
         }
 
+        /// <summary>A stroke to and fro over the horse's body, shifted sideways by dx.</summary>
+        private string Stroke(float dx)
+        {
+            return string.Join(" ", Enumerable.Range(0, 6).Select(i => Zone(0, dx + (i % 2 == 0 ? -90f : 90f))));
+        }
+
         [Fact]
         public void TapOnTheHorseOpensItsCloseUp()
         {
@@ -47,7 +54,11 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.True(IsShown("UIHorseFileDialog"));
             Assert.Equal(horse.GetLocalizedName(), Text("UIHorseFileDialog", "horseName"));
+            var bars = (List<UIHorseFileDialog.HorseAttributeTypeAndBar>)typeof(UIHorseFileDialog).GetField("bars", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIHorseFileDialog.Instance);
+            Assert.Equal(new[] { "Agility", "Care", "Health", "Strength", "Trust" }, bars.Select(b => b.text.text));
+            Assert.All(bars, b => Assert.Equal(0.5f, b.bar.fillAmount));
             Input("click closeButton");
+            Input("wait 1");
             Input("click backButton");
             Input("wait 1");
             Assert.True(IsShown("HUD"));
@@ -93,6 +104,30 @@ namespace HorseHotel.Tests
             Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
             Assert.Equal(energy - 5, Value(HorseAttributeType.Energy));
             Assert.True(IsShown("UIMinigameResultDialog"));
+        }
+
+        [Fact]
+        public void ATreatPickedUpWhileTheResultShowsIsFedAsItselfOnTheNextVisit()
+        {
+            horse = OpenCloseUp();
+            foreach (string treat in new[] { "Carrot", "Carrot", "Apple" })
+            {
+                LocalPlayer.Instance.AddItem(new ItemRecord(Resources.Load<ItemSettings>("Items/" + treat)));
+            }
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image " + Zone(3) + " " + Zone(2));
+            // The carrot is picked up while the result shows; the menu closes during the stroke.
+            Input("drag image " + string.Join(" ", Enumerable.Repeat("100,100", 150)));
+            Assert.False(AbstractDragDropItem.IsAnyDrag);
+            int trust = Value(HorseAttributeType.Trust);
+
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image " + Zone(3) + " " + Zone(2));
+            Assert.Null(LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot"));
+            Assert.Equal(1, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Apple").Count);
+            Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
         }
 
         [Fact]
@@ -142,8 +177,10 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.False(UIMinigamePet.Instance.PetEffectActivated);
 
-            Input("drag MinigamePet 300,900 700,900 300,900 700,900 300,900 700,1000");
+            Input("drag MinigamePet " + Stroke(700f));
+            Assert.False(UIMinigamePet.Instance.PetEffectActivated);
 
+            Input("drag MinigamePet " + Stroke(0f));
             Assert.True(UIMinigamePet.Instance.PetEffectActivated);
             var hearts = (ParticleSystem)typeof(UIMinigamePet).GetField("heartEffect", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(UIMinigamePet.Instance);
             Assert.True(hearts.emission.enabled);

@@ -55,6 +55,7 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 2");
             Input("click okButton");
+            Input("wait 1");
             Input("click acceptButton");
             Input("wait 2");
         }
@@ -65,6 +66,7 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 2");
             Input("click okButton");
+            Input("wait 1");
             Input("click skipButton");
             Input("wait 1");
         }

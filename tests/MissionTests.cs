@@ -95,13 +95,15 @@ namespace HorseHotel.Tests
 
             Input("click goToFoodButton");
             Assert.True(IsShown("MinigameStableGiveFood"));
-            Input("wait 3");
+            Input("wait 4");
             Input("click backButton");
             Input("click goToWaterButton");
             Assert.True(IsShown("MinigameStableGiveWater"));
+            Input("wait 4");
             Input("click backButton");
             Input("click goToDirtButton");
             Assert.True(IsShown("MinigameStableRemoveDirt"));
+            Input("wait 4");
             Input("click backButton");
 
             Assert.True(IsShown("MinigameStable"));
@@ -193,17 +195,24 @@ namespace HorseHotel.Tests
         /// <summary>The blocked day opens the stable: feed, water, clean, leave.</summary>
         private static void CareForTheStable()
         {
+            // From the second day on a day start asks for a review first; No ends it.
+            if (IsShown("UIMessageBoxDialog"))
+            {
+                Input("click buttonPrefab(Clone)");
+                Input("wait 1");
+            }
             Input("click cycleDayButton");
             foreach (string chore in new[] { "goToFoodButton", "goToWaterButton", "goToDirtButton" })
             {
                 Input("click " + chore);
+                Input("wait 4");
                 Input("click backButton");
             }
             Input("click backButton");
             Input("wait 1");
         }
 
-        /// <summary>Counts how often the dialog it sits on is shown (the night passes within a frame).</summary>
+        /// <summary>Counts how often the dialog it sits on is shown.</summary>
         private sealed class ShownCounter : MonoBehaviour
         {
             public int Count;

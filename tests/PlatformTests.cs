@@ -24,10 +24,10 @@ namespace HorseHotel.Tests
         [Fact]
         public void DueSpinOpensTheWheelADragSpinsItAndAcceptAddsTheWonItem()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             Input("click dailySpinButton");
             Assert.True(IsShown("UIDailySpinDialog"));
+            Input("wait 0.5");
 
             Input("drag wheel 100,0 71,71 0,100 -71,71");
             Input("wait 5");
@@ -46,8 +46,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void TheRewardedVideoDoublesTheReward()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             ItemSettings apple = Resources.Load<ItemSettings>("Items/SpinApple");
             UIRewardDialog.Instance.Show(apple);
             Input("wait 0.5");
@@ -60,9 +59,9 @@ namespace HorseHotel.Tests
         [Fact]
         public void ADragAcrossTheLeftSpinsTheWheelTheWayOfTheDrag()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             Input("click dailySpinButton");
+            Input("wait 0.5");
 
             Input("drag wheel -71,71 -100,1 -71,-71");
             float velocity = Screen("UIDailySpinDialog").GetComponentInChildren<Rigidbody2D>().angularVelocity;
@@ -76,9 +75,9 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.False(Child("UIOptionsDialog", "restoreButton").activeSelf);
 
-            Child("UIOptionsDialog", "musicSlider").GetComponent<Slider>().value = 0.25f;
-            Child("UIOptionsDialog", "sfxSlider").GetComponent<Slider>().value = 0.5f;
-            Assert.Equal(0.25f, AudioManager.GetVolume(AudioManager.musicCategoryId));
+            Input("drag musicSlider 25,0");
+            Input("drag sfxSlider 0,0");
+            Assert.Equal(0.75f, AudioManager.GetVolume(AudioManager.musicCategoryId));
             Assert.Equal(0.5f, AudioManager.GetVolume(AudioManager.sfxCategoryId));
 
             Input("click logOutButton");
@@ -86,9 +85,10 @@ namespace HorseHotel.Tests
             Assert.False(PlayerPrefsManager.GetBool("GooglePlay.LogInAutomatically", true));
 
             Input("click closeButton");
-            Input("click playButton");
             Input("wait 1");
+            PlaySkippingTheTutorial();
             Input("click homeButton");
+            Input("wait 1");
             EngineHost.Reset();
             PlayerPrefs.FilePath = PlayerPrefs.FilePath;
             SceneBuilder.Build();
@@ -134,8 +134,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void BuyingATreatAdvancesTheAchievement()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             LocalPlayer.Instance.AddCredits(100);
             UIShopDialog.Instance.Show(Resources.Load<ItemSettings>("Items/SpinApple"));
             Input("wait 0.5");
@@ -159,11 +158,12 @@ namespace HorseHotel.Tests
                     Input("click cycleDayButton");
                     Input("wait 3");
                     Input("click skipButton");
-                    Input("wait 0.5");
+                    Input("wait 1");
                     Assert.Equal(answer != null, IsShown("UIMessageBoxDialog"));
                     if (answer != null)
                     {
                         EngineHost.PointerClick(Screen("UIMessageBoxDialog").GetComponentsInChildren<Text>().Single(t => t.text == answer).gameObject);
+                        Input("wait 1");
                     }
                 }
             }
@@ -181,8 +181,10 @@ namespace HorseHotel.Tests
             Input("wait 1");
             Assert.True(IsShown("UITutorialDialog"));
             Input("click okButton");
+            Input("wait 1");
             Assert.True(IsShown("UITutorialFinger"));
             Input("click acceptButton");
+            Input("wait 1");
             Assert.False(IsShown("UITutorialFinger"));
             Assert.True(IsShown("UITutorialMessage"));
             Assert.Equal("Mission.First", LocalPlayer.Instance.Record.Missions.ToArray().Single().Settings.Id);

@@ -15,8 +15,7 @@ namespace HorseHotel.Tests
         [Fact]
         public void WaitingSpawnsACollectibleThatASavedGameKeepsAndATapCollects()
         {
-            Input("click playButton");
-            Input("wait 1");
+            PlaySkippingTheTutorial();
             CollectibleRecord record = LocalPlayer.Instance.Record.Collectibles.Single();
             Input("click homeButton");
             Input("wait 1");
@@ -42,12 +41,14 @@ namespace HorseHotel.Tests
             QuestRecord quest = new QuestRecord(unlockQuest, 0);
             LocalPlayer.Instance.AcceptQuest(quest);
             Input("click Parcel2");
+            Input("wait 0.5");
             Input("click unlockButton");
             Assert.True(IsShown("UnlockParcelDialog"));
             Assert.False(parcel.Record.IsUnlocked);
 
             LocalPlayer.Instance.AddCredits(250);
             Input("click unlockButton");
+            Input("wait 0.5");
             Assert.False(IsShown("UnlockParcelDialog"));
             Assert.True(parcel.Record.IsUnlocked);
             Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
