@@ -14,7 +14,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
         private static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
 
-        /// <summary>Folder that holds the asset files (host/tests may change it). Default: &lt;app dir&gt;/Resources.</summary>
+        /// <summary>Folder that holds the asset files: &lt;app dir&gt;/Resources.</summary>
         public static string Root { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }

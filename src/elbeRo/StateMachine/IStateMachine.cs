@@ -6,19 +6,9 @@ namespace elbeRo.StateMachine
 
     public interface IStateMachine : IGraph
     {
-        IState DefaultState { get; }
-
-        ITransition[] EntryTransitions { get; }
-
-        ITransition[] AnyStateTransitions { get; }
-
         /// <summary>
         /// This machine's any-state transitions, then those of its nested machines, depth first.
         /// </summary>
         List<ITransition> AnyStateTransitionsRecursive { get; }
-
-        IState FindStateByName(string uniqueName);
-
-        IState FindState(int guidHash);
     }
 }

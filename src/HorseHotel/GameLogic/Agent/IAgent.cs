@@ -11,14 +11,10 @@ namespace HorseHotel.GameLogic.Agent
 
         IAgentController Controller { get; set; }
 
-        IAgentRecord Record { get; }
-
         void MovePosition(Vector3 position);
 
         void MoveRotation(Quaternion rotation);
 
         void TriggerAnimation(string trigger, int index = -1);
-
-        void PlayAnimation(string name, int index = -1);
     }
 }

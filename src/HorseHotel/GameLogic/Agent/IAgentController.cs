@@ -12,9 +12,5 @@ namespace HorseHotel.GameLogic.Agent
         IAgentRecord Record { get; }
 
         IAgent Agent { get; }
-
-        void TriggerAnimation(string trigger, int index = -1);
-
-        void PlayAnimation(string name, int index = -1);
     }
 }

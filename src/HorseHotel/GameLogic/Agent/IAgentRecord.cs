@@ -6,7 +6,5 @@ namespace HorseHotel.GameLogic.Agent
     public interface IAgentRecord
     {
         IAgentController Controller { get; set; }
-
-        IAgent Agent { get; }
     }
 }

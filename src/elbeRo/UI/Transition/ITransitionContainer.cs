@@ -5,6 +5,5 @@ namespace elbeRo.UI.Transition
     /// </summary>
     public interface ITransitionContainer
     {
-        AbstractTransition[] Transitions { get; }
     }
 }

@@ -15,7 +15,6 @@ namespace elbeRo.UI.Window
     [AddComponentMenu("elbeRo/UI/Window/MenuManager")]
     public class MenuManager : MonoBehaviourSingleton<MenuManager>
     {
-        private readonly Stack<Menu> navigationHistory = new Stack<Menu>();
         private readonly List<IModalDialog> shownDialogs = new List<IModalDialog>();
         private int pendingTransitions;
 
@@ -44,15 +43,16 @@ namespace elbeRo.UI.Window
             get { return pendingTransitions > 0; }
         }
 
+        /// <summary>
+        /// Nothing to clear: no navigation history is kept, as nothing would read it.
+        /// </summary>
         public void ClearNavigationHistory()
         {
-            navigationHistory.Clear();
         }
 
         /// <summary>
-        /// Activates the named menu; the menu that was current goes into the navigation history
-        /// and is deactivated or kept as deactivationType says. Logs an error when no child menu
-        /// has the name.
+        /// Activates the named menu; the menu that was current is deactivated or kept as
+        /// deactivationType says. Logs an error when no child menu has the name.
         /// </summary>
         public void ActivateMenu(string menuName, Action onComplete = null, MenuDeactivationType deactivationType = MenuDeactivationType.Deactivate)
         {
@@ -66,7 +66,6 @@ namespace elbeRo.UI.Window
             Menu previous = CurrentMenu;
             if (previous != null && previous != menu)
             {
-                navigationHistory.Push(previous);
                 if (deactivationType == MenuDeactivationType.Deactivate)
                 {
                     DeactivateMenu(previous, null);

@@ -86,18 +86,7 @@ namespace elbeRo.Platform.Social.Achievements
         /// <summary>
         /// Reports the current progress of every achievement not unlocked yet.
         /// </summary>
-        public virtual void CheckAllAchievements(bool notify = true)
-        {
-            IAchievement[] achievements = Achievements;
-            for (int i = 0; i < achievements.Length; i++)
-            {
-                IAchievement achievement = achievements[i];
-                if (achievement != null && !HasUnlockedAchievement(achievement.AchievementsId))
-                {
-                    ReportAchievement(achievement.AchievementsId, achievement.PercentageCompleted, notify);
-                }
-            }
-        }
+        public abstract void CheckAllAchievements(bool notify = true);
 
         /// <summary>
         /// True when game services hold 100 percent for the achievement with this id.

@@ -11,19 +11,10 @@ namespace elbeRo.Platform.Social.Achievements
         /// <summary>The id game services know the achievement by.</summary>
         string AchievementsReportId { get; }
 
-        /// <summary>The tracked event that advances the achievement.</summary>
-        string EventName { get; }
-
-        float TargetValue { get; }
-
-        float Progress { get; set; }
-
         /// <summary>0..100.</summary>
         float PercentageCompleted { get; }
 
         /// <summary>Set while a report could not be delivered.</summary>
         bool IsReportPending { get; set; }
-
-        void Reset();
     }
 }
