@@ -21,6 +21,8 @@ namespace HorseHotel
             "Databases/IAPItemDatabase", "Databases/DressageTrickDatabase", "Databases/LungeTrickDatabase", "Databases/PushNotificationDatabase"
         };
 
+        #region Methods
+
         private void Awake()
         {
             foreach (string path in databases)
@@ -39,5 +41,7 @@ namespace HorseHotel
         {
             MenuManager.Instance.ActivateMenu("MainMenu");
         }
+
+        #endregion
     }
 }

@@ -1,9 +1,7 @@
-namespace elbeRo.Input
-{
+namespace elbeRo.Input {
     /// <summary>
     /// Main direction of a swipe, as passed to SwipeManager.SwipeDelegate.
     /// </summary>
-    public enum SwipeDirection
-    {
+    public enum SwipeDirection {
     }
 }

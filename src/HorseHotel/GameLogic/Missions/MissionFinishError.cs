@@ -1,13 +1,17 @@
+#region
+
 using System;
 
-namespace HorseHotel.GameLogic.Missions
-{
+#endregion
+
+
+
+namespace HorseHotel.GameLogic.Missions {
     /// <summary>
     /// Why a mission cannot be finished; None means it can.
     /// </summary>
     [Flags]
-    public enum MissionFinishError
-    {
+    public enum MissionFinishError {
         None = 0,
         AlreadyFinished = 1 << 0
     }

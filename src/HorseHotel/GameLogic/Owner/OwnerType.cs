@@ -1,10 +1,14 @@
+#region
+
 using System;
 
-namespace HorseHotel.GameLogic.Owner
-{
+#endregion
+
+
+
+namespace HorseHotel.GameLogic.Owner {
     [Flags]
-    public enum OwnerType
-    {
+    public enum OwnerType {
         Family = 1 << 0,
         Kid = 1 << 1,
         Adult = 1 << 2,

@@ -13,8 +13,6 @@ namespace HorseHotel.Platform.IAP
     /// </summary>
     public sealed class IAPItemSettings : ScriptableObject
     {
-        #region Fields
-
         [SerializeField]
         [VerifyNotNullOrEmpty]
         private string sku;
@@ -37,10 +35,6 @@ namespace HorseHotel.Platform.IAP
         [SerializeField]
         [VerifyNotNull]
         private List<AbstractIAPItemComponent> components = new List<AbstractIAPItemComponent>();
-
-        #endregion
-
-        #region Properties
 
         public string Sku
         {
@@ -84,10 +78,6 @@ namespace HorseHotel.Platform.IAP
             set { PlayerPrefsManager.SetBool("IAP.New." + sku, value); }
         }
 
-        #endregion
-
-        #region Methods
-
         /// <summary>
         /// Buys the product from the store; the IAP manager calls OnPurchased when it is paid.
         /// </summary>
@@ -111,7 +101,5 @@ namespace HorseHotel.Platform.IAP
                 }
             }
         }
-
-        #endregion
     }
 }

@@ -3,54 +3,57 @@ using UnityEngine.EventSystems;
 
 namespace elbeRo.UI.UGUI
 {
-    /// <summary>
-    /// Forwards pointer clicks and downs on its GameObject to delegate fields, while Interactable.
-    /// </summary>
-    public class UGUIEventListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
-    {
-        public delegate void VoidDelegate(GameObject go);
+	/// <summary>
+	/// Forwards pointer clicks and downs on its GameObject to delegate fields, while Interactable.
+	/// </summary>
+	public class UGUIEventListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
+	{
+		#region Action Area
+		public delegate void VoidDelegate(GameObject go);
 
-        public VoidDelegate onPointerClick;
-        public VoidDelegate onPointerDown;
+		public VoidDelegate onPointerClick;
+		public VoidDelegate onPointerDown;
+		#endregion
+		#region Members
+		private bool interactable = true;
+		#endregion
+		#region Properties
+		public bool Interactable
+		{
+			get { return interactable; }
+			set { interactable = value; }
+		}
+		#endregion
 
-        private bool interactable = true;
+		#region Public Methods
+		/// <summary>
+		/// The listener of the GameObject, added when it has none.
+		/// </summary>
+		public static UGUIEventListener Get(GameObject go)
+		{
+			UGUIEventListener listener = go.GetComponent<UGUIEventListener>();
+			if (listener == null) {
+				listener = go.AddComponent<UGUIEventListener>();
+			}
+			return listener;
+		}
 
-        public bool Interactable
-        {
-            get { return interactable; }
-            set { interactable = value; }
-        }
+		/// <summary>
+		/// Also called by code (with null) to simulate a click.
+		/// </summary>
+		public void OnPointerClick(PointerEventData eventData = null)
+		{
+			if (interactable && onPointerClick != null) {
+				onPointerClick(gameObject);
+			}
+		}
 
-        /// <summary>
-        /// The listener of the GameObject, added when it has none.
-        /// </summary>
-        public static UGUIEventListener Get(GameObject go)
-        {
-            UGUIEventListener listener = go.GetComponent<UGUIEventListener>();
-            if (listener == null)
-            {
-                listener = go.AddComponent<UGUIEventListener>();
-            }
-            return listener;
-        }
-
-        /// <summary>
-        /// Also called by code (with null) to simulate a click.
-        /// </summary>
-        public void OnPointerClick(PointerEventData eventData = null)
-        {
-            if (interactable && onPointerClick != null)
-            {
-                onPointerClick(gameObject);
-            }
-        }
-
-        public void OnPointerDown(PointerEventData eventData = null)
-        {
-            if (interactable && onPointerDown != null)
-            {
-                onPointerDown(gameObject);
-            }
-        }
-    }
+		public void OnPointerDown(PointerEventData eventData = null)
+		{
+			if (interactable && onPointerDown != null) {
+				onPointerDown(gameObject);
+			}
+		}
+		#endregion
+	}
 }

@@ -1,4 +1,8 @@
+#region Using Directives
+
 using HorseHotel.GameLogic.Quests.Records;
+
+#endregion
 
 namespace HorseHotel.GameLogic.Quests.Controller
 {

@@ -3,23 +3,31 @@ using UnityEngine;
 
 namespace HorseHotel.GameLogic.World.Buildings
 {
-    /// <summary>
-    /// A place where a collectible can spawn. Saved collectibles find it again by its Guid, so the
-    /// Guid is part of the scene data and must be unique and stable.
-    /// </summary>
-    [Serializable]
-    public sealed class Spawnpoint
-    {
-        public Vector3 position;
+	/// <summary>
+	/// A place where a collectible can spawn. Saved collectibles find it again by its Guid, so the
+	/// Guid is part of the scene data and must be unique and stable.
+	/// </summary>
+	[Serializable]
+	public sealed class Spawnpoint
+	{
+		#region Fields
 
-        public Quaternion rotation = Quaternion.identity;
+		public Vector3 position;
 
-        [SerializeField]
-        private string guid;
+		public Quaternion rotation = Quaternion.identity;
 
-        public string Guid
-        {
-            get { return guid; }
-        }
-    }
+		[SerializeField]
+		private string guid;
+
+		#endregion
+
+		#region Properties
+
+		public string Guid
+		{
+			get { return guid; }
+		}
+
+		#endregion
+	}
 }

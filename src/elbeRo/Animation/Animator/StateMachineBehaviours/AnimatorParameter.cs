@@ -10,10 +10,14 @@ namespace elbeRo.Animation.Animator.StateMachineBehaviours
     [Serializable]
     public class AnimatorParameter
     {
+        #region Fields
+
         public AnimatorControllerParameterType type;
         public string name;
         public float floatValue;
         public int intValue;
+
+        #endregion
 
         /// <summary>
         /// The Animator hash of the name.

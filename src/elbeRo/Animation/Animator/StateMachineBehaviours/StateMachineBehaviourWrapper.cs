@@ -8,6 +8,8 @@ namespace elbeRo.Animation.Animator.StateMachineBehaviours
     /// </summary>
     public abstract class StateMachineBehaviourWrapper : StateMachineBehaviour
     {
+        #region Callbacks
+
         public override void OnStateEnter(UnityEngine.Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
         }
@@ -23,5 +25,7 @@ namespace elbeRo.Animation.Animator.StateMachineBehaviours
         public override void OnStateMachineExit(UnityEngine.Animator animator, int stateMachinePathHash)
         {
         }
+
+        #endregion
     }
 }

@@ -15,6 +15,10 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
         [SerializeField] private InstanceParameter currentTrick;
         [SerializeField] private InstanceParameter precisionList;
 
+        #region Methods
+
+        #region Events
+
         public override void OnStateEnter() {
             base.OnStateEnter();
 
@@ -26,5 +30,9 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
 
             this.IsFinished = ((List<float>) this.precisionList.Value).Count >= ((LungeTrickSettings) this.currentTrick.Value).Inputs.Count;
         }
+
+        #endregion Events
+
+        #endregion Methods
     }
 }

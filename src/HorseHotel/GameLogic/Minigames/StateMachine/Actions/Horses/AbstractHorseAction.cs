@@ -1,23 +1,19 @@
-#region
-
 using HorseHotel.GameLogic.Horses;
 using elbeRo.StateMachine.Parameters;
 using UnityEngine;
 
-#endregion
+namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Horses
+{
+	/// <summary>
+	/// Base of actions on one horse, given as a HorseRecord parameter.
+	/// </summary>
+	public abstract class AbstractHorseAction : AbstractAction
+	{
+		[SerializeField] private InstanceParameter horse;
 
-
-
-namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Horses {
-    /// <summary>
-    /// Base of actions on one horse, given as a HorseRecord parameter.
-    /// </summary>
-    public abstract class AbstractHorseAction : AbstractAction {
-        [SerializeField] private InstanceParameter horse;
-
-        /// <summary>
-        /// Null when the parameter holds no HorseRecord.
-        /// </summary>
-        public HorseRecord HorseRecord => horse.Value as HorseRecord;
-    }
+		/// <summary>
+		/// Null when the parameter holds no HorseRecord.
+		/// </summary>
+		public HorseRecord HorseRecord => horse.Value as HorseRecord;
+	}
 }
