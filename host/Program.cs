@@ -119,9 +119,11 @@ namespace HorseHotel.Host
             }
         }
 
+        /// <summary>The screen's texts, then its bars (images filled less than whole) in percent.</summary>
         private static IEnumerable<string> VisibleTexts(GameObject screen)
         {
-            return screen.GetComponentsInChildren<Text>(false).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + "=" + t.text);
+            return screen.GetComponentsInChildren<Text>(false).Where(t => t.enabled && !string.IsNullOrEmpty(t.text)).Select(t => t.gameObject.name + "=" + t.text)
+                .Concat(screen.GetComponentsInChildren<Image>(false).Where(i => i.enabled && i.fillAmount < 1f).Select(i => i.gameObject.name + "=" + Mathf.RoundToInt(i.fillAmount * 100f) + "%"));
         }
 
         /// <summary>The shown object of that name, looked up in the screens opened last first; NAME#N is the N-th shown object of that name.</summary>

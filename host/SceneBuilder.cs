@@ -309,14 +309,17 @@ namespace HorseHotel.Host
         /// The scene's own values (as a scene file holds them, e.g. a dialog's reward setups or its
         /// wheel's drag): if Resources/Scene/&lt;TypeName&gt; is a prefab, the serialized values of its
         /// components are copied onto the components of the same type, and its children onto the
-        /// children of the same name.
+        /// children of the same name (children that the object lacks are added).
         /// </summary>
         private static void ApplySceneData(Component component)
         {
             GameObject scene = Resources.Load<GameObject>("Scene/" + component.GetType().Name);
             if (scene)
             {
-                Overlay(component.gameObject, scene);
+                // A copy under the inactive object, so the children it lacks move over with the references to them.
+                GameObject copy = UnityEngine.Object.Instantiate(scene, component.transform);
+                Overlay(component.gameObject, copy);
+                UnityEngine.Object.DestroyImmediate(copy, false);
             }
         }
 
@@ -340,12 +343,16 @@ namespace HorseHotel.Host
                     }
                 }
             }
-            foreach (Transform child in data.transform)
+            foreach (Transform child in data.transform.Cast<Transform>().ToArray())
             {
                 Transform match = target.transform.Find(child.name);
                 if (match != null)
                 {
                     Overlay(match.gameObject, child.gameObject);
+                }
+                else
+                {
+                    child.SetParent(target.transform, false);
                 }
             }
         }
