@@ -2,8 +2,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using elbeRo.Platform;
 using elbeRo.StateMachine.Parameters;
 using elbeRo.UI.UGUI;
+using GameServices;
 using HorseHotel.Camera;
 using HorseHotel.Host;
 using HorseHotel.GameLogic.Horses;
@@ -131,7 +133,7 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void TreatShopSellsForCreditsAndRefusesWhenTheyAreShort()
+        public void TreatShopSellsForCreditsRefusesWhenTheyAreShortAndAdvancesTheAchievement()
         {
             horse = OpenCloseUp();
             Input("click treatButton");
@@ -149,6 +151,8 @@ namespace HorseHotel.Tests
             Assert.Equal(0, LocalPlayer.Instance.Record.Credits);
             Assert.Equal(3, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot").Count);
             Assert.Equal(2, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Apple").Count);
+            Assert.Equal(5f, PlayerPrefsManager.GetFloat("Achievements.Progress.Treat_Buy", 0f));
+            Assert.Equal(50f, GameServicesStandIn.GetReportedProgress("achievement_treat_buyer"));
         }
 
         [Fact]

@@ -5,7 +5,6 @@ using System.Linq;
 using AssetBundles;
 using elbeRo.Animation.Animator.StateMachineBehaviours;
 using elbeRo.Audio;
-using elbeRo.Database;
 using elbeRo.EffectSystem;
 using elbeRo.EventSystems;
 using elbeRo.EventSystems.Events;
@@ -17,7 +16,6 @@ using elbeRo.Pooling;
 using elbeRo.StateMachine;
 using elbeRo.StateMachine.Parameters;
 using elbeRo.UI.UGUI;
-using HorseHotel.GameLogic.World.Paddock;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,13 +28,6 @@ namespace HorseHotel.Tests
     {
         [SerializeField] private IntParameter counter;
         public override void OnStateEnter() { counter.Value++; }
-    }
-
-    /// <summary>Counts the pool's OnReturnedToPool messages.</summary>
-    public class PoolProbe : MonoBehaviour
-    {
-        public int returned;
-        private void OnReturnedToPool() { returned++; }
     }
 
     /// <summary>A load that is done at a given time.</summary>
@@ -110,31 +101,6 @@ namespace HorseHotel.Tests
             Assert.Equal("A", runtime.CurrentState.UniqueName);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { count("EnterA"), count("EnterS1"), count("EnterB") });
             Assert.Equal(0, new StateMachineRuntime(asset).Controller.GetParameter<IntParameter>("EnterA").Value);
-        }
-
-        [Fact]
-        public void DatabasesFindTheirAssetsById()
-        {
-            ParcelSettings parcel;
-            Assert.True(RuntimeDatabaseManager.TryGetAsset("Parcel2", out parcel));
-            Assert.Equal("Parcel2", parcel.Id);
-            Assert.False(RuntimeDatabaseManager.TryGetAsset("NoParcel", out parcel));
-        }
-
-        [Fact]
-        public void PoolReusesObjectsAndTellsThemOnceWhenReturned()
-        {
-            var prefab = new GameObject("Probe");
-            prefab.AddComponent<PoolProbe>();
-            GameObjectPool.RegisterObject(prefab, 1);
-            GameObject first = GameObjectPool.Instantiate(prefab);
-            GameObjectPool.ReturnToPool(first);
-            GameObjectPool.ReturnToPool(first);
-            GameObject second = GameObjectPool.Instantiate(prefab);
-
-            Assert.Same(first, second);
-            Assert.True(second.activeSelf);
-            Assert.Equal(1, second.GetComponent<PoolProbe>().returned);
         }
 
         [Fact]

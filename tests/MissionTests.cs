@@ -93,16 +93,17 @@ namespace HorseHotel.Tests
             Input("click Stable");
             Assert.True(IsShown("MinigameStable"));
 
-            Input("click goToFoodButton");
-            Assert.True(IsShown("MinigameStableGiveFood"));
-            Input("wait 4");
-            Input("click backButton");
             Input("click goToWaterButton");
             Assert.True(IsShown("MinigameStableGiveWater"));
             Input("wait 4");
             Input("click backButton");
             Input("click goToDirtButton");
             Assert.True(IsShown("MinigameStableRemoveDirt"));
+            Input("wait 4");
+            Input("click backButton");
+            Assert.False(feedQuest.GetIsSucceeded());
+            Input("click goToFoodButton");
+            Assert.True(IsShown("MinigameStableGiveFood"));
             Input("wait 4");
             Input("click backButton");
 

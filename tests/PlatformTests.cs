@@ -10,9 +10,7 @@ using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.World.Paddock;
 using HorseHotel.Host;
-using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Dialogs.IAP;
-using HorseHotel.UI.Menus.MinigameTreat;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,20 +22,11 @@ namespace HorseHotel.Tests
         [Fact]
         public void DueSpinOpensTheWheelADragSpinsItAndAcceptAddsTheWonItem()
         {
-            PlaySkippingTheTutorial();
-            Input("click dailySpinButton");
-            Assert.True(IsShown("UIDailySpinDialog"));
-            Input("wait 0.5");
-
-            Input("drag wheel 100,0 71,71 0,100 -71,71");
-            Input("wait 5");
-            Assert.False(IsShown("UIDailySpinDialog"));
-            ItemSettings won = new[] { "SpinCoins", "SpinApple", "SpinCarrot" }.Select(n => Resources.Load<ItemSettings>("Items/" + n))
-                .Single(i => Localizer.Get(i.Name) == Text("UIRewardDialog", "nameText"));
+            ItemSettings won = Spin();
             int before = Held(won);
 
             Input("click acceptButton");
-            Assert.Equal(before + won.Count * (won.GetComponent<CoinComponent>() ? won.Price : 1), Held(won));
+            Assert.Equal(before + Worth(won), Held(won));
             Assert.True(LocalPlayer.Instance.Record.NextSpinTime > DateTime.Now);
             Input("click dailySpinButton");
             Assert.False(IsShown("UIDailySpinDialog"));
@@ -46,14 +35,32 @@ namespace HorseHotel.Tests
         [Fact]
         public void TheRewardedVideoDoublesTheReward()
         {
-            PlaySkippingTheTutorial();
-            ItemSettings apple = Resources.Load<ItemSettings>("Items/SpinApple");
-            UIRewardDialog.Instance.Show(apple);
-            Input("wait 0.5");
+            ItemSettings won = Spin();
+            int before = Held(won);
 
             Input("click rewardButton");
             Input("wait 2");
-            Assert.Equal(2 * apple.Count, Held(apple));
+            Assert.Equal(before + 2 * Worth(won), Held(won));
+        }
+
+        /// <summary>Plays, opens the due spin and spins the wheel: the reward dialog shows the won item.</summary>
+        private static ItemSettings Spin()
+        {
+            PlaySkippingTheTutorial();
+            Input("click dailySpinButton");
+            Assert.True(IsShown("UIDailySpinDialog"));
+            Input("wait 0.5");
+
+            Input("drag wheel 100,0 71,71 0,100 -71,71");
+            Input("wait 5");
+            Assert.False(IsShown("UIDailySpinDialog"));
+            return new[] { "SpinCoins", "SpinApple", "SpinCarrot" }.Select(n => Resources.Load<ItemSettings>("Items/" + n))
+                .Single(i => Localizer.Get(i.Name) == Text("UIRewardDialog", "nameText"));
+        }
+
+        private static int Worth(ItemSettings item)
+        {
+            return item.Count * (item.GetComponent<CoinComponent>() ? item.Price : 1);
         }
 
         [Fact]
@@ -129,19 +136,6 @@ namespace HorseHotel.Tests
             BillingStandIn.AnswerPaidForTest("horsehotel.parcelbundle");
             EngineHost.PointerClick(Row("horsehotel.parcelbundle").transform.Find("buyButton").gameObject);
             Assert.True(LocalPlayer.Instance.Record.Parcels.LoadOrCreateRecord(Resources.Load<ParcelSettings>("Parcels/Parcel3")).IsUnlocked);
-        }
-
-        [Fact]
-        public void BuyingATreatAdvancesTheAchievement()
-        {
-            PlaySkippingTheTutorial();
-            LocalPlayer.Instance.AddCredits(100);
-            UIShopDialog.Instance.Show(Resources.Load<ItemSettings>("Items/SpinApple"));
-            Input("wait 0.5");
-
-            Input("click buyButton");
-            Assert.Equal(1f, PlayerPrefsManager.GetFloat("Achievements.Progress.Treat_Buy", 0f));
-            Assert.True(GameServicesStandIn.GetReportedProgress("achievement_treat_buyer") >= 10f);
         }
 
         [Fact]

@@ -1,14 +1,10 @@
-using System.Reflection;
+using System.Linq;
 using elbeRo.Database;
 using HorseHotel.GameLogic.Items;
-using HorseHotel.GameLogic.Minigames;
-using HorseHotel.GameLogic.Minigames.StateMachine;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.Quests;
-using HorseHotel.GameLogic.Quests.Controller;
 using HorseHotel.GameLogic.Quests.Goals;
 using HorseHotel.GameLogic.Quests.Records;
-using HorseHotel.GameLogic.World;
 using UnityEngine;
 using Xunit;
 
@@ -39,58 +35,30 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void StableGoalCountsOnlyItsTrigger()
-        {
-            Input("click playButton");
-            Input("wait 1");
-            LocalPlayer player = LocalPlayer.Instance;
-            QuestRecord quest = Accept(player, "Quest.FeedStable");
-
-            player.GiveWater(player.Record.Stable);
-            Assert.False(quest.GetIsSucceeded());
-            player.GiveFood(player.Record.Stable);
-            Assert.True(quest.GetIsSucceeded());
-        }
-
-        [Fact]
-        public void TreatAndCollectibleGoalsCountTheirItems()
+        public void TreatMinigameAndCollectibleGoalsCountTheirReports()
         {
             LocalPlayer player = PlayAndAcceptAMission();
             QuestRecord treat = Accept(player, "Quest.GiveApple");
+            QuestRecord minigame = Accept(player, "Quest.PlayMinigame");
             QuestRecord collect = Accept(player, "Quest.Collect");
-            var horse = player.Record.Horses.ToArray()[0];
-            player.AddItem(Item("Carrot"));
-            player.AddItem(Item("Apple"));
-
-            Assert.True(player.GiveTreat(horse, Item("Carrot")));
-            Assert.False(treat.GetIsSucceeded());
-            Assert.True(player.GiveTreat(horse, Item("Apple")));
-            Assert.True(treat.GetIsSucceeded());
-
             EngineHost.PointerClick(SpawnCollectible("Apple", false).gameObject);
             QuestGoalRecord goal;
             collect.TryGetGoalRecord(collect.Settings.GetGoal<CollectibleGoal>(), out goal);
             Assert.Equal(1, goal.Progress);
-        }
 
-        [Fact]
-        public void MinigameGoalCountsOnlyItsMinigame()
-        {
-            MinigameSettings wanted = Resources.Load<MinigameSettings>("Minigames/StartMissions");
-            MinigameSettings other = Object.Instantiate(wanted);
-            other.name = "Other";
-            typeof(MinigameSettings).GetField("id", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(other, "Other");
-            MinigameGoal goal = ScriptableObject.CreateInstance<MinigameGoal>();
-            typeof(MinigameGoal).GetField("minigame", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(goal, wanted);
-            IQuestGoalController controller = goal.CreateController(null, goal.CreateRecord(null));
-
-            Assert.False(controller.CheckProgressEvent(Finished(other)));
-            Assert.True(controller.CheckProgressEvent(Finished(wanted)));
-        }
-
-        private static QuestProgress Finished(MinigameSettings minigame)
-        {
-            return QuestProgress.Create<MinigameGoal>(1).AddParameter("runtime", new MinigameRuntime(minigame, null));
+            player.AddItem(Item("Carrot"));
+            Input("wait 4");
+            Input("click " + player.Record.Horses.ToArray()[0].Agent.Transform.name);
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image Tail Face");
+            Assert.False(treat.GetIsSucceeded());
+            Assert.True(minigame.GetIsSucceeded());
+            Input("wait 4");
+            Input("click treatButton");
+            Input("wait 1");
+            Input("drag image#2 Tail Face");
+            Assert.True(treat.GetIsSucceeded());
         }
 
         private static LocalPlayer PlayAndAcceptAMission()

@@ -1,8 +1,11 @@
+using System.Linq;
 using elbeRo.Database;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.Quests;
+using HorseHotel.GameLogic.World;
 using HorseHotel.UI;
+using UnityEngine;
 using Xunit;
 
 namespace HorseHotel.Tests
@@ -14,6 +17,8 @@ namespace HorseHotel.Tests
         {
             AbstractGenericObjectDatabase<QuestSettings> quests;
             Assert.True(RuntimeDatabaseManager.TryGetDatabase(out quests));
+            QuestSettings quest;
+            Assert.False(RuntimeDatabaseManager.TryGetAsset("NoQuest", out quest));
             Assert.NotNull(LocalPlayer.Instance);
             Assert.False(LocalPlayer.Instance.IsInitialized);
             Assert.True(IsShown("MainMenu"));
@@ -39,6 +44,7 @@ namespace HorseHotel.Tests
         {
             PlaySkippingTheTutorial();
             LocalPlayer.Instance.AddCredits(75);
+            CollectibleRecord collectible = LocalPlayer.Instance.Record.Collectibles.Single();
             Input("click homeButton");
             Input("wait 1");
 
@@ -49,6 +55,7 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Assert.Equal(75, LocalPlayer.Instance.Record.Credits);
+            Assert.Equal(collectible.Guid, Object.FindObjectsOfType<Collectible>().Single().CollectibleRecord.Guid);
 
             Input("back");
             Input("wait 1");

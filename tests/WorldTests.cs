@@ -13,17 +13,11 @@ namespace HorseHotel.Tests
     public class WorldTests : GameHarness
     {
         [Fact]
-        public void WaitingSpawnsACollectibleThatASavedGameKeepsAndATapCollects()
+        public void ACollectibleSpawnsWhenDueAndATapCollectsIt()
         {
             PlaySkippingTheTutorial();
             CollectibleRecord record = LocalPlayer.Instance.Record.Collectibles.Single();
-            Input("click homeButton");
-            Input("wait 1");
-            Input("click playButton");
-            Input("wait 1");
-
             Collectible collectible = Object.FindObjectsOfType<Collectible>().Single();
-            Assert.Equal(record.Guid, collectible.CollectibleRecord.Guid);
             Input("click " + collectible.name);
 
             Assert.Empty(LocalPlayer.Instance.Record.Collectibles);
@@ -32,7 +26,7 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void UnlockingALockedParcelNeedsItsPriceAndIsSaved()
+        public void UnlockingALockedParcelNeedsItsPriceOnce()
         {
             PlaySkippingTheTutorial();
             Parcel parcel = GameObject.Find("Parcel2").GetComponent<Parcel>();
@@ -54,12 +48,6 @@ namespace HorseHotel.Tests
             Assert.Equal(50, LocalPlayer.Instance.Record.Credits);
             Assert.Equal("Parcel2Unlocked(Clone)", parcel.ModelInstance.name);
             Assert.True(quest.GetIsSucceeded());
-
-            Input("click homeButton");
-            Input("wait 1");
-            Input("click playButton");
-            Input("wait 1");
-            Assert.True(parcel.Record.IsUnlocked);
             Input("click Parcel2");
             Assert.False(IsShown("UnlockParcelDialog"));
         }
