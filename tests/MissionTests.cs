@@ -23,9 +23,13 @@ namespace HorseHotel.Tests
             PlaySkippingTheTutorial();
             Assert.Equal(1, Player.AvailableHorseSlots);
 
+            // A back while the night dialog fades out is the dialog's: the HUD stays.
             Input("click cycleDayButton");
+            Input("wait 0.7");
+            Input("back");
             Input("wait 3");
 
+            Assert.True(IsShown("HUD"));
             Assert.Equal("2", Text("HUD", "daysText"));
             Assert.True(IsShown("UIMissionStartDialog"));
             Assert.Contains("Please look after", Text("UIMissionStartDialog", "briefingTextLabel"));

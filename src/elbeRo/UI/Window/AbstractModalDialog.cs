@@ -8,9 +8,9 @@ namespace elbeRo.UI.Window
     /// Singleton dialog that is shown over the menus. Showing activates its GameObject, refreshes
     /// its data and fades it in; hiding fades it out, deactivates it, then runs the hide callbacks.
     /// Each fade takes fadeDuration and its callbacks run when it completes; a fade started during
-    /// another stops it. While shown it counts as a blocking dialog for the MenuManager. With
-    /// HideCurrentMenu the current menu is deactivated while the dialog is shown, and activated
-    /// again on hide if it is still the current menu then.
+    /// another stops it. While shown, until its fade-out completes, it counts as a blocking dialog
+    /// for the MenuManager. With HideCurrentMenu the current menu is deactivated while the dialog
+    /// is shown, and activated again when the fade-out completes if it is still the current menu.
     /// </summary>
     public abstract class AbstractModalDialog<T> : MonoBehaviourSingleton<T>, IModalDialog where T : MonoBehaviour
     {
@@ -107,21 +107,20 @@ namespace elbeRo.UI.Window
             }
             isHiding = true;
 
-            MenuManager menuManager = MenuManager.Instance;
-            if (menuManager != null)
-            {
-                menuManager.UnregisterShownDialog(this);
-                if (hiddenMenu != null && menuManager.CurrentMenu == hiddenMenu)
-                {
-                    hiddenMenu.cachedGameObject.SetActive(true);
-                }
-            }
-            hiddenMenu = null;
-
             Action hideCallback = onHide;
             onHide = null;
             Fade(0f, () =>
             {
+                MenuManager menuManager = MenuManager.Instance;
+                if (menuManager != null)
+                {
+                    menuManager.UnregisterShownDialog(this);
+                    if (hiddenMenu != null && menuManager.CurrentMenu == hiddenMenu)
+                    {
+                        hiddenMenu.cachedGameObject.SetActive(true);
+                    }
+                }
+                hiddenMenu = null;
                 cachedGameObject.SetActive(false);
                 if (onComplete != null)
                 {
