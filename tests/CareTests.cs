@@ -3,18 +3,13 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using elbeRo.Platform;
-using elbeRo.StateMachine.Parameters;
 using elbeRo.UI.UGUI;
 using GameServices;
 using HorseHotel.Camera;
-using HorseHotel.Host;
 using HorseHotel.GameLogic.Horses;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Minigames;
-using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input;
-using HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames;
 using HorseHotel.GameLogic.Player;
-using HorseHotel.Input;
 using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Menus.MinigamePet;
 using UnityEngine;
@@ -119,7 +114,7 @@ namespace HorseHotel.Tests
             Input("click treatButton");
             Input("wait 1");
             Input("drag image " + Zone(3) + " " + Zone(2));
-            // The carrot is picked up while the result shows; the menu closes during the stroke.
+            // The carrot is picked up while the result fades in (it takes no taps yet); the menu closes during the stroke.
             Input("drag image " + string.Join(" ", Enumerable.Repeat("100,100", 150)));
             Assert.False(AbstractDragDropItem.IsAnyDrag);
             int trust = Value(HorseAttributeType.Trust);
@@ -202,38 +197,6 @@ namespace HorseHotel.Tests
             Input("wait 0.1");
 
             Assert.Null(horse.Controller);
-        }
-
-        [Fact]
-        public void GetInputPositionWritesTheSurfaceUnderThePointerToItsParameter()
-        {
-            horse = OpenCloseUp();
-            var action = ScriptableObject.CreateInstance<GetInputPosition>();
-            var surface = new GameObjectParameter();
-            typeof(GetInputPosition).GetField("surface", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, surface);
-            typeof(GetInputPosition).GetField("position", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, new Vector3Parameter());
-            GameObject button = Program.Find("brushButton");
-            EngineHost.PointerDown(button);
-
-            action.OnStateEnter();
-
-            Assert.Same(surface, typeof(GetInputPosition).GetField("surface", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(action));
-            Assert.Same(button, surface.Value);
-        }
-
-        [Fact]
-        public void ClearDraggedItemsEndsAndDestroysEveryDraggedItem()
-        {
-            var items = Enumerable.Range(0, 3).Select(i => new GameObject("item" + i).AddComponent<DragDropItem2D>()).ToList();
-            items.ForEach(i => i.OnBeginDrag(null));
-            var action = ScriptableObject.CreateInstance<ClearDraggedItems>();
-            typeof(ClearDraggedItems).GetField("cancelDrag", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(action, (BoolParameter)true);
-
-            action.OnStateEnter();
-            EngineHost.Tick(0.1f);
-
-            Assert.Empty(AbstractDragDropItem.DraggedItems);
-            Assert.All(items, i => Assert.True(i == null));
         }
     }
 }

@@ -16,6 +16,7 @@ using elbeRo.Pooling;
 using elbeRo.StateMachine;
 using elbeRo.StateMachine.Parameters;
 using elbeRo.UI.UGUI;
+using HorseHotel.GameLogic.Items;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -23,13 +24,6 @@ using Coroutine = elbeRo.General.Coroutine;
 
 namespace HorseHotel.Tests
 {
-    /// <summary>Counts its state's entries in an int parameter (test graph action).</summary>
-    public class CounterAction : SerializedAction, IStateMachineAction
-    {
-        [SerializeField] private IntParameter counter;
-        public override void OnStateEnter() { counter.Value++; }
-    }
-
     /// <summary>A load that is done at a given time.</summary>
     public class TimedLoad : AssetBundleLoadAssetOperation
     {
@@ -312,20 +306,14 @@ namespace HorseHotel.Tests
             Assert.Equal(0.7f, new Matrix2x2(0.3f).Mul(new Matrix2x2(0.4f)).angle, 4);
             Assert.Equal(3f, quarter.MulT(quarter.Mul(new Vector2(3f, 4f))).x, 4);
 
-            var list = new WeightedRandomList<Weighted>(new[] { new Weighted(1f), new Weighted(0f), new Weighted(3f) });
-            Weighted light = list.GetItem(0.2f);
-            Weighted heavy = list.GetAndRemoveItem(0.9f);
+            var list = new WeightedRandomList<WeightedRandomItemSettings>(new[] { 1f, 0f, 3f }.Select(w => new WeightedRandomItemSettings(null, w)));
+            WeightedRandomItemSettings light = list.GetItem(0.2f);
+            WeightedRandomItemSettings heavy = list.GetAndRemoveItem(0.9f);
             Assert.Equal(1f, light.RandomWeight);
             Assert.Equal(3f, heavy.RandomWeight);
             Assert.Same(light, list.GetItem(0.99f));
             Assert.Same(light, list.GetAndRemoveItem(0.5f));
             Assert.Null(list.GetItem(0.5f));
-        }
-
-        public class Weighted : IHasRandomWeight
-        {
-            public Weighted(float weight) { RandomWeight = weight; }
-            public float RandomWeight { get; private set; }
         }
 
         [Fact]

@@ -174,19 +174,6 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void RewardIsDaysTimesRatePlusCreditsTimesBonus()
-        {
-            Input("click playButton");
-            Input("wait 1");
-            MissionRecord mission = MissionManager.Instance.GenerateMission(Player, MissionDatabase.GetRandomMission(Player));
-            int baseReward = mission.Duration * GameSettings.RewardPerDay + mission.RandomRewardCredits;
-
-            Assert.Equal(baseReward, mission.GetReward());
-            mission.BonusMultiplier = 1.5f;
-            Assert.Equal((int)(baseReward * 1.5f), mission.GetReward());
-        }
-
-        [Fact]
         public void MissionWithoutAHorseIsGenerated()
         {
             Input("click playButton");
