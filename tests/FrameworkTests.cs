@@ -349,7 +349,7 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void AssetBundleLoadIsWaitedForAndSocialPluginsAreOptional()
+        public void AssetBundleLoadIsWaitedForAndSocialNetworksLogIn()
         {
             var load = new TimedLoad { doneAt = Time.time + 0.1f, asset = new GameObject("Loaded") };
             bool loaded = false;
@@ -363,40 +363,21 @@ namespace HorseHotel.Tests
             bool? twitter = null;
             SocialNetworkingManager.Initialize();
             SocialNetworkingManager.LoginToTwitter(ok => twitter = ok);
-            SocialNetworkingManager.PostFacebookMessage("hi", null);
             Tick(2);
-            Assert.False(twitter);
-            Assert.False(SocialNetworkingManager.IsFacebookSessionValid);
-
-            ResolveEventHandler firstpass = (sender, args) => args.Name.StartsWith("Assembly-CSharp-firstpass") ? typeof(Prime31.TwitterManager).Assembly : null;
-            AppDomain.CurrentDomain.AssemblyResolve += firstpass;
-            SocialNetworkingManager.Initialize();
-            SocialNetworkingManager.LoginToTwitter(ok => twitter = ok);
-            Tick(2);
-            AppDomain.CurrentDomain.AssemblyResolve -= firstpass;
             Assert.True(twitter);
+
+            bool opened = false;
+            SocialNetworkingManager.OnFacebookSessionOpened += () => opened = true;
+            SocialNetworkingManager.LoginToFacebook();
+            Assert.True(opened);
+            Assert.True(SocialNetworkingManager.IsFacebookSessionValid);
+            SocialNetworkingManager.LogoutFromFacebook();
+            Assert.False(SocialNetworkingManager.IsFacebookSessionValid);
         }
 
         private static IEnumerator Wait(AssetBundleLoadOperation operation)
         {
             yield return operation;
         }
-    }
-}
-
-namespace Prime31
-{
-    /// <summary>A Twitter plugin as SocialNetworkingManager looks it up by name: its login dialog succeeds at once.</summary>
-    public static class TwitterAndroid
-    {
-        public static void init(string key, string secret) { }
-        public static bool isLoggedIn() { return false; }
-        public static void showLoginDialog() { TwitterManager.LogIn(); }
-    }
-
-    public static class TwitterManager
-    {
-        public static event Action<string> loginSucceededEvent;
-        internal static void LogIn() { loginSucceededEvent("player"); }
     }
 }
