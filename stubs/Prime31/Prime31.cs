@@ -113,7 +113,6 @@ namespace Prime31
     public static class TwitterManager
     {
         public static event Action<string> loginSucceededEvent;
-        public static event Action<string> loginFailedEvent;
         public static event Action<object> postSucceededEvent;
         public static event Action<string> postFailedEvent;
         public static event Action<object> requestSucceededEvent;
