@@ -69,6 +69,8 @@ namespace HorseHotel.Tests
             int energy = Value(HorseAttributeType.Energy), care = Value(HorseAttributeType.Care);
             Input("click brushButton");
             Input("wait 1");
+            Input("drag brushItem " + Zone(3) + " " + Zone(0) + " " + Zone(3));
+            Assert.False(IsShown("UIMinigameResultDialog"));
 
             var path = new List<string>();
             for (int zone = 0; zone < 4; zone++)

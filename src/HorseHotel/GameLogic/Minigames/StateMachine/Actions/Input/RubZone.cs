@@ -7,9 +7,9 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 {
 	/// <summary>
 	/// Adds up the input's movement (the delta parameter, e.g. from GetInputPositionDelta) while
-	/// the pointer is within radius pixels of the zone on screen (anywhere when there is no zone),
-	/// and sets done once the sum since the state was entered reaches amount; with an amount of 0,
-	/// as soon as the pointer is on the zone.
+	/// the pointer's stroke since the last frame passes within radius pixels of the zone on screen
+	/// (anywhere when there is no zone), and sets done once the sum since the state was entered
+	/// reaches amount; with an amount of 0, as soon as the pointer is on the zone.
 	/// </summary>
 	[AddComponentMenu("HorseHotel/Input/Rub Zone")]
 	public sealed class RubZone : AbstractAction
@@ -31,11 +31,14 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 
 		private float rubbed;
 
+		private Vector2? lastInputPosition;
+
 		public override void OnStateEnter()
 		{
 			base.OnStateEnter();
 
 			rubbed = 0f;
+			lastInputPosition = null;
 			Rub();
 		}
 
@@ -50,14 +53,21 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 		{
 			if (done.Value || !InputHelper.IsInputAvailable())
 			{
+				lastInputPosition = null;
 				return;
 			}
+
+			Vector2 inputPosition = InputHelper.GetInputScreenPosition();
+			Vector2 strokeStart = lastInputPosition ?? inputPosition;
+			lastInputPosition = inputPosition;
 
 			GameObject zoneObject = zone.Value as GameObject;
 			if (zoneObject)
 			{
 				Vector2 zonePosition = CameraController.Instance.Camera.WorldToScreenPoint(zoneObject.transform.position);
-				if ((zonePosition - (Vector2)InputHelper.GetInputScreenPosition()).magnitude > radius)
+				Vector2 stroke = inputPosition - strokeStart;
+				float along = stroke.sqrMagnitude > 0f ? Mathf.Clamp01(Vector2.Dot(zonePosition - strokeStart, stroke) / stroke.sqrMagnitude) : 0f;
+				if ((zonePosition - (strokeStart + stroke * along)).magnitude > radius)
 				{
 					return;
 				}
