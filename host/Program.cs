@@ -17,6 +17,9 @@ namespace HorseHotel.Host
 
         private static readonly Dictionary<GameObject, string> shown = new Dictionary<GameObject, string>();
 
+        /// <summary>The screens that were active when the last frame was printed.</summary>
+        private static readonly HashSet<GameObject> activeBefore = new HashSet<GameObject>();
+
         /// <summary>The player's program lets its frames take real time (the game reads the clock); tests tick them at once.</summary>
         private static bool realTime;
 
@@ -104,11 +107,22 @@ namespace HorseHotel.Host
             }
         }
 
+        /// <summary>Prints each screen that opened, closed or changed; one that opened is printed from its second frame, when a dialog has filled itself (its fade-in under way).</summary>
         private static void PrintScreen()
         {
             foreach (GameObject screen in SceneBuilder.Screens)
             {
-                string texts = screen && screen.activeInHierarchy ? string.Join(" | ", VisibleTexts(screen)) : null;
+                bool wasActive = activeBefore.Contains(screen);
+                bool active = screen && screen.activeInHierarchy;
+                if (active)
+                {
+                    activeBefore.Add(screen);
+                }
+                else
+                {
+                    activeBefore.Remove(screen);
+                }
+                string texts = active && wasActive ? string.Join(" | ", VisibleTexts(screen)) : null;
                 string before;
                 shown.TryGetValue(screen, out before);
                 if (texts != before)
