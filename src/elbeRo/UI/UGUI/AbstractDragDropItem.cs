@@ -41,7 +41,7 @@ namespace elbeRo.UI.UGUI
 		}
 		#endregion
 
-		#region Public Methods
+		#region MonoBehaviour
 		/// <summary>
 		/// An item enabled again is not dragged: its drag ended when it was disabled.
 		/// </summary>
@@ -50,7 +50,9 @@ namespace elbeRo.UI.UGUI
 			base.OnEnable();
 			draggedItems.Remove(this);
 		}
+		#endregion
 
+		#region Public Methods
 		/// <summary>
 		/// Lists the item as dragged when it is interactable.
 		/// </summary>
