@@ -79,7 +79,7 @@ namespace UnityEngine
         }
 
         /// <summary>As Unity's raycaster: an object whose own graphic is no raycast target, or under a CanvasGroup that blocks no raycasts, is not hit.</summary>
-        private static bool Raycastable(GameObject go)
+        public static bool Raycastable(GameObject go)
         {
             UI.Graphic graphic = go.GetComponent<UI.Graphic>();
             if (graphic != null && !graphic.raycastTarget) return false;
