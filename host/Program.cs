@@ -149,7 +149,7 @@ namespace HorseHotel.Host
                 .Select(t => t.gameObject).Distinct().Skip(nameAndIndex.Length > 1 ? int.Parse(nameAndIndex[1], CultureInfo.InvariantCulture) - 1 : 0).FirstOrDefault();
         }
 
-        /// <summary>What a tap on the object hits: while a modal dialog with a blocker is shown (and the blocker takes raycasts: not while the dialog fades in), one outside the top-most such dialog hits its blocker.</summary>
+        /// <summary>What a tap on the object hits: while a modal dialog with a blocker is shown (and the blocker takes raycasts), one outside the top-most such dialog hits its blocker.</summary>
         private static GameObject Hit(GameObject target)
         {
             GameObject dialog = SceneBuilder.Screens.LastOrDefault(s => s && s.activeInHierarchy && s.GetComponent<elbeRo.UI.Window.IModalDialog>() != null && s.transform.Find("blocker") != null

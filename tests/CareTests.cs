@@ -106,36 +106,14 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void ATreatPickedUpWhileTheResultShowsIsFedAsItselfOnTheNextVisit()
-        {
-            horse = OpenCloseUp();
-            foreach (string treat in new[] { "Carrot", "Carrot", "Apple" })
-            {
-                LocalPlayer.Instance.AddItem(new ItemRecord(Resources.Load<ItemSettings>("Items/" + treat)));
-            }
-            Input("click treatButton");
-            Input("wait 1");
-            Input("drag image " + Zone(3) + " " + Zone(2));
-            // The carrot is picked up while the result fades in (it takes no taps yet); the menu closes during the stroke.
-            Input("drag image " + string.Join(" ", Enumerable.Repeat("100,100", 150)));
-            Assert.False(AbstractDragDropItem.IsAnyDrag);
-            int trust = Value(HorseAttributeType.Trust);
-
-            Input("click treatButton");
-            Input("wait 1");
-            Input("drag image " + Zone(3) + " " + Zone(2));
-            Assert.Null(LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Carrot"));
-            Assert.Equal(1, LocalPlayer.Instance.FindFirstItem(e => e.ItemSettingsId == "Apple").Count);
-            Assert.Equal(trust + 10, Value(HorseAttributeType.Trust));
-        }
-
-        [Fact]
         public void TreatShopSellsForCreditsRefusesWhenTheyAreShortAndAdvancesTheAchievement()
         {
             horse = OpenCloseUp();
             Input("click treatButton");
             Input("wait 1");
             Input("click image");
+            // A tap on the blocker while the shop fades in does nothing.
+            Input("click blocker");
             Input("wait 1");
             Assert.True(IsShown("UIShopDialog"));
 

@@ -23,9 +23,11 @@ namespace HorseHotel.Tests
             PlaySkippingTheTutorial();
             Assert.Equal(1, Player.AvailableHorseSlots);
 
-            // A back while the night dialog fades out is the dialog's: the HUD stays.
+            // A second tap while the night dialog fades in, and a back while it fades out, are the dialog's: one day passes, the HUD stays.
             Input("click cycleDayButton");
-            Input("wait 0.7");
+            Input("wait 0.2");
+            Input("click cycleDayButton");
+            Input("wait 0.4");
             Input("back");
             Input("wait 3");
 

@@ -4,7 +4,8 @@ using UnityEngine.EventSystems;
 namespace elbeRo.UI.UGUI
 {
 	/// <summary>
-	/// Forwards pointer clicks and downs on its GameObject to delegate fields, while Interactable.
+	/// Forwards pointer clicks and downs on its GameObject to delegate fields, while Interactable and,
+	/// as Unity's controls, under no CanvasGroup whose interactable is off.
 	/// </summary>
 	public class UGUIEventListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler
 	{
@@ -43,16 +44,29 @@ namespace elbeRo.UI.UGUI
 		/// </summary>
 		public void OnPointerClick(PointerEventData eventData = null)
 		{
-			if (interactable && onPointerClick != null) {
+			if (interactable && IsGroupInteractable() && onPointerClick != null) {
 				onPointerClick(gameObject);
 			}
 		}
 
 		public void OnPointerDown(PointerEventData eventData = null)
 		{
-			if (interactable && onPointerDown != null) {
+			if (interactable && IsGroupInteractable() && onPointerDown != null) {
 				onPointerDown(gameObject);
 			}
+		}
+		#endregion
+
+		#region Private Methods
+		private bool IsGroupInteractable()
+		{
+			for (Transform t = transform; t != null; t = t.parent) {
+				CanvasGroup group = t.GetComponent<CanvasGroup>();
+				if (group != null && group.enabled && !group.interactable) {
+					return false;
+				}
+			}
+			return true;
 		}
 		#endregion
 	}

@@ -31,7 +31,8 @@ namespace elbeRo.UI.Window
         }
 
         /// <summary>
-        /// Turns input to the menu on or off through a CanvasGroup on it (added when missing).
+        /// Turns input to the menu on or off through a CanvasGroup on it (added when missing). A
+        /// window whose input is off still catches taps, and does nothing with them.
         /// </summary>
         protected void SetInteractable(bool interactable)
         {
@@ -45,7 +46,6 @@ namespace elbeRo.UI.Window
         {
             canvasGroup = GetCanvasGroup(window, canvasGroup);
             canvasGroup.interactable = interactable;
-            canvasGroup.blocksRaycasts = interactable;
             return canvasGroup;
         }
 
