@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using elbeRo.Database;
 using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.Quests;
 using HorseHotel.GameLogic.World;
+using HorseHotel.Host;
 using HorseHotel.UI;
 using UnityEngine;
 using Xunit;
@@ -23,6 +25,27 @@ namespace HorseHotel.Tests
             Assert.False(LocalPlayer.Instance.IsInitialized);
             Assert.True(IsShown("MainMenu"));
             Assert.False(IsShown("HUD"));
+        }
+
+        [Fact]
+        public void StartSendsTheGameStartedEventToTheTrackingPlugin()
+        {
+            var logged = new List<string>();
+            Application.LogCallback log = (message, trace, type) => logged.Add(type + ": " + message);
+            Application.logMessageReceived += log;
+            try
+            {
+                EngineHost.Reset();
+                SceneBuilder.Build();
+                Program.Run(1f);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+
+            Assert.Contains("Log: [flurry] event Game started", logged);
+            Assert.DoesNotContain(logged, message => message.StartsWith("Error"));
         }
 
         [Fact]

@@ -1,9 +1,10 @@
-// Stand-in for the Prime31 Facebook and Twitter plugins for Unity (outside code), not the real plugins: no service
-// is contacted. Logging in opens a session at once (on Twitter as the local user); posts and requests answer
-// success while a session is open, else failure.
+// Stand-in for the Prime31 Facebook, Twitter and Flurry plugins for Unity (outside code), not the real plugins: no
+// service is contacted. Logging in opens a session at once (on Twitter as the local user); posts and requests answer
+// success while a session is open, else failure. Flurry logs its session's start and each event it is given.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Prime31
@@ -74,6 +75,24 @@ namespace Prime31
         public static void showFacebookShareDialog(Dictionary<string, object> parameters)
         {
             Debug.Log("[facebook] share dialog");
+        }
+    }
+
+    public static class FlurryAnalytics
+    {
+        public static void startSession(string apiKey, bool option)
+        {
+            Debug.Log("[flurry] session started (key \"" + apiKey + "\")");
+        }
+
+        public static void logEvent(string eventName)
+        {
+            Debug.Log("[flurry] event " + eventName);
+        }
+
+        public static void logEvent(string eventName, Dictionary<string, string> parameters)
+        {
+            Debug.Log("[flurry] event " + eventName + ": " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
         }
     }
 
