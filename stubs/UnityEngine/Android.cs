@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         protected readonly string className;
 
@@ -21,6 +21,9 @@ namespace UnityEngine
             if (className == AndroidHost.LocaleClass && methodName == "toString") return (T)(object)AndroidHost.DefaultLocale();
             throw AndroidHost.NoMethod(methodName);
         }
+
+        /// <summary>Releases the native Java reference; the stand-in holds none.</summary>
+        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
