@@ -95,6 +95,14 @@ namespace HorseHotel.Tests
             Assert.Equal("A", runtime.CurrentState.UniqueName);
             Assert.Equal(new[] { 2, 1, 1 }, new[] { count("EnterA"), count("EnterS1"), count("EnterB") });
             Assert.Equal(0, new StateMachineRuntime(asset).Controller.GetParameter<IntParameter>("EnterA").Value);
+
+            // Sub's any-state exit (source graph, no destination) leaves Sub through the root's Sub -> B.
+            c.SetTrigger("Exit");
+            runtime.Update();
+            Assert.Equal("B", runtime.CurrentState.UniqueName);
+            var users = new List<UnityEngine.Object>();
+            c.StateMachine.CollectObjectsUsingParameter("EnterB", users);
+            Assert.Equal(new[] { "B" }, users.Select(u => u.name));
         }
 
         [Fact]

@@ -198,10 +198,11 @@ namespace elbeRo.StateMachine
 
             for ( int numActions = this.NumActions, i = 0; i < numActions; i++ )
             {
-                // A missing action is only logged; the Instantiate call below then fails on it.
+                // A missing action is logged and skipped; its slot stays empty in the copy.
                 if ( !actions[i] )
                 {
                     Debug.LogError( "Trying to instantiate a empty action at index " + i + " : " + this.UniqueName );
+                    continue;
                 }
 
                 serializedState.actions[i] = (SerializedAction)this.actions[i].Instantiate(serializedState);
@@ -222,7 +223,10 @@ namespace elbeRo.StateMachine
             for ( int numActions = this.NumActions, i = 0; i < numActions; i++ )
             {
                 SerializedAction action = this.actions[i];
-                action.CollectObjectsUsingParameters(list);
+                if ( action != null )
+                {
+                    action.CollectObjectsUsingParameters(list);
+                }
             }
 
             for ( int i = 0; i < this.transitions.Count; i++ )
@@ -256,7 +260,7 @@ namespace elbeRo.StateMachine
             for ( int numActions = this.NumActions, i = 0; i < numActions; i++ )
             {
                 SerializedAction action = this.actions[i];
-                if ( action.IsUsingParameter(name) )
+                if ( action != null && action.IsUsingParameter(name) )
                 {
                     return true;
                 }

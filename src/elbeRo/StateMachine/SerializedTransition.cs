@@ -88,17 +88,18 @@ namespace elbeRo.StateMachine
             // Handle automatic exit transitions
             if ( this.IsExit )
             {
-                // Get outter graph
-                IGraph graph = source.Parent.Parent == null ? source.Parent : source.Parent.Parent;
+                // Get outter graph; a graph-level exit leaves its source graph itself
+                IGraph exitedGraph = source != null ? source.Parent : sourceGraph;
+                IGraph graph = exitedGraph.Parent == null ? exitedGraph : exitedGraph.Parent;
 
-                // With no grandparent, graph is the source's own parent; checked for null before
+                // With no grandparent, graph is the exited graph itself; checked for null before
                 // use.
                 if ( graph != null )
                 {
                     List<Graphs.ITransition> transitions = new List<Graphs.ITransition>();
                     // Gathers the enclosing graph's transitions that leave the nested machine
                     // being exited.
-                    graph.GetGraphTransitions(transitions, this.source.Parent);
+                    graph.GetGraphTransitions(transitions, exitedGraph);
 
                     // Validate transitions
                     INode nextNode = GraphUtilities.ValidateTransitions(transitions);
