@@ -165,6 +165,12 @@ namespace HorseHotel.Tests
 
             Assert.Same(first, second);
             Assert.Equal(0.25f, second.GetComponent<AudioSource>().volume);
+
+            // Picking in sequence: the next object on the reused component has fewer clips.
+            Tick(20);
+            Assert.Same(first, AudioManager.Play(Resources.Load<AudioObject>("Tests/PickedSound")));
+            Tick(20);
+            Assert.Same(first, AudioManager.Play(Resources.Load<AudioObject>("Tests/PickedSoundOnce")));
         }
 
         [Fact]
@@ -214,6 +220,21 @@ namespace HorseHotel.Tests
             Tick(20);
 
             Assert.Equal(new[] { "PartB(Clone)" }, effect.transform.Cast<Transform>().Select(t => t.name));
+            Assert.False(effect.GetComponentInChildren<ParticleSystem>().isPlaying);
+        }
+
+        [Fact]
+        public void AReusedOrRestartedEffectPlaysItsNewSettings()
+        {
+            EffectComponent effect = EffectManager.Play(Resources.Load<EffectSettings>("Tests/PickedEffect"));
+            Tick(30);
+            Assert.Same(effect, EffectManager.Play(Resources.Load<EffectSettings>("Tests/PickedEffectOnce")));
+            Tick(2);
+            effect.Play(Resources.Load<EffectSettings>("Tests/PickedEffect"), null);
+            Tick(2);
+
+            Assert.True(effect.gameObject.activeSelf);
+            Assert.NotSame(effect, EffectManager.Play("Sparkle"));
         }
 
         [Fact]

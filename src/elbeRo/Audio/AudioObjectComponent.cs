@@ -313,12 +313,13 @@ namespace elbeRo.Audio
 		private int lastSequenceIndex = 0;
 		public void Play(AudioObject audioObject, Action<AudioObjectComponent> onCompleted)
 		{
-			// Any previous playback is killed first so its completion callback never fires for the
-			// new object.
+			// Any previous playback is killed first, cleared before the kill so its completion
+			// callback does not fire while this component plays the new object.
 			if (playbackCoroutine != null)
 			{
-				playbackCoroutine.KillCoroutine();
+				Coroutine previousCoroutine = playbackCoroutine;
 				playbackCoroutine = null;
+				previousCoroutine.KillCoroutine();
 			}
 
 			CurrentAudioObject = audioObject;
@@ -391,9 +392,14 @@ namespace elbeRo.Audio
 			if (playbackCoroutine != null)
 			{
 				// Runs whether the coroutine finished or was killed, and clears the handle so
-				// IsPlaying reports false.
+				// IsPlaying reports false; not for a restart, which cleared the handle already.
 				playbackCoroutine.OnJobComplete += (wasKilled) =>
 				{
+					if (playbackCoroutine == null)
+					{
+						return;
+					}
+
 					playbackCoroutine = null;
 					
 					if (onCompleted != null)
@@ -440,7 +446,7 @@ namespace elbeRo.Audio
 					{
 						// The sequence position is kept on the component, so it carries over
 						// between Play calls until the component is destroyed.
-						var clip = audioObject.Clips[lastSequenceIndex];
+						var clip = audioObject.Clips[lastSequenceIndex % count];
 						lastSequenceIndex++;
 						lastSequenceIndex %= count;
 
@@ -774,6 +780,7 @@ namespace elbeRo.Audio
 			}
 
 			OnDestroyed = null;
+			OnStopped = null;
 			
 			cachedAudio.Stop();
 			cachedAudio.clip = null;

@@ -57,10 +57,12 @@ namespace elbeRo.EffectSystem {
 		/// instances at once.
 		/// </summary>
 		public void Play(EffectSettings effectSettings, Action<EffectComponent> onCompleted) {
-			// cancel the current playback coroutine if any
+			// cancel the current playback coroutine if any; it is cleared before the kill, so its
+			// completion handler leaves this component in use
 			if(playbackCoroutine != null) {
-				playbackCoroutine.KillCoroutine();
+				Coroutine previousCoroutine = playbackCoroutine;
 				playbackCoroutine = null;
+				previousCoroutine.KillCoroutine();
 			}
 			// if there is a particle system it means the current effect is not completed yet, return it to the pool
 			if(cachedParticleSystem) {
@@ -106,9 +108,12 @@ namespace elbeRo.EffectSystem {
 					}
 			}
 			if(playbackCoroutine != null) {
-				// Fires on kill as well as natural end, so onCompleted also runs after Stop or a
-				// restart.
+				// Fires on kill as well as natural end, so onCompleted also runs after Stop; not
+				// after a restart, which clears playbackCoroutine before the kill.
 				playbackCoroutine.OnJobComplete += (bool wasKilled) => {
+					if(playbackCoroutine == null) {
+						return;
+					}
 					playbackCoroutine = null;
 					if(onCompleted != null) {
 						onCompleted(this);
@@ -142,7 +147,7 @@ namespace elbeRo.EffectSystem {
 						if(effectsCount > 0) {
 							// The index persists across plays on this component, so sequence
 							// picking resumes where the last play stopped.
-							Effect effect = effectSettings.Effects[lastSequenceIndex];
+							Effect effect = effectSettings.Effects[lastSequenceIndex % effectsCount];
 							lastSequenceIndex++;
 							lastSequenceIndex %= effectsCount;
 							return effect;
@@ -188,7 +193,7 @@ namespace elbeRo.EffectSystem {
 				while(true) {
 					IEnumerator effectCoroutine = PlayEffect(effects[currentEffectIndex]);
 					while(effectCoroutine.MoveNext()) {
-						yield return null;
+						yield return effectCoroutine.Current;
 					}
 					// Random order adds 0..count-1, so the same entry can repeat when the step is
 					// 0.
@@ -207,7 +212,7 @@ namespace elbeRo.EffectSystem {
 				if(loopLast) {
 					IEnumerator effectCoroutine = PlayEffect(effects[effectsCount - 1], true);
 					while(effectCoroutine.MoveNext()) {
-						yield return null;
+						yield return effectCoroutine.Current;
 					}
 				}
 			}
@@ -221,7 +226,7 @@ namespace elbeRo.EffectSystem {
 				Effect randomEffect = GetRandomEffect(CurrentEffectSettings);
 				IEnumerator effectCoroutine = PlayEffect(randomEffect);
 				while(effectCoroutine.MoveNext()) {
-					yield return null;
+					yield return effectCoroutine.Current;
 				}
 				counter++;
 			}
@@ -322,6 +327,7 @@ namespace elbeRo.EffectSystem {
 				OnRecycled = null;
 			}
 			OnDestroyed = null;
+			OnStopped = null;
 			cachedParticleSystem.time = 0.0f;
 			cachedParticleSystem.Clear(true);
 			GameObjectPool.ReturnToPool(cachedParticleSystem.gameObject);
