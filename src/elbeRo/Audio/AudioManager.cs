@@ -656,6 +656,7 @@ namespace elbeRo.Audio
 			
 			sourceB.clip = clip;
 			sourceB.enabled = true;
+			sourceB.volume = 0f;
 			sourceB.Play();
 			
 			// Tweens still running from an earlier cross-fade are killed, so they do not fight the

@@ -43,9 +43,10 @@ namespace elbeRo.Localization
         /// <summary>
         /// Loads the asset named "Localizer" from a Resources folder on first access. The field is
         /// assigned before Initialize because Initialize reads Instance again; doing it the other
-        /// way round would load the asset again and again.
+        /// way round would load the asset again and again. A missing asset is not initialized, so
+        /// Instance returns null.
         /// </summary>
-        private static Localizer Instance { get { if (!instance) { instance = (Resources.Load(fileName, typeof(Localizer))) as Localizer; Localizer.Initialize(); } return instance; } }
+        private static Localizer Instance { get { if (!instance) { instance = (Resources.Load(fileName, typeof(Localizer))) as Localizer; if (instance) Localizer.Initialize(); } return instance; } }
         private bool SuppressWarnings { get; set; }
 
 		public static bool Automatic { get { return Instance.localizationAsset && Instance.localizationAsset.Settings.Automatic; } }
@@ -82,18 +83,24 @@ namespace elbeRo.Localization
 				string s = Instance.GetLocalizedString(locaId, language);
                 if(locaId.Equals("Options.Headline"))
                 {
-                    AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-                    jc.CallStatic("ShowMsg","setting");
+                    using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+                    {
+                        jc.CallStatic("ShowMsg","setting");
+                    }
                 }
                 else if(locaId.Equals("Quests.Headline"))
                 {
-                    AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-                    jc.CallStatic("ShowMsg","task");
+                    using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+                    {
+                        jc.CallStatic("ShowMsg","task");
+                    }
                 }
                 else if(locaId.Equals("Unlock this Parcel"))
                 {
-                    AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-                    jc.CallStatic("ShowMsg","Unlock");
+                    using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+                    {
+                        jc.CallStatic("ShowMsg","Unlock");
+                    }
                 }
 			   	// Swaps certain complete texts for shorter ones. The match is exact on the
 			   	// translated text, so an edited text in the asset, or a lookup in another
