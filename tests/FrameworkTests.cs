@@ -155,7 +155,7 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
-        public void AReusedAudioComponentStillFollowsItsCategoryVolume()
+        public void AReusedOrRestartedAudioComponentFollowsItsVolumeAndNewClips()
         {
             AudioObjectComponent first = AudioManager.Play("coinSound");
             Tick(20);
@@ -171,6 +171,10 @@ namespace HorseHotel.Tests
             Assert.Same(first, AudioManager.Play(Resources.Load<AudioObject>("Tests/PickedSound")));
             Tick(20);
             Assert.Same(first, AudioManager.Play(Resources.Load<AudioObject>("Tests/PickedSoundOnce")));
+            Tick(2);
+            first.Play(Resources.Load<AudioObject>("Tests/PickedSound"), null);
+            Tick(2);
+            Assert.True(first.gameObject.activeSelf);
         }
 
         [Fact]
