@@ -10,6 +10,7 @@ using HorseHotel.GameLogic.Items;
 using HorseHotel.GameLogic.Player;
 using HorseHotel.GameLogic.World.Paddock;
 using HorseHotel.Host;
+using HorseHotel.UI.Dialogs;
 using HorseHotel.UI.Dialogs.IAP;
 using UnityEngine;
 using UnityEngine.UI;
@@ -190,6 +191,29 @@ namespace HorseHotel.Tests
             Input("click playButton");
             Input("wait 1");
             Assert.False(IsShown("UITutorialDialog"));
+        }
+
+        [Fact]
+        public void TutorialMessagesAndTheFingerDoWhatTheirShowAsks()
+        {
+            StartWithAcceptedMission();
+            Assert.True(IsShown("UITutorialMessage"));
+
+            // cancelAll takes the tutorial's message down at once; time 0 keeps the new one up; playSound plays the sound.
+            UITutorialMessage.Instance.Show("Tutorial.Welcome", true, 0f, true, true);
+            Input("wait 0.5");
+            Assert.Equal(Localizer.Get("Tutorial.Welcome"), Text("UITutorialMessage", "messageText"));
+            Assert.Contains(AudioManager.Instance.GetComponentsInChildren<AudioObjectComponent>(), a => a.CurrentAudioObject && a.CurrentAudioObject.Name == "sound");
+            Input("wait 6");
+            Assert.True(IsShown("UITutorialMessage"));
+
+            // A tap target shown during a swipe keeps the finger on it.
+            Transform finger = Screen("UITutorialFinger").transform.Find("finger");
+            UITutorialFinger.Instance.ShowSwipe(GameObject.Find("Parcel1"), GameObject.Find("Parcel3"), 1f);
+            UITutorialFinger.Instance.Show(Child("HUD", "cycleDayButton"));
+            Vector3 onTarget = finger.position;
+            Input("wait 2");
+            Assert.Equal(onTarget, finger.position);
         }
 
         private static GameObject Child(string screen, string name)

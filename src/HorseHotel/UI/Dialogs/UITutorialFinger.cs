@@ -81,6 +81,8 @@ namespace HorseHotel.UI.Dialogs
 			// A null target does not show the finger.
 			if ( target ) 
 			{
+				// A running swipe and its tween are stopped, so they cannot move the finger off the target.
+				CancelSwipeAnimation();
 				var startPos = currentTarget.GetWorldCenter().WorldToPointOnRectTransform( currentTarget.layer, cachedRectTransform );
 				finger.transform.position = startPos;
 

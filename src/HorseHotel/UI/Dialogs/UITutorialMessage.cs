@@ -126,12 +126,12 @@ namespace HorseHotel.UI.Dialogs
             if (cancelAll)
             {
                 // Killing the queue coroutine first stops it from taking further messages; Hide
-                // then closes the message on screen.
+                // then closes the message on screen, also one shown after the queue ran empty.
                 if (this.updateQueueCoroutine != null)
                 {
                     this.updateQueueCoroutine.KillCoroutine();
-                    this.Hide();
                 }
+                this.Hide();
                 this.messageQueue.Clear();
             }
 
@@ -202,6 +202,11 @@ namespace HorseHotel.UI.Dialogs
                     // Show
                     this.ShowInternal();
 
+                    if (this.currentMessage.PlaySound)
+                    {
+                        AudioManager.Play(this.sound);
+                    }
+
                     // Wait for the message time, until hide.
                     this.waitCoroutine = Coroutine.Create(this.WaitAndHide(this.currentMessage.Time));
                 }
@@ -211,11 +216,12 @@ namespace HorseHotel.UI.Dialogs
 
         private IEnumerator WaitAndHide(float time)
         {
-            // A time of zero or less skips the wait and hides at once.
-            if (time > 0f)
+            // A time of zero or less keeps the message up until it is tapped or hidden.
+            if (time <= 0f)
             {
-                yield return new WaitForSeconds(time);
+                yield break;
             }
+            yield return new WaitForSeconds(time);
 
             // Cleared before Hide so Hide does not try to kill the coroutine that is running it.
             this.waitCoroutine = null;
