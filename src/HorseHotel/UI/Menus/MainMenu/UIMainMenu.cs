@@ -90,8 +90,8 @@ namespace HorseHotel.UI.Menus.MainMenu
 			UGUIEventListener.Get(achievementsButton).onPointerClick += this.HandleAchievementsButtonClickEvent;
 			UGUIEventListener.Get(moreGameButton).onPointerClick += this.HandleMoreGamesButtonClickEvent;			
 			
-			// This subscribes to a static event and nothing shown unsubscribes, so the event keeps
-			// a reference to this menu after it is destroyed.
+			// This subscribes to a static event; OnDestroy unsubscribes, so the event keeps no
+			// reference to this menu after it is destroyed.
 			AchievementsManager.OnAuthenticated += this.HandleAchievementsAuthenticationEvent;																									
 			// Shop and more-games buttons start hidden; their click handlers only fire if
 			// something else shows them again.
@@ -106,6 +106,11 @@ namespace HorseHotel.UI.Menus.MainMenu
 		
 		private void OnDisable()
 		{
+		}
+
+		private void OnDestroy()
+		{
+			AchievementsManager.OnAuthenticated -= this.HandleAchievementsAuthenticationEvent;
 		}
 		#endregion
 
@@ -144,16 +149,20 @@ namespace HorseHotel.UI.Menus.MainMenu
 			// Sends the string "more" to the Android host activity's static ShowMsg; the host
 			// decides what it means. This only works on an Android build where that Java class
 			// exists.
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "more");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "more");
+			}
 		}
 
 		private void HandleAchievementsButtonClickEvent(GameObject button)
 		{			
 			// The achievements button forwards "exit" to the host rather than opening
 			// achievements, despite the handler name.
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "exit");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "exit");
+			}
 		}				
 		
 		private void HandleMoreGamesButtonClickEvent(GameObject button)
@@ -177,17 +186,19 @@ namespace HorseHotel.UI.Menus.MainMenu
 		/// empty array sends only the header. A null array or null element throws.
 		/// </summary>
 		public static void showImage(Image[] str){
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "--------------image---------------");
-			if (str.Length == 0) {
-				return;
-			}
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "--------------image---------------");
+				if (str.Length == 0) {
+					return;
+				}
 			
-			for (int i = 0; i < str.Length; i++) {
-				Image x = str[i];
-				jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.rectTransform.rect.width + "  height:" + x.rectTransform.rect.height);
+				for (int i = 0; i < str.Length; i++) {
+					Image x = str[i];
+					jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.rectTransform.rect.width + "  height:" + x.rectTransform.rect.height);
+				}
+				jc.CallStatic ("ShowMsg", "---------------------------------");
 			}
-			jc.CallStatic ("ShowMsg", "---------------------------------");
 		}
 
 		/// <summary>
@@ -195,17 +206,19 @@ namespace HorseHotel.UI.Menus.MainMenu
 		/// not the sprite.
 		/// </summary>
 		public static void showSprite(Sprite[] str){
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "--------------Sprite---------------");
-			if (str.Length == 0) {
-				return;
-			}
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "--------------Sprite---------------");
+				if (str.Length == 0) {
+					return;
+				}
 			
-			for (int i = 0; i < str.Length; i++) {
-				Sprite x = str[i];
-				jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.texture.width + "  height:" + x.texture.height);
+				for (int i = 0; i < str.Length; i++) {
+					Sprite x = str[i];
+					jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.texture.width + "  height:" + x.texture.height);
+				}
+				jc.CallStatic ("ShowMsg", "---------------------------------");
 			}
-			jc.CallStatic ("ShowMsg", "---------------------------------");
 		}
 
 	#endregion

@@ -151,8 +151,10 @@ namespace HorseHotel.UI.Menus.MinigameCloseUp
 			}
 			// Jumping, lunge, pet and dressage also send a message to the Android host, and they
 			// send it even when no minigame is running.
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "skill3");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "skill3");
+			}
         }    
 
         private void HandleLungeButtonClickEvent(GameObject go)
@@ -164,8 +166,10 @@ namespace HorseHotel.UI.Menus.MinigameCloseUp
                 StateMachineController minigameController = MinigameRuntimeManager.Current.Controller as StateMachineController;
 						minigameController.SetTrigger("StartLunge");
 			}
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "skill2");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "skill2");
+			}
         }
 
         private void HandlePetButtonClickEvent(GameObject go)
@@ -178,8 +182,10 @@ namespace HorseHotel.UI.Menus.MinigameCloseUp
 				minigameController.SetTrigger("StartPet");
 
         }
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "pet");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "pet");
+			}
 
 		}
 
@@ -190,8 +196,10 @@ namespace HorseHotel.UI.Menus.MinigameCloseUp
 				StateMachineController minigameController = MinigameRuntimeManager.Current.Controller as StateMachineController;
 				minigameController.SetTrigger("StartDressage");
 			}
-			AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-			jc.CallStatic ("ShowMsg", "skill1");
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+			{
+				jc.CallStatic ("ShowMsg", "skill1");
+			}
         }
 
         private void HandleHorseFileButtonClickEvent(GameObject go)

@@ -110,8 +110,10 @@ namespace HorseHotel.UI.Menus.MinigameStable
     private void HandleGoToDirtButtonClickEvent(GameObject go)
     {
       controller.SetTrigger("GoToDirt");
-      AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-      jc.CallStatic("ShowMsg", "clean");
+      using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+      {
+        jc.CallStatic("ShowMsg", "clean");
+      }
     }
   }
 }

@@ -184,8 +184,10 @@ namespace HorseHotel.UI.Menus.UIHUDMenu
             // exeSpin.
             if ((LocalPlayer.Instance.Record.NextSpinTime - DateTime.Now).TotalSeconds <= 0)
             {
-                AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity");
-                jc.CallStatic("ShowMsg", "spin");
+                using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
+                {
+                    jc.CallStatic("ShowMsg", "spin");
+                }
             }
         }
         #endregion
