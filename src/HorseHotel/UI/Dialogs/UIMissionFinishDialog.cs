@@ -309,6 +309,12 @@ namespace HorseHotel.UI.Dialogs
 		{
 			IronSourceManager.Instance.ShowRewardedVideo("DefaultRewardedVideo", (bool videoShown) =>
 			{
+				// A count-up still running is stopped, so the reward is collected and its label kept.
+				if (this.rewardCoroutine != null)
+				{
+					this.rewardCoroutine.KillCoroutine();
+					this.rewardCoroutine = null;
+				}
 				// A shown video doubles the reward. If it is not shown, the multiplier resets to 1
 				// and the reward is still collected at once.
 				this.currentMission.BonusMultiplier = videoShown ? 2f : 1f;
@@ -338,7 +344,8 @@ namespace HorseHotel.UI.Dialogs
 			yield return new WaitForSeconds(0.25f);
 			int creditsAmount = mission.GetReward();
 
-			CounterUtility.StartCountUpTime(0, creditsAmount, 1f, 0f, (int currentValue) =>
+			// The count-up replaces this routine as rewardCoroutine, so killing it stops the count.
+			this.rewardCoroutine = CounterUtility.StartCountUpTime(0, creditsAmount, 1f, 0f, (int currentValue) =>
 				{
 					this.rewardCreditsText.text = currentValue.ToCredits();
 					// The coin sound plays on every counter step.

@@ -161,11 +161,10 @@ namespace HorseHotel.UI.Dialogs
 				});
 
 			var remaining = iterations;
-			// remaining counts down to -1. With iterations = 2 the swipe plays 3 times. An
-			// iterations of 0 never decrements, so it repeats like -1.
+			// remaining counts down to -1. With iterations = 2 the swipe plays 3 times, with 0 once.
 			while (iterations == -1 || remaining >= 0)
 			{
-				if (iterations > 0)
+				if (iterations >= 0)
 				{
 					remaining--;
 				}

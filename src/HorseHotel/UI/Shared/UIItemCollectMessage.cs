@@ -58,10 +58,10 @@ namespace HorseHotel.UI.Shared
       cachedTransform.position = from;
 
       // The middle control point is pushed sideways from the halfway point. With from (0,0), to
-      // (10,0) and a curve value of -0.5, it lands at (0.5,0.5).
+      // (10,0) and a curve value of -0.5, it lands at (5,0.5).
       var direction = (to - from).normalized;
       var rightDirection = Vector3.Cross(direction, Vector3.forward).normalized;
-      var halfWayPoint = from + (direction * 0.5f);
+      var halfWayPoint = from + ((to - from) * 0.5f);
       // The end points are doubled so the spline starts exactly at from and ends exactly at to.
       var positions = new Vector3[]
       {

@@ -44,7 +44,7 @@ namespace HorseHotel.UI.Shared
     public void DropOut(Sprite sprite, string text)
     {
       GameObjectPool.Instantiate(effect, cachedTransform.parent, cachedTransform.position);
-      image.gameObject.SetActive(image);
+      image.gameObject.SetActive(sprite != null);
       image.ApplySprite(sprite);
       messageText.text = text;
       Go.to(cachedRectTransform, 1,

@@ -105,6 +105,7 @@ namespace HorseHotel.UI.Menus.MinigameTreat
 			// showed before.
 			if (bundleItem != null)
 			{
+				bundleTitleText.text = Localizer.Get(bundleItem.Name);
 				bundlePriceText.text = bundleItem.Price.ToCredits();
 				bundleIcon.ApplySprite(bundleItem.Image);
 				bundleButton.GetComponent<Image>().ApplySprite(LocalPlayer.Instance.CanAfford(bundleItem.Price) ?
@@ -139,7 +140,7 @@ namespace HorseHotel.UI.Menus.MinigameTreat
 		//-------------------------------------------------------------------------
 		private void HandleBundleButtonClickEvent (GameObject button)
 		{
-            if (LocalPlayer.Instance.CanAfford(bundleItem.Price) && LocalPlayer.Instance.RemoveCredits(bundleItem.Price))
+            if (bundleItem != null && LocalPlayer.Instance.CanAfford(bundleItem.Price) && LocalPlayer.Instance.RemoveCredits(bundleItem.Price))
             {
                 // Credits are taken once, up front. The bundle items are then granted one at a
                 // time by a coroutine, so the collect animations are staggered.
