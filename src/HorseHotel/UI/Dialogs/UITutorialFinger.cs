@@ -81,6 +81,8 @@ namespace HorseHotel.UI.Dialogs
 			// A null target does not show the finger.
 			if ( target ) 
 			{
+				// A running swipe and its tween are stopped, so they cannot move the finger off the target.
+				CancelSwipeAnimation();
 				var startPos = currentTarget.GetWorldCenter().WorldToPointOnRectTransform( currentTarget.layer, cachedRectTransform );
 				finger.transform.position = startPos;
 
@@ -159,11 +161,10 @@ namespace HorseHotel.UI.Dialogs
 				});
 
 			var remaining = iterations;
-			// remaining counts down to -1. With iterations = 2 the swipe plays 3 times. An
-			// iterations of 0 never decrements, so it repeats like -1.
+			// remaining counts down to -1. With iterations = 2 the swipe plays 3 times, with 0 once.
 			while (iterations == -1 || remaining >= 0)
 			{
-				if (iterations > 0)
+				if (iterations >= 0)
 				{
 					remaining--;
 				}
