@@ -87,6 +87,33 @@ namespace HorseHotel.Tests
         }
 
         [Fact]
+        public void PlayRefusesASaveThatHoldsAnotherTypeAndStartsANewPlayer()
+        {
+            var bytes = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(bytes, new NotASave());
+            PlayerPrefs.SetString(LocalPlayer.SaveKey, System.Convert.ToBase64String(bytes.ToArray()));
+
+            Input("click playButton");
+            Input("wait 1");
+
+            Assert.Equal(0, NotASave.Loaded);
+            Assert.True(LocalPlayer.Instance.IsInitialized);
+            Assert.Single(LocalPlayer.Instance.Record.Quests.ToArray());
+        }
+
+        [System.Serializable]
+        private sealed class NotASave
+        {
+            public static int Loaded;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnDeserialized(System.Runtime.Serialization.StreamingContext context)
+            {
+                Loaded++;
+            }
+        }
+
+        [Fact]
         public void CreditsAndItemsChangeThroughThePlayerAndReachTheHud()
         {
             Input("click playButton");

@@ -571,20 +571,57 @@ namespace HorseHotel.GameLogic.Player
         {
             var bf = new BinaryFormatter
             {
-                Binder = new CustomSerializationBinder() //using custom serialization binder to handle assembly rerferece change issues
+                Binder = new SaveSerializationBinder() //binds as the custom binder does, but only the types a save holds
             };
 
             Stream memoryStream = new MemoryStream(serializedData);
 
             try
             {
-                var data = (PlayerRecord)bf.Deserialize(memoryStream);
+                var data = bf.Deserialize(memoryStream) as PlayerRecord;
                 return data;
             }
             catch(SerializationException ex)
             {
                 Debug.Log(ex.Message);
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Resolves a type as CustomSerializationBinder does, and refuses every type that a save made by
+        /// ToByteArray does not hold, so loading constructs nothing else.
+        /// </summary>
+        private sealed class SaveSerializationBinder : SerializationBinder
+        {
+            private static readonly HashSet<Type> savedTypes = new HashSet<Type>
+            {
+                typeof(PlayerRecord), typeof(Gender), typeof(Stack<HorseType>), typeof(HorseType), typeof(StableRecord),
+                typeof(HorseRuntimeDatabase), typeof(List<HorseRecord>), typeof(HorseRecord), typeof(elbeRo.Database.AssetRef<HorseSettings>),
+                typeof(HorseDisease), typeof(HorseAttributes), typeof(List<HorseAttribute>), typeof(HorseAttribute), typeof(HorseAttributeType),
+                typeof(MissionRuntimeDatabase), typeof(List<MissionRecord>), typeof(MissionRecord), typeof(elbeRo.Database.AssetRef<MissionSettings>),
+                typeof(HorseRecordRef), typeof(Owner.OwnerRecord), typeof(elbeRo.Database.AssetRef<Owner.OwnerSettings>),
+                typeof(ParcelRuntimeDatabase), typeof(List<ParcelRecord>), typeof(ParcelRecord),
+                typeof(ItemRuntimeDatabase), typeof(List<ItemRecord>), typeof(ItemRecord), typeof(ItemAttributes),
+                typeof(List<CollectibleRecord>), typeof(CollectibleRecord), typeof(SerializedVector3), typeof(SerializedQuaternion),
+                typeof(TutorialRuntimeDatabase), typeof(List<string>),
+                typeof(HorseSettingsRuntimeDatabase), typeof(List<HorseSettingsRecord>), typeof(HorseSettingsRecord),
+                typeof(QuestRuntimeDatabase), typeof(List<QuestRecord>), typeof(QuestRecord), typeof(elbeRo.Database.AssetRef<QuestSettings>),
+                typeof(List<QuestGoalRecord>), typeof(QuestGoalRecord),
+                typeof(Dictionary<string, int>), typeof(KeyValuePair<string, int>), Type.GetType("System.Collections.Generic.GenericEqualityComparer`1[System.String]")
+            };
+
+            private readonly CustomSerializationBinder binder = new CustomSerializationBinder();
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = binder.BindToType(assemblyName, typeName);
+                if (type == null || !savedTypes.Contains(type))
+                {
+                    throw new SerializationException("A player save holds no " + typeName);
+                }
+
+                return type;
             }
         }
 
