@@ -1,5 +1,6 @@
 using System.Linq;
 using HorseHotel.GameLogic;
+using HorseHotel.GameLogic.Horses;
 using HorseHotel.GameLogic.Minigames;
 using HorseHotel.GameLogic.Missions;
 using HorseHotel.GameLogic.Player;
@@ -36,6 +37,21 @@ namespace HorseHotel.Tests
             Assert.True(IsShown("UIMissionStartDialog"));
             Assert.Contains("Please look after", Text("UIMissionStartDialog", "briefingTextLabel"));
             Assert.Equal("StartMissions", MinigameRuntimeManager.Current.MinigameSettingsInstance.Id);
+        }
+
+        [Fact]
+        public void NewDayWithoutAMatchingMissionOffersNoneAndEnds()
+        {
+            PlaySkippingTheTutorial();
+            HorseDatabase.GetAllHorseSettings().ForEach(horse => Player.Record.HorseSettings.CreateOrLoad(horse).Unlocked = false);
+
+            Input("click cycleDayButton");
+            Input("wait 3");
+
+            Assert.Equal("2", Text("HUD", "daysText"));
+            Assert.False(IsShown("UIMissionStartDialog"));
+            Assert.Equal(0, Player.Record.Missions.Count);
+            Assert.False(MinigameRuntimeManager.Current);
         }
 
         [Fact]

@@ -23,8 +23,9 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Missions {
                 // The counter is consumed before generating, so each entry uses up one mission
                 // from the budget.
                 this.missionsToStart.Value--;
+                // When no mission matches the player's unlocked horse types, this entry draws none.
                 MissionSettings missionSettings = MissionDatabase.GetRandomMission(LocalPlayer.Instance);
-                this.missionRecord.Value = AbstractSingleton<MissionManager>.Instance.GenerateMission(LocalPlayer.Instance, missionSettings);
+                this.missionRecord.Value = missionSettings ? AbstractSingleton<MissionManager>.Instance.GenerateMission(LocalPlayer.Instance, missionSettings) : null;
             } else {
                 this.missionRecord.Value = null;
             }

@@ -21,6 +21,12 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Missions {
         public override void OnStateEnter() {
             base.OnStateEnter();
 
+            // No mission was drawn: nothing is offered, and the state finishes unaccepted.
+            if (this.mission.Value == null) {
+                this.successResult.Value = false;
+                return;
+            }
+
             // The state stays unfinished until the callback runs.
             this.IsFinished = false;
             LocalPlayer.Instance.TryAcceptMission(this.mission.Value as MissionRecord, (acceptResult) => {
