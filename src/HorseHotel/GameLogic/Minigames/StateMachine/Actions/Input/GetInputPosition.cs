@@ -33,7 +33,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 
 			// Only a UI element under the pointer can serve as surface, since world objects carry
 			// no RectTransform.
-			if (onSurface && PointerEventData.pointerEnter != null && PointerEventData.pointerEnter.transform as RectTransform != null)
+			if (onSurface && PointerEventData != null && PointerEventData.pointerEnter != null && PointerEventData.pointerEnter.transform as RectTransform != null)
 			{
 				SurfaceRectTransform = PointerEventData.pointerEnter.transform as RectTransform;
 				surface.Value = SurfaceRectTransform.gameObject;
