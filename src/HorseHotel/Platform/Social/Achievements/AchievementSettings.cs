@@ -97,8 +97,9 @@ public sealed class AchievementSettings : IdAsset, IAchievement
     public float Progress
     {
         get { return PlayerPrefsManager.GetFloat("Achievements.Progress." + this.EventName, 0f); }
-        // Progress is clamped to the range 0 to TargetValue, so overshooting stops at the target.
-        set { PlayerPrefsManager.SetFloat("Achievements.Progress." + this.EventName, Mathf.Clamp(value, 0, this.TargetValue)); }
+        // Progress stays at 0 or above. It is not capped at this target, which other achievements of
+        // the event may exceed; PercentageCompleted stops at 100.
+        set { PlayerPrefsManager.SetFloat("Achievements.Progress." + this.EventName, Mathf.Max(value, 0)); }
     }
 
     /// <summary>

@@ -114,16 +114,21 @@ public class AchievementsManager : AbstractAchievementsManager<AchievementsManag
     }
     
     /// <summary>
-    /// Adds progress to every achievement bound to this event name and reports each one; the stored
-    /// value stays clamped to the target.
+    /// Adds progress once to the stored value that the achievements bound to this event name share,
+    /// and reports each one.
     /// </summary>
     public static void TrackAchievement(string eventName, float progress, bool notify = true)
     {
+        bool tracked = false;
         AchievementDatabase.ForEachAchievement((AchievementSettings achievement) =>
         {
             if (achievement.EventName == eventName)
             {
-                achievement.Progress += progress;
+                if (!tracked)
+                {
+                    achievement.Progress += progress;
+                    tracked = true;
+                }
                 CheckAchievement(achievement, notify);
             }
         });
