@@ -181,7 +181,7 @@ namespace HorseHotel.Tests
             MissionRecord mission = Player.Record.Missions.ToArray().Single();
 
             mission.DaysLeft = 1;
-            Assert.Equal(MissionFinishError.AlreadyFinished, Player.FinishMission(mission));
+            Assert.Equal(MissionFinishError.NotFinished, Player.FinishMission(mission));
             Assert.Equal(0, Player.Record.Credits);
             Assert.Equal(1, Player.ActiveHorsesCount);
 

@@ -162,7 +162,7 @@ namespace HorseHotel.GameLogic.Missions {
             MissionFinishError missionFinishError = MissionFinishError.None;
 
             if (DaysLeft > 0) {
-                missionFinishError |= MissionFinishError.AlreadyFinished;
+                missionFinishError |= MissionFinishError.NotFinished;
             }
 
             return missionFinishError;
