@@ -72,6 +72,8 @@ namespace HorseHotel.GameLogic.Player
 
         public PlayerRecord(string name = "", Gender gender = Gender.Male, int initialCredits = 0)
         {
+            this.name = name;
+            this.gender = gender;
             days = 1;
 
             credits = initialCredits;
