@@ -410,7 +410,13 @@ namespace HorseHotel.GameLogic.Player
 
         public bool OnCollectedItem(CollectibleRecord collectible)
         {
-            return this.RemoveCollectible(collectible) && this.AddItem(collectible.ItemRecord);
+            bool result = this.RemoveCollectible(collectible) && this.AddItem(collectible.ItemRecord);
+            if (result)
+            {
+                ++numCollectedItems;
+            }
+
+            return result;
         }
 
         public bool TryGetCollectible(ItemRecord itemRecord, out CollectibleRecord collectibleRecord)
