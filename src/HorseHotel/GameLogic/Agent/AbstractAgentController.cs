@@ -39,8 +39,7 @@ namespace HorseHotel.GameLogic.Agent
         }
         public virtual void PlayAnimation(string name, int index = -1)
         {
-            // Sends the name as a trigger, not as a state to play.
-            Agent.TriggerAnimation(name, index);
+            Agent.PlayAnimation(name, index);
         }
         public virtual void TryInteraction(AbstractHorseAgent agent) { }
 

@@ -16,5 +16,7 @@ namespace HorseHotel.GameLogic.Agent
         void MoveRotation(Quaternion rotation);
 
         void TriggerAnimation(string trigger, int index = -1);
+
+        void PlayAnimation(string name, int index = -1);
     }
 }
