@@ -69,6 +69,7 @@ namespace HorseHotel.GameLogic.World.Paddock
 				// The old instance is always returned to the pool, even when the new prefab is
 				// unassigned, so nothing stays shown.
 				GameObjectPool.ReturnToPool(modelInstance);
+				modelInstance = null;
 			}
 
 			if (model)
