@@ -108,7 +108,10 @@ namespace HorseHotel.GameLogic.World
 		{
 			Clear();
 
-			Instance.currentPlayer = null;
+			if (Instance != null)
+			{
+				Instance.currentPlayer = null;
+			}
 		}
 
 		public bool SpawnRandomCollectible(IPlayer player, bool autoCollect)
