@@ -37,10 +37,12 @@ public class LanguageDetection : MonoBehaviourSingleton<LanguageDetection>
     {
         try
         {
-            AndroidJavaClass java_util_Locale = new AndroidJavaClass("java.util.Locale");
-            AndroidJavaObject localeDefault = java_util_Locale.CallStatic<AndroidJavaObject>("getDefault");
-            string language = localeDefault.Call<string>("toString");
-            return language;
+            using (AndroidJavaClass java_util_Locale = new AndroidJavaClass("java.util.Locale"))
+            using (AndroidJavaObject localeDefault = java_util_Locale.CallStatic<AndroidJavaObject>("getDefault"))
+            {
+                string language = localeDefault.Call<string>("toString");
+                return language;
+            }
         }
         catch (System.Exception)
         {
