@@ -25,10 +25,10 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Horses
 
 			// With force set, tiredness is never read and the horse always wakes; otherwise a
 			// tired record keeps it asleep.
-			if (!force.Value)
+			if (!force.Value && HorseAgent)
 			{
 				HorseRecord HorseRecord = HorseAgent.Record as HorseRecord;
-				IsTired = HorseRecord.IsTired;
+				IsTired = HorseRecord != null && HorseRecord.IsTired;
 			}
 
 			// The trigger and sleep-effect cleanup run only when agent, animator and record are
