@@ -33,8 +33,8 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine {
         /// callers must check StartState, FinishState and CancelState for null.
         /// </summary>
         private T FindFirstState< T >() where T : SerializedNode {
-            for (int i = nodes.Count, n = 0; n < i; n++) {
-                if (nodes[n] is T) return nodes[n] as T;
+            for (int count = nodes.Count, i = 0; i < count; i++) {
+                if (nodes[i] is T) return nodes[i] as T;
             }
 
             return null;
