@@ -28,8 +28,8 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 
 			// Pointer id 0 is the first touch on mobile and -1 the left mouse button elsewhere,
 			// following Unity's PointerEventData ids.
-			int PoD = Application.isMobilePlatform ? 0 : -1;
-			PointerEventData PointerEventData = AdvancedInputModule.Current.GetLastPointerEventDataPublic(PoD);
+			int PointerId = Application.isMobilePlatform ? 0 : -1;
+			PointerEventData PointerEventData = AdvancedInputModule.Current.GetLastPointerEventDataPublic(PointerId);
 
 			// Only a UI element under the pointer can serve as surface, since world objects carry
 			// no RectTransform.
@@ -39,12 +39,12 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 				surface.Value = SurfaceRectTransform.gameObject;
 			}
 			
-			Vector3 TempPosition;
+			Vector3 WorldPosition;
 			// The position is left unchanged when no surface was found or the screen point misses
 			// the rectangle's plane.
-			if (PointerEventData != null && SurfaceRectTransform && RectTransformUtility.ScreenPointToWorldPointInRectangle(SurfaceRectTransform, PointerEventData.position, PointerEventData.pressEventCamera, out TempPosition))
+			if (PointerEventData != null && SurfaceRectTransform && RectTransformUtility.ScreenPointToWorldPointInRectangle(SurfaceRectTransform, PointerEventData.position, PointerEventData.pressEventCamera, out WorldPosition))
 			{
-				position.Value = TempPosition;
+				position.Value = WorldPosition;
 			}
 		}
 	}

@@ -26,8 +26,8 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Input
 
 		private void CalculateInputPositionDelta()
 		{
-			int PoD = Application.isMobilePlatform ? 0 : -1;
-			var LastTouch = AdvancedInputModule.Current.GetLastPointerEventDataPublic(PoD);
+			int PointerId = Application.isMobilePlatform ? 0 : -1;
+			var LastTouch = AdvancedInputModule.Current.GetLastPointerEventDataPublic(PointerId);
 			if (LastTouch != null)
 			{
 				Vector2 Delta = LastTouch.delta;
