@@ -17,13 +17,13 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 		{
 			base.OnStateEnter();
 
-			ItemSettings IS = item.Value as ItemSettings;
+			ItemSettings Item = item.Value as ItemSettings;
 
 			// The item must carry a HorseAttributeComponent; its StatsAmount is the amount
 			// returned.
-			HorseAttributeComponent HAC = IS.GetComponent<HorseAttributeComponent>();
+			HorseAttributeComponent AttributeComponent = Item.GetComponent<HorseAttributeComponent>();
 
-			resultAmount.Value = HAC.StatsAmount;
+			resultAmount.Value = AttributeComponent.StatsAmount;
 		}
 	}
 }

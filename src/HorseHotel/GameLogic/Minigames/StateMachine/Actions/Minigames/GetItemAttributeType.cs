@@ -17,11 +17,11 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 		{
 			base.OnStateEnter();
 
-			ItemSettings IS = item.Value as ItemSettings;
+			ItemSettings Item = item.Value as ItemSettings;
 
 			// Reads the attribute type from the item's HorseAttributeComponent, which every item
 			// given here must have.
-			type.Value = IS.GetComponent<HorseAttributeComponent>().AttributeType;
+			type.Value = Item.GetComponent<HorseAttributeComponent>().AttributeType;
 
 			Debug.Log("Given item has type " + type.Value);
 		}
