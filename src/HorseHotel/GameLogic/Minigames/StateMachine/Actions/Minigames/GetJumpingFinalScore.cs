@@ -30,7 +30,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 			});
 
 			// The score is the fraction of obstacles passed: 7 of 10 without failure gives 0.7.
-			Score /= (float)Obstacles.Count;
+			Score /= Obstacles.Count;
 			finalScore.Value = Score;
 		}
 	}

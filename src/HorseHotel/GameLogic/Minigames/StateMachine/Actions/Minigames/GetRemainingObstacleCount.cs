@@ -33,7 +33,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 		{
 			base.OnStateUpdated();
 
-			if ((bool)everyFrame)
+			if (everyFrame)
 			{
 				GetRemainingCount();
 			}
