@@ -17,7 +17,7 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames {
         private ObjectParameter result;
 
         [SerializeField]
-        private BoolParameter @everyFrame;
+        private BoolParameter everyFrame;
 
         #region Methods
 
