@@ -14,7 +14,6 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.Minigames
 		{
 			base.OnStateEnter();
 			
-			MinigameRuntime Runtime = this.Runtime;
 			// Returns the target whatever its type; GetHorse narrows it to horses.
 			result.Value = Runtime.Target;
 		}
