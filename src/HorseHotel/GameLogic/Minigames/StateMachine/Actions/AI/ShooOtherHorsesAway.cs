@@ -22,10 +22,10 @@ namespace HorseHotel.GameLogic.Minigames.StateMachine.Actions.AI {
         public override void OnStateEnter() {
             base.OnStateEnter();
 
-            HorseRecord currentHorserecord = this.horse.Value as HorseRecord;
+            HorseRecord currentHorseRecord = this.horse.Value as HorseRecord;
             LocalPlayer.Instance.Record.Horses.ForEach(horse => {
                 // Compares by reference; a null current horse makes every horse flee.
-                if (horse != currentHorserecord) {
+                if (horse != currentHorseRecord) {
                     HorseAgent horseAgent = horse.Agent as HorseAgent;
                     GameObjectRuntime gameObjectRuntime = horseAgent.GetComponent<GameObjectRuntime>();
                     // Horses without a GameObjectRuntime are skipped.
