@@ -5,7 +5,6 @@ using HorseHotel.GameLogic.Minigames.StateMachine.Actions;
 using elbeRo.Utility;
 using UnityEngine;
 using Component = UnityEngine.Component;
-using AnimatorParameterType = UnityEngine.AnimatorControllerParameterType;
 
 namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
     /// <summary>
@@ -45,11 +44,11 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
                 }
 
                 if (para.name.Equals(parameterName)) {
-                    if (para.type == AnimatorParameterType.Trigger) {
+                    if (para.type == AnimatorControllerParameterType.Trigger) {
                         animator.SetTrigger(parameterName);
                         Debug.Log("Animate " + parameterName);
                         break;
-                    } else if (para.type == AnimatorParameterType.Bool) {
+                    } else if (para.type == AnimatorControllerParameterType.Bool) {
                         animator.SetBool(parameterName, true);
                         Debug.Log("Animate " + parameterName + "!");
                         break;
