@@ -31,15 +31,15 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
 
             // Walks the animator parameters by index until the name matches or GetParameter throws
             // past the last index.
-            bool boolSet = true;
+            bool searching = true;
             int paraIndex = 0;
-            while (boolSet) {
+            while (searching) {
                 AnimatorControllerParameter para = new AnimatorControllerParameter();
                 try {
                     para = this.animator.GetParameter(paraIndex);
                 } catch (Exception) {
                     Debug.Log("No Parameter at "+paraIndex);
-                    boolSet = false;
+                    searching = false;
                     break;
                 }
 
