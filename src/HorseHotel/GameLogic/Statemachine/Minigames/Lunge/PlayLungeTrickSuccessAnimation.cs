@@ -5,7 +5,6 @@ using HorseHotel.GameLogic.Minigames.StateMachine.Actions;
 using elbeRo.Utility;
 using UnityEngine;
 using Component = UnityEngine.Component;
-using AnimatorParameterType = UnityEngine.AnimatorControllerParameterType;
 
 namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
     /// <summary>
@@ -32,24 +31,24 @@ namespace HorseHotel.GameLogic.Statemachine.Minigames.Lunge {
 
             // Walks the animator parameters by index until the name matches or GetParameter throws
             // past the last index.
-            bool boolSet = true;
+            bool searching = true;
             int paraIndex = 0;
-            while (boolSet) {
+            while (searching) {
                 AnimatorControllerParameter para = new AnimatorControllerParameter();
                 try {
                     para = this.animator.GetParameter(paraIndex);
                 } catch (Exception) {
                     Debug.Log("No Parameter at "+paraIndex);
-                    boolSet = false;
+                    searching = false;
                     break;
                 }
 
                 if (para.name.Equals(parameterName)) {
-                    if (para.type == AnimatorParameterType.Trigger) {
+                    if (para.type == AnimatorControllerParameterType.Trigger) {
                         animator.SetTrigger(parameterName);
                         Debug.Log("Animate " + parameterName);
                         break;
-                    } else if (para.type == AnimatorParameterType.Bool) {
+                    } else if (para.type == AnimatorControllerParameterType.Bool) {
                         animator.SetBool(parameterName, true);
                         Debug.Log("Animate " + parameterName + "!");
                         break;
