@@ -38,7 +38,7 @@ namespace HorseHotel.GameLogic.World.Paddock
 				ParcelRecord parcelRecord = playerRecord.Parcels.LoadOrCreateRecord(parcel.Settings);
 				if (parcelRecord)
 				{
-					ParcelController puzzle = CreateController(parcelRecord, parcel);
+					CreateController(parcelRecord, parcel);
 				}
 
 				// The model is refreshed after binding, so it reflects the record's unlock state.
@@ -80,12 +80,12 @@ namespace HorseHotel.GameLogic.World.Paddock
 			{
 				// A controller kept on a reused record is bound again to the current scene parcel
 				// and is not duplicated in the list.
-				ParcelController tmp = (ParcelController)record.Controller;
-				tmp.Initialize(record, parcel);
+				ParcelController existingController = record.Controller;
+				existingController.Initialize(record, parcel);
 
-				if (!parcelControllers.Contains(tmp))
+				if (!parcelControllers.Contains(existingController))
 				{
-					parcelControllers.Add(tmp);
+					parcelControllers.Add(existingController);
 				}
 			}
 
