@@ -39,8 +39,8 @@ namespace HorseHotel.GameLogic.World
 
 			if (collectibleRecord.AutoCollect)
 			{
-				// The delay comes from the record: only AutoCollect records schedule a pickup, so
-				// other collectibles stay until they are tapped.
+				// Only AutoCollect records schedule a pickup, so other collectibles stay until they
+				// are tapped.
 				collectCoroutine = Coroutine.Create(WaitAndCollect(3F));
 				collectCoroutine.OnJobComplete += delegate (bool wasKilled)
 				{
