@@ -130,8 +130,7 @@ namespace HorseHotel.GameLogic.Player
         {
             get
             {
-                TimeSpan difference = DateTime.Now - this.creationTime;
-                return difference;
+                return DateTime.Now - this.creationTime;
             }
         }
 
@@ -586,8 +585,7 @@ namespace HorseHotel.GameLogic.Player
 
             try
             {
-                var data = bf.Deserialize(memoryStream) as PlayerRecord;
-                return data;
+                return bf.Deserialize(memoryStream) as PlayerRecord;
             }
             catch(SerializationException ex)
             {
