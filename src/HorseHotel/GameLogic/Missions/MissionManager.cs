@@ -63,10 +63,10 @@ namespace HorseHotel.GameLogic.Missions {
 
             // One attribute is added per HorseAttributeType value, each rolled within the
             // mission's range for that attribute.
-            Array array = Enum.GetValues( typeof( HorseAttributeType ) );
+            Array attributeTypes = Enum.GetValues( typeof( HorseAttributeType ) );
 
-            for (int i = 0; i < array.Length; i++) {
-                HorseAttributeType horseAttributeType = (HorseAttributeType) array.GetValue( i );
+            for (int i = 0; i < attributeTypes.Length; i++) {
+                HorseAttributeType horseAttributeType = (HorseAttributeType) attributeTypes.GetValue( i );
 
                 int attributeValue = GetAttributeStartValue( missionSettings, horseAttributeType );
 
