@@ -1,7 +1,6 @@
 using HorseHotel.GameLogic.Horses.Dressage;
 using HorseHotel.GameLogic.Minigames;
 using HorseHotel.Events.Minigame;
-using HorseHotel.GameLogic.Horses.Dressage;
 using HorseHotel.PlayerCharacter;
 using elbeRo.AssetVerifier.Attributes;
 using elbeRo.EventSystems;
