@@ -212,7 +212,7 @@ namespace HorseHotel.UI.Menus
             if (@event.Player == LocalPlayer.Instance)
             {
                 // Update the money.
-                if ((@event.Type & global::HorseHotel.Events.Player.PlayerRecordEvent.RecordChangeType.Credits) == global::HorseHotel.Events.Player.PlayerRecordEvent.RecordChangeType.Credits)
+                if ((@event.Type & PlayerRecordEvent.RecordChangeType.Credits) == PlayerRecordEvent.RecordChangeType.Credits)
                 {
                     // Any running count is stopped first so two animations never write to the
                     // display at once.
@@ -230,7 +230,7 @@ namespace HorseHotel.UI.Menus
                 }
 
                 // Update the days.
-                if ((@event.Type & global::HorseHotel.Events.Player.PlayerRecordEvent.RecordChangeType.Days) == global::HorseHotel.Events.Player.PlayerRecordEvent.RecordChangeType.Days)
+                if ((@event.Type & PlayerRecordEvent.RecordChangeType.Days) == PlayerRecordEvent.RecordChangeType.Days)
                 {
                     this.daysText.text = @event.Player.Record.Days.ToString();
                 }
@@ -302,7 +302,7 @@ namespace HorseHotel.UI.Menus
         /// </summary>
         public void HighlightCollect(ItemRecord itemRecord)
         {
-            if (itemRecord.ItemSettings.GetComponent<HorseHotel.GameLogic.Items.CoinComponent>())
+            if (itemRecord.ItemSettings.GetComponent<CoinComponent>())
             {
                 HighlightCoinDisplay();
             }
