@@ -94,16 +94,16 @@ namespace HorseHotel.UI.Menus.UIHUDMenu
             base.Update();
 
             // Time left until the next spin; it becomes negative once the spin is available.
-            TimeSpan ts = LocalPlayer.Instance.Record.NextSpinTime - DateTime.Now;
+            TimeSpan timeLeft = LocalPlayer.Instance.Record.NextSpinTime - DateTime.Now;
             // The clock shows while at least one second is left. At other times the effect signals
             // that the spin is ready.
-            clock.gameObject.SetActive(ts.TotalSeconds >= 1);
+            clock.gameObject.SetActive(timeLeft.TotalSeconds >= 1);
             dailySpinEffect.SetActive(!clock.gameObject.activeSelf);
             
             // The text is only formatted while it is visible.
             if (this.dailySpinTimerText.gameObject.activeInHierarchy)
             {
-                this.dailySpinTimerText.text = ts.ToDynamicTimeString("D");
+                this.dailySpinTimerText.text = timeLeft.ToDynamicTimeString("D");
             }
         }
 
@@ -139,7 +139,7 @@ namespace HorseHotel.UI.Menus.UIHUDMenu
             MonoBehaviourSingleton<UIShutterMask>.Instance.Show(null, () =>
                 {
                     // Shutdown the local player.
-                    HorseHotel.GameLogic.Player.LocalPlayer.Instance.Shutdown();
+                    LocalPlayer.Instance.Shutdown();
 
                     // Activate the Main menu, discarding the current history.
                     MonoBehaviourSingleton<MenuManager>.Instance.ActivateMenu("MainMenu", null, MenuDeactivationType.Deactivate);
