@@ -107,7 +107,7 @@ namespace HorseHotel.UI.Menus.MinigameLunge
 
             while(elapsed <= duration)
             {
-                time = (elapsed * 1f) / duration;
+                time = elapsed / duration;
                 precision = trick.InputCircleAnimationCurve.Evaluate(time);
                 this.image.transform.localScale = Vector3.one * precision;
 
