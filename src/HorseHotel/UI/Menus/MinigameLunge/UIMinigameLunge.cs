@@ -83,7 +83,6 @@ namespace HorseHotel.UI.Menus.MinigameLunge
                 {
                     for (int i = 0; i < signifiers.Count; i++)
                     {
-                        var script = signifiers[i].GetComponent<UILungeTrickInputSignifier>();
                         GameObjectPool.ReturnToPool(signifiers[i]);
                     }
 
