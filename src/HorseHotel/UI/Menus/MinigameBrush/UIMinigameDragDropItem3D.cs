@@ -57,14 +57,12 @@ namespace HorseHotel.UI.Menus.MinigameBrush
                     // Screen projection keeps the object's current depth; only x and y are
                     // replaced by the first touch, so it follows the finger at a fixed distance
                     // from the camera.
-                    Vector3 tempPosition = CameraController.Instance.Camera.WorldToScreenPoint(this.cachedTransform.position);
+                    Vector3 screenPosition = CameraController.Instance.Camera.WorldToScreenPoint(this.cachedTransform.position);
 
-					tempPosition.x = InputHelper.GetTouchLocation(0).x;
-					tempPosition.y = InputHelper.GetTouchLocation(0).y;
+					screenPosition.x = InputHelper.GetTouchLocation(0).x;
+					screenPosition.y = InputHelper.GetTouchLocation(0).y;
 
-                    Vector3 position = CameraController.Instance.Camera.ScreenToWorldPoint(tempPosition);
-
-                    this.cachedTransform.position = position;                
+                    this.cachedTransform.position = CameraController.Instance.Camera.ScreenToWorldPoint(screenPosition);                
                 }
                 yield return null;
             }
