@@ -142,7 +142,7 @@ namespace HorseHotel.UI.Menus.MinigameTreat
       var attributeComponent = itemSettings.GetComponent<HorseAttributeComponent>();
       image.sprite = itemSettings.Image;
       attributeCategoryIcon.sprite = GameSettings.GetIconForHorseAttribute(attributeComponent.AttributeType);
-      countText.text = $"{string.Empty}{ItemCount + countDelta}";
+      countText.text = (ItemCount + countDelta).ToString();
     }
     #region PointerEvents
 
