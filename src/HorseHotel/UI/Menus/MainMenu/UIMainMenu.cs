@@ -185,17 +185,17 @@ namespace HorseHotel.UI.Menus.MainMenu
 		/// Logs each image's name and rect size to the host, framed by header and footer lines; an
 		/// empty array sends only the header. A null array or null element throws.
 		/// </summary>
-		public static void showImage(Image[] str){
+		public static void showImage(Image[] images){
 			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
 			{
 				jc.CallStatic ("ShowMsg", "--------------image---------------");
-				if (str.Length == 0) {
+				if (images.Length == 0) {
 					return;
 				}
 			
-				for (int i = 0; i < str.Length; i++) {
-					Image x = str[i];
-					jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.rectTransform.rect.width + "  height:" + x.rectTransform.rect.height);
+				for (int i = 0; i < images.Length; i++) {
+					Image image = images[i];
+					jc.CallStatic ("ShowMsg", "" + i + "  " + image.name + " width:" + image.rectTransform.rect.width + "  height:" + image.rectTransform.rect.height);
 				}
 				jc.CallStatic ("ShowMsg", "---------------------------------");
 			}
@@ -205,17 +205,17 @@ namespace HorseHotel.UI.Menus.MainMenu
 		/// Same as showImage but reports texture size, which for atlas sprites is the whole atlas,
 		/// not the sprite.
 		/// </summary>
-		public static void showSprite(Sprite[] str){
+		public static void showSprite(Sprite[] sprites){
 			using (AndroidJavaClass jc = new AndroidJavaClass("com.zalnerio.pro.MainActivity"))
 			{
 				jc.CallStatic ("ShowMsg", "--------------Sprite---------------");
-				if (str.Length == 0) {
+				if (sprites.Length == 0) {
 					return;
 				}
 			
-				for (int i = 0; i < str.Length; i++) {
-					Sprite x = str[i];
-					jc.CallStatic ("ShowMsg", "" + i + "  " + x.name + " width:" + x.texture.width + "  height:" + x.texture.height);
+				for (int i = 0; i < sprites.Length; i++) {
+					Sprite sprite = sprites[i];
+					jc.CallStatic ("ShowMsg", "" + i + "  " + sprite.name + " width:" + sprite.texture.width + "  height:" + sprite.texture.height);
 				}
 				jc.CallStatic ("ShowMsg", "---------------------------------");
 			}
