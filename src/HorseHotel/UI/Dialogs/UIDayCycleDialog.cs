@@ -17,9 +17,7 @@ namespace HorseHotel.UI.Dialogs {
         public void Show(System.Action onComplete) {
             // onComplete runs as the show callback, when the dialog has appeared, not when it
             // hides.
-            System.Action onShow = onComplete;
-
-            ShowInternal(null, onShow);
+            ShowInternal(null, onComplete);
             AudioManager.Instance.DuckCategory(AudioManager.musicCategoryId, outDuckingCurve);
             nightAudioInstance = AudioManager.Play(nightAudio);
         }
