@@ -63,13 +63,13 @@ namespace HorseHotel.UI.Dialogs
 		{
 			// Copies the quests before filling the slots; with more quests than slots, the extra
 			// quests are not shown.
-			QuestRecord[] items = LocalPlayer.Instance.Record.Quests.ToArray();
+			QuestRecord[] quests = LocalPlayer.Instance.Record.Quests.ToArray();
 			for (int i = 0; i < this.items.Length; i++)
 			{
 				QuestRecord questRecord = null;
-				if (items.Length > i)
+				if (quests.Length > i)
 				{
-					questRecord = items[i];
+					questRecord = quests[i];
 				}
 				this.items[i].UpdateData(questRecord);
 			}
