@@ -59,7 +59,7 @@ namespace HorseHotel.UI.Dialogs {
 
                 // Shows DaysLeft+1 as two digits, tens and units; for example DaysLeft 11 gives
                 // 12, shown as "1" and "2". Values of 99 or more overflow into the tens digit.
-                daysNumber1.text = ((int)(currentHorse.Mission.DaysLeft+1)/10).ToString();
+                daysNumber1.text = ((currentHorse.Mission.DaysLeft+1)/10).ToString();
                 daysNumber2.text = ((currentHorse.Mission.DaysLeft + 1) % 10).ToString();
 
                 energyBar.SetEnergyLevel(currentHorse);
@@ -69,7 +69,7 @@ namespace HorseHotel.UI.Dialogs {
 
                 // Attribute values are treated as being out of 100; a value of 75 fills 0.75 of
                 // the bar.
-                float attributeDescrCounter = 100.0f;
+                float maxAttributeValue = 100.0f;
 
                 for (int i = 0; i < attributes.Count; i++) {
                     HorseAttribute attribute = attributes[i];
@@ -77,7 +77,7 @@ namespace HorseHotel.UI.Dialogs {
                     // skips attributes that have no bar configured.
                     HorseAttributeTypeAndBar attributeTypeBar = bars.Find((HorseAttributeTypeAndBar e) => e.type == attribute.Type);
                     if(attributeTypeBar.bar != null) {
-                        attributeTypeBar.bar.fillAmount = attribute.Value / attributeDescrCounter;
+                        attributeTypeBar.bar.fillAmount = attribute.Value / maxAttributeValue;
                         attributeTypeBar.text.text = Localizer.Get("HorseFolder.Attribute." + attribute.Type);
                     }
                 }
