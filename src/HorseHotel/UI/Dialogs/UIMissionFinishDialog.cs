@@ -241,7 +241,6 @@ namespace HorseHotel.UI.Dialogs
 		{
 			// Maps the mean attribute value (0..100) onto an index from 0 to 4. For example, a
 			// mean of 60 gives (int)(0.6 * 4) = 2; only a mean of exactly 100 reaches 4.
-			int result = 0;
 			HorseRecord horse = currentMission.Horse;
 			float attributeSum = 0f;
 			Array attributes = Enum.GetValues(typeof(HorseAttributeType));
@@ -252,8 +251,7 @@ namespace HorseHotel.UI.Dialogs
 				attributeSum += horse.Attributes.GetAttribute(attribute).Value;
 			}
 
-			result = (int)(attributeSum / (100f * attributes.Length) * 4f);
-			return result;
+			return (int)(attributeSum / (100f * attributes.Length) * 4f);
 		}
 
 		/// <summary>
