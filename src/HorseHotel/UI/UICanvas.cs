@@ -64,8 +64,8 @@ namespace HorseHotel.UI
 			// Caps the spawns so they span about two seconds. With an interval of 0.25 the cap is
 			// 8, so a count of 20 shows 8 and calls onUpdate 8 times. A count of 0 or less shows
 			// none.
-			float countCheck = Mathf.Clamp (count, 0, 2/ interval);
-			for (int i = 0; i < countCheck; i++) {
+			float cappedCount = Mathf.Clamp (count, 0, 2/ interval);
+			for (int i = 0; i < cappedCount; i++) {
 				ShowItemCollectMessage (sprite, null, sound, endSound, from, to, () => {
 					if (onUpdate != null) {
 						onUpdate.Invoke ();
