@@ -122,9 +122,9 @@ namespace HorseHotel.UI
 			rect.anchoredPosition = Vector2.zero;
 		}
 
-		private void OnItemCountChanged(ItemRecord obj)
+		private void OnItemCountChanged(ItemRecord itemRecord)
 		{
-			var attribute = obj.ItemSettings.GetComponent<HorseHotel.GameLogic.Items.HorseAttributeComponent> ();
+			var attribute = itemRecord.ItemSettings.GetComponent<HorseHotel.GameLogic.Items.HorseAttributeComponent> ();
 			if (attribute != null && attribute.AttributeType == HorseAttributeType.Energy && currentHorseRecord != null) {
 				var fill = currentHorseRecord.Attributes.GetAttribute (HorseAttributeType.Energy).Value /100f;
 				// The item's amount is added to the stored energy for display. For example, 40
