@@ -17,8 +17,7 @@ public class LanguageDetection : MonoBehaviourSingleton<LanguageDetection>
 
     private void Start()
     {
-        string lang = string.Empty;
-        lang = GetLanguage();
+        string lang = GetLanguage();
 
         Debug.Log("Found Language: " + lang);
 
@@ -40,8 +39,7 @@ public class LanguageDetection : MonoBehaviourSingleton<LanguageDetection>
             using (AndroidJavaClass java_util_Locale = new AndroidJavaClass("java.util.Locale"))
             using (AndroidJavaObject localeDefault = java_util_Locale.CallStatic<AndroidJavaObject>("getDefault"))
             {
-                string language = localeDefault.Call<string>("toString");
-                return language;
+                return localeDefault.Call<string>("toString");
             }
         }
         catch (System.Exception)
