@@ -25,13 +25,7 @@ namespace HorseHotel.Platform.PushNotifications
 
         public string Message
         {
-            get { return this.Message1; }
-        }
-
-        public string Message1
-        {
             get { return this.message; }
-            set { this.message = value; }
         }
 
         [SerializeField, TimeSpan]
