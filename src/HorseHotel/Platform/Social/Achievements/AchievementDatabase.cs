@@ -15,10 +15,9 @@ public sealed class AchievementDatabase : AbstractGenericObjectDatabase<Achievem
     /// </summary>
     public static void ForEachAchievement(AchievementDelegate callback)
     {
-        AbstractGenericObjectDatabase<AchievementSettings> achievementsDatabase;
-        if(RuntimeDatabaseManager.TryGetDatabase(out achievementsDatabase))
+        AbstractGenericObjectDatabase<AchievementSettings> database;
+        if(RuntimeDatabaseManager.TryGetDatabase(out database))
         {
-            AchievementDatabase database = (AchievementDatabase)achievementsDatabase;
             for(int n=0,count=database.GetAssetCount(); n< count; n++)
             {
                 AchievementSettings achievement = database.GetAssetAt(n);
@@ -36,10 +35,9 @@ public sealed class AchievementDatabase : AbstractGenericObjectDatabase<Achievem
     /// </summary>
     public static IAchievement[] GetAchievements()
     {
-        AbstractGenericObjectDatabase<AchievementSettings> achievementsDatabase;
-        if (RuntimeDatabaseManager.TryGetDatabase(out achievementsDatabase))
+        AbstractGenericObjectDatabase<AchievementSettings> database;
+        if (RuntimeDatabaseManager.TryGetDatabase(out database))
         {
-            AchievementDatabase database = (AchievementDatabase)achievementsDatabase;
             // The array length equals the asset count, so indices line up with GetAssetAt.
             IAchievement[] achievementsArray = new IAchievement[database.GetAssetCount()];
             for (int n = 0; n < achievementsArray.Length; n++)
