@@ -64,8 +64,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         protected override void OnDestroy()
         {
-            int num = this.actions.Count;
-            int i = num;
+            int i = this.actions.Count;
             while ( --i >= 0 )
             {
                 ELBEROTools.DestroyImmediate( this.actions[i], true );

@@ -69,8 +69,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         protected override void OnDestroy()
         {
-            int num = this.conditions.Count;
-            int i = num;
+            int i = this.conditions.Count;
             while ( --i >= 0 )
             {
                 ELBEROTools.DestroyImmediate(this.conditions[i], true);
