@@ -154,10 +154,10 @@ namespace elbeRo.StateMachine
         {
             for ( int i = 0; i < this.anyStateTransitions.Length; i++ )
             {
-                SerializedTransition action = this.anyStateTransitions[i];
-                if ( action != null )
+                SerializedTransition transition = this.anyStateTransitions[i];
+                if ( transition != null )
                 {
-                    action.CollectObjectsUsingParameters(list);
+                    transition.CollectObjectsUsingParameters(list);
                 }
             }
         }
@@ -166,17 +166,17 @@ namespace elbeRo.StateMachine
         {
             for ( int i = 0; i < this.entryTransitions.Length; i++ )
             {
-                SerializedTransition action = this.entryTransitions[i];
-                if ( action != null )
+                SerializedTransition transition = this.entryTransitions[i];
+                if ( transition != null )
                 {
-                    action.CollectObjectsUsingParameters(list);
+                    transition.CollectObjectsUsingParameters(list);
                 }
             }
         }
 
         private void CollectNodeParameters(IList<AbstractParameter> list)
         {
-            for ( int num = this.NodeCount, i = 0; i < num; i++ )
+            for ( int count = this.NodeCount, i = 0; i < count; i++ )
             {
                 SerializedState node = this.nodes[i] as SerializedState;
                 if ( node != null )
@@ -188,7 +188,7 @@ namespace elbeRo.StateMachine
 
         private void CollectChildGraphParameters(IList<AbstractParameter> list)
         {
-            for ( int num = this.childGraphs.Count, i = 0; i < num; i++ )
+            for ( int count = this.childGraphs.Count, i = 0; i < count; i++ )
             {
                 SerializedStateMachine stateMachine = this.childGraphs[i] as SerializedStateMachine;
                 if ( stateMachine != null )
@@ -236,7 +236,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         private void CollectNodesTransitionsUsingParameter(string name, IList<UnityEngine.Object> list)
         {
-            for ( int num = this.NodeCount, i = 0; i < num; i++ )
+            for ( int count = this.NodeCount, i = 0; i < count; i++ )
             {
                 SerializedState node = this.nodes[i] as SerializedState;
 
@@ -256,7 +256,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         private void CollectChildGraphsUsingParameter(string name, IList<UnityEngine.Object> list)
         {
-            for ( int num = this.childGraphs.Count, i = 0; i < num; i++ )
+            for ( int count = this.childGraphs.Count, i = 0; i < count; i++ )
             {
                 var stateMachine = this.childGraphs[i] as SerializedStateMachine;
                 stateMachine.CollectObjectsUsingParameter(name, list);
