@@ -121,7 +121,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public override void OnTransitioned()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 condition.OnTransitioned();
@@ -168,7 +168,7 @@ namespace elbeRo.StateMachine
         {
             SerializedTransition serializedTransition = (SerializedTransition)base.Instantiate(sourceGraph, clonedGraph);
 
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 serializedTransition.conditions[i] = (SerializedCondition)this.conditions[i].Instantiate(serializedTransition);
                 serializedTransition.conditions[i].hideFlags = HideFlags.HideAndDontSave;
@@ -183,7 +183,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public virtual void OnStateEntered()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled)
@@ -195,7 +195,7 @@ namespace elbeRo.StateMachine
 
         public virtual void OnStateUpdated()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled )
@@ -207,7 +207,7 @@ namespace elbeRo.StateMachine
 
         public virtual void OnStateExit()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled )
@@ -219,7 +219,7 @@ namespace elbeRo.StateMachine
 
         public void CollectObjectsUsingParameters(IList<AbstractParameter> list)
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 condition.CollectObjectsUsingParameters(list);
@@ -231,7 +231,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public bool IsUsingParameter(string name)
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.IsUsingParameter(name) )
