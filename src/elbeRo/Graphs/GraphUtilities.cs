@@ -10,7 +10,7 @@ namespace elbeRo.Graphs
         /// </summary>
         public static INode ValidateTransitions(IList<ITransition> transitions)
         {
-            for ( int num = transitions.Count, i = 0; i < num; i++ )
+            for ( int count = transitions.Count, i = 0; i < count; i++ )
             {
                 ITransition transition = transitions[i];
                 if ( transition != null && transition.Validate() )
