@@ -131,18 +131,18 @@ namespace elbeRo.Input {
             }
             // Removal happens after enumerating FingerIds, so m_swipes is never modified inside
             // that loop.
-            foreach (int removeKeyIndex in removeKeys) {
-                if (m_swipes.ContainsKey(removeKeyIndex)) {
-                    Swipe tempSwipe = m_swipes[removeKeyIndex];
+            foreach (int fingerId in removeKeys) {
+                if (m_swipes.ContainsKey(fingerId)) {
+                    Swipe swipe = m_swipes[fingerId];
                     // Fingers lifted before passing the threshold end silently; only started
                     // swipes get OnSwipeEnd.
-                    if (this.OnSwipeEnd != null && !tempSwipe.IsNew) {
-                        this.OnSwipeEnd(tempSwipe);
+                    if (this.OnSwipeEnd != null && !swipe.IsNew) {
+                        this.OnSwipeEnd(swipe);
                     }
                     // Returned to the pool before being removed; the swipe must not be used after
                     // this.
-                    ObjectPoolManager.ReturnObject(tempSwipe);
-                    m_swipes.Remove(removeKeyIndex);
+                    ObjectPoolManager.ReturnObject(swipe);
+                    m_swipes.Remove(fingerId);
                 }
             }
 
