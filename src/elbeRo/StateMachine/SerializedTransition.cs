@@ -69,8 +69,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         protected override void OnDestroy()
         {
-            int num = this.conditions.Count;
-            int i = num;
+            int i = this.conditions.Count;
             while ( --i >= 0 )
             {
                 ELBEROTools.DestroyImmediate(this.conditions[i], true);
@@ -122,7 +121,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public override void OnTransitioned()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 condition.OnTransitioned();
@@ -169,7 +168,7 @@ namespace elbeRo.StateMachine
         {
             SerializedTransition serializedTransition = (SerializedTransition)base.Instantiate(sourceGraph, clonedGraph);
 
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 serializedTransition.conditions[i] = (SerializedCondition)this.conditions[i].Instantiate(serializedTransition);
                 serializedTransition.conditions[i].hideFlags = HideFlags.HideAndDontSave;
@@ -184,7 +183,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public virtual void OnStateEntered()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled)
@@ -196,7 +195,7 @@ namespace elbeRo.StateMachine
 
         public virtual void OnStateUpdated()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled )
@@ -208,7 +207,7 @@ namespace elbeRo.StateMachine
 
         public virtual void OnStateExit()
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.Enabled )
@@ -220,7 +219,7 @@ namespace elbeRo.StateMachine
 
         public void CollectObjectsUsingParameters(IList<AbstractParameter> list)
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 condition.CollectObjectsUsingParameters(list);
@@ -232,7 +231,7 @@ namespace elbeRo.StateMachine
         /// </summary>
         public bool IsUsingParameter(string name)
         {
-            for ( int num = this.NumConditions, i = 0; i < num; i++ )
+            for ( int count = this.NumConditions, i = 0; i < count; i++ )
             {
                 SerializedCondition condition = this.conditions[i];
                 if ( condition.IsUsingParameter(name) )
