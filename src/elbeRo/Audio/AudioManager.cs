@@ -60,14 +60,14 @@ namespace elbeRo.Audio
 		/// <summary>
 		/// Without an instance the volume falls back to 1.
 		/// </summary>
-		public static float Volume { get { return AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance ? AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.volume : 1; } }
+		public static float Volume { get { return Instance ? Instance.volume : 1; } }
 
 		public AudioObjectCategory[] Categories { get { return categories; } }
 
 		/// <summary>
 		/// This reads the first music source, the slot that cross-fades move the new track into.
 		/// </summary>
-		public static AudioClip CurrentMusic { get { return AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance ? AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources.FirstOrDefault().clip : null; } }
+		public static AudioClip CurrentMusic { get { return Instance ? Instance.musicSources.FirstOrDefault().clip : null; } }
 
 
 		/// <summary>
@@ -222,7 +222,7 @@ namespace elbeRo.Audio
 		/// <param name="mute">If set to <c>true</c> mute.</param>
 		public static void Mute(String categoryName, bool mute)
 		{
-			AudioObjectCategory category = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.GetCategory(categoryName);
+			AudioObjectCategory category = Instance.GetCategory(categoryName);
 			
 			if(category != null)
 			{
@@ -240,7 +240,7 @@ namespace elbeRo.Audio
 		/// <param name="categoryName">Category name</param>
 		public static bool GetIsMuted(string categoryName)
 		{
-			AudioObjectCategory category = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.GetCategory(categoryName);
+			AudioObjectCategory category = Instance.GetCategory(categoryName);
 			
 			if(category != null)
 				return category.IsMuted;
@@ -258,7 +258,7 @@ namespace elbeRo.Audio
 		/// <param name="volume">Base volume</param>
 		public static void SetVolume(String categoryName, float volume)
 		{
-			AudioObjectCategory category = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.GetCategory(categoryName);
+			AudioObjectCategory category = Instance.GetCategory(categoryName);
 			
 			if(category != null)
 			{
@@ -278,7 +278,7 @@ namespace elbeRo.Audio
 		/// <param name="final">If set to <c>true</c> takes the ducking volume into account</param>
 		public static float GetVolume(string categoryName, bool final = true)
 		{
-			AudioObjectCategory category = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.GetCategory(categoryName);
+			AudioObjectCategory category = Instance.GetCategory(categoryName);
 			
 			if(category != null)
 				return !final ? category.Volume : category.FinalVolume;
@@ -309,27 +309,27 @@ namespace elbeRo.Audio
 		
 		static System.Collections.IEnumerator PlayOneShotInternal(AudioClip clip, float volume = 1.0f, float pitch = 1.0f, int maxSimultaneousPlaybacks = -1, float nextPlayback = -1f)
 		{
-			if(AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance)
+			if(Instance)
 			{
 				if(clip)
 				{
 					int playbackCounter = 0;
 					// A clip seen for the first time starts at zero. playbackCounter keeps the
 					// zero from the failed lookup.
-					if(!AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioClipPlayback.TryGetValue(clip, out playbackCounter))
-						AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioClipPlayback[clip] = 0;
+					if(!Instance.audioClipPlayback.TryGetValue(clip, out playbackCounter))
+						Instance.audioClipPlayback[clip] = 0;
 					
 					if(maxSimultaneousPlaybacks <= 0 || playbackCounter <= maxSimultaneousPlaybacks)
 					{
 						// The slot is claimed before the clip plays and is released only after the
 						// wait below, so overlapping calls see it as taken.
-						AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioClipPlayback[clip] = playbackCounter + 1;
+						Instance.audioClipPlayback[clip] = playbackCounter + 1;
 						
 						try
 						{
 							// The final level is the product of three factors. A manager volume of
 							// 0.8, a call volume of 0.5 and an Sfx volume of 1 give 0.4.
-							AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.soundSource.PlayOneShot(clip, AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.volume * volume * AudioManager.GetVolume(AudioManager.sfxCategoryId));
+							Instance.soundSource.PlayOneShot(clip, Instance.volume * volume * AudioManager.GetVolume(AudioManager.sfxCategoryId));
 						}
 						catch(MissingReferenceException exception)
 						{
@@ -340,7 +340,7 @@ namespace elbeRo.Audio
 						// otherwise for the clip's full length.
 						yield return new WaitForSeconds(nextPlayback > 0 ? nextPlayback : clip.length);
 						
-						AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioClipPlayback[clip] = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioClipPlayback[clip] - 1;
+						Instance.audioClipPlayback[clip] = Instance.audioClipPlayback[clip] - 1;
 					}
 				}
 				else
@@ -360,7 +360,7 @@ namespace elbeRo.Audio
 		/// <param name="parent">The optional parent transform</param>
 		public static AudioObjectComponent Play(string audioObjectId, Transform parent = null)
 		{
-			AudioObject audioObject = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.GetAudioObject(audioObjectId);
+			AudioObject audioObject = Instance.GetAudioObject(audioObjectId);
 
 			if(audioObject)
 			{
@@ -378,12 +378,12 @@ namespace elbeRo.Audio
 		{
 			if(audioObject)
 			{
-				Dictionary<AudioObject, int> playbackCounter = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectPlaybackCounter;
+				Dictionary<AudioObject, int> playbackCounter = Instance.audioObjectPlaybackCounter;
 				
 				if(!playbackCounter.ContainsKey(audioObject))
 					playbackCounter.Add(audioObject, 0);
 				
-				Dictionary<string, List<AudioObjectComponent>> audioObjectsPerCategory = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory;
+				Dictionary<string, List<AudioObjectComponent>> audioObjectsPerCategory = Instance.audioObjectsPerCategory;
 				
 				if(!audioObjectsPerCategory.ContainsKey(audioObject.Category))
 					audioObjectsPerCategory.Add(audioObject.Category, new List<AudioObjectComponent>());
@@ -392,7 +392,7 @@ namespace elbeRo.Audio
 				// with 3 copies alive refuses the request and returns null.
 				if(playbackCounter[audioObject] < audioObject.MaxSimultaneousPlaybacks || audioObject.MaxSimultaneousPlaybacks <= 0)
 				{
-					var instance = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance;
+					var instance = Instance;
 					var parentTransform = instance.transform;
 					var defaultPrefab = instance.defaultPrefab;
 					
@@ -407,7 +407,7 @@ namespace elbeRo.Audio
 					// below bring it back down, so the cap tracks live components rather than
 					// requests.
 					playbackCounter[audioObject]++;
-					AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[audioObject.Category].Add(audioObjectComponent);
+					Instance.audioObjectsPerCategory[audioObject.Category].Add(audioObjectComponent);
 					
 					
 					
@@ -416,7 +416,7 @@ namespace elbeRo.Audio
 						// All three handlers decrement the counter only when Remove succeeds, so
 						// one playback lowers the count once, however many of recycle, stop and
 						// destroy fire for it.
-						if(AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
+						if(Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
 						{
 							if(playbackCounter.ContainsKey(obj.CurrentAudioObject))
 								playbackCounter[obj.CurrentAudioObject]--;
@@ -425,7 +425,7 @@ namespace elbeRo.Audio
 					
 					audioObjectComponent.OnStopped += (obj) =>
 					{
-						if(AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
+						if(Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
 						{
 							if(playbackCounter.ContainsKey(obj.CurrentAudioObject))
 								playbackCounter[obj.CurrentAudioObject]--;
@@ -436,7 +436,7 @@ namespace elbeRo.Audio
 					{
 						// During application shutdown the singleton may already be torn down, so
 						// the bookkeeping is skipped.
-						if(!CachedMonoBehaviour.IsApplicationShuttingDown && AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
+						if(!CachedMonoBehaviour.IsApplicationShuttingDown && Instance.audioObjectsPerCategory[obj.CurrentAudioObject.Category].Remove(obj))
 						{
 							if(playbackCounter.ContainsKey(obj.CurrentAudioObject))
 								playbackCounter[obj.CurrentAudioObject]--;
@@ -465,9 +465,9 @@ namespace elbeRo.Audio
 		/// <param name="immediately">If set to <c>true</c>, stops playback immediately</param>
 		public static void StopCategory(string categoryId, bool immediately = false)
 		{
-			if(AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory.ContainsKey(categoryId))
+			if(Instance.audioObjectsPerCategory.ContainsKey(categoryId))
 			{
-				List<AudioObjectComponent> audioObjectsInCategory = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[categoryId];
+				List<AudioObjectComponent> audioObjectsInCategory = Instance.audioObjectsPerCategory[categoryId];
 
 				// Copy the list first, because stopping a component can raise OnStopped, which
 				// removes it from the live list while the loop is running.
@@ -573,9 +573,9 @@ namespace elbeRo.Audio
 			
 			// Only components that are currently tracked for the category are told to refresh
 			// their volume.
-			if(AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory.ContainsKey(categoryId))
+			if(Instance.audioObjectsPerCategory.ContainsKey(categoryId))
 			{
-				List<AudioObjectComponent> audibleObjects = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.audioObjectsPerCategory[categoryId];
+				List<AudioObjectComponent> audibleObjects = Instance.audioObjectsPerCategory[categoryId];
 
 				int length = audibleObjects.Count;
 				for(int i = 0; i < length; i++)
@@ -595,7 +595,7 @@ namespace elbeRo.Audio
 		[Obsolete("Don't use it anymore")]
 		public static void PlayMusic(AudioClip clip)
 		{
-			AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources[0].clip = clip;
+			Instance.musicSources[0].clip = clip;
 		}
 		
 		/// <summary>
@@ -604,10 +604,10 @@ namespace elbeRo.Audio
 		[Obsolete("Don't use it anymore")]
 		public static void StopMusic()
 		{
-			int length = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources.Count;
+			int length = Instance.musicSources.Count;
 			for(int i = 0; i < length; i++)
 			{
-				AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources[i].Stop();
+				Instance.musicSources[i].Stop();
 			}
 		}
 		
@@ -617,10 +617,10 @@ namespace elbeRo.Audio
 		[Obsolete("Don't use it anymore")]
 		public static void PauseMusic()
 		{
-			int length = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources.Count;
+			int length = Instance.musicSources.Count;
 			for(int i = 0; i < length; i++)
 			{
-				AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources[i].Pause();
+				Instance.musicSources[i].Pause();
 			}
 		}
 		
@@ -630,10 +630,10 @@ namespace elbeRo.Audio
 		[Obsolete("Don't use it anymore")]
 		public static void ContinueMusic()
 		{
-			int length = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources.Count;
+			int length = Instance.musicSources.Count;
 			for(int i = 0; i < length; i++)
 			{
-				AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.musicSources[i].Play();
+				Instance.musicSources[i].Play();
 			}
 		}
 		
@@ -646,7 +646,7 @@ namespace elbeRo.Audio
 		[Obsolete("Don't use it anymore")]
 		public static void CrossFadeMusic(AudioClip clip, float time, Action onCompleted = null)
 		{
-			var instance = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance;
+			var instance = Instance;
 			AudioSource sourceA = instance.musicSources[0];
 			AudioSource sourceB = instance.GetFreeMusicSource();
 			
@@ -697,7 +697,7 @@ namespace elbeRo.Audio
 			}
 
 			// Volume here includes the manager volume, unlike the music source created in OnAwake.
-			result.volume = AutoCreatedMonoBehaviourSingleton<AudioManager>.Instance.volume * GetVolume(musicCategoryId);
+			result.volume = Instance.volume * GetVolume(musicCategoryId);
 			result.mute = GetIsMuted(musicCategoryId);
 			
 			// Customize
