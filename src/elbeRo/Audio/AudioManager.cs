@@ -186,7 +186,7 @@ namespace elbeRo.Audio
 		/// <param name="audioObjectId">Audio object identifier</param>
 		public AudioObject GetAudioObject(string audioObjectId)
 		{
-			int length, length1, i, j;
+			int length, objectCount, i, j;
 
 			length = categories.Length;
 			for(i = 0; i < length; i++)
@@ -196,8 +196,8 @@ namespace elbeRo.Audio
 				if(category == null || category.AudioObjects == null)
 					continue;
 				
-				length1 = category.AudioObjects.Length;
-				for(j = 0; j < length1; j++)
+				objectCount = category.AudioObjects.Length;
+				for(j = 0; j < objectCount; j++)
 				{
 					AudioObject obj = category.AudioObjects[j];
 					
