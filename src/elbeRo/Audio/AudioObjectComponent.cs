@@ -507,9 +507,9 @@ namespace elbeRo.Audio
                 {
                     // Only clip index 0 fades in, so a wrapped or restarted sequence fades in
                     // again each time it returns to the first clip.
-                    var time = PlayClip(clips[clipIndex], false, clipIndex == 0);
+                    var clipPlayback = PlayClip(clips[clipIndex], false, clipIndex == 0);
 
-                    while (time.MoveNext())
+                    while (clipPlayback.MoveNext())
 					    yield return null;
 
 					// In random order the index jumps by 0 to length-1, so the same clip can
@@ -534,9 +534,9 @@ namespace elbeRo.Audio
 
 				if (loopLast)
 				{
-					var time = PlayClip(clips[len - 1], true, clipIndex == 0);
+					var clipPlayback = PlayClip(clips[len - 1], true, clipIndex == 0);
 
-					while (time.MoveNext())
+					while (clipPlayback.MoveNext())
 						yield return null;
 				}
 			}
@@ -549,9 +549,9 @@ namespace elbeRo.Audio
 			for (int i = 0; ; i++)
 			{
 				var clip = GetRandomClip(CurrentAudioObject);
-				var time = PlayClip(clip, false, i == 0);
+				var clipPlayback = PlayClip(clip, false, i == 0);
 
-				while (time.MoveNext())
+				while (clipPlayback.MoveNext())
 					yield return null;
 			}
 		}
