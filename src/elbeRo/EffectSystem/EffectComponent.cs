@@ -221,14 +221,12 @@ namespace elbeRo.EffectSystem {
 		/// Never ends on its own; only a kill stops it.
 		/// </summary>
 		private IEnumerator PlayRandom() {
-			int counter = 0;
 			while(true) {
 				Effect randomEffect = GetRandomEffect(CurrentEffectSettings);
 				IEnumerator effectCoroutine = PlayEffect(randomEffect);
 				while(effectCoroutine.MoveNext()) {
 					yield return effectCoroutine.Current;
 				}
-				counter++;
 			}
 		}
 		private float GetDelay(Effect effect) {
