@@ -113,7 +113,6 @@ namespace elbeRo.EffectSystem {
 				if(!counter.ContainsKey(effectSettings)) {
 					counter.Add(effectSettings, 0);
 				}
-				var activeEffects = Instance.activeEffects;
 				// A limit of zero or below means unlimited.
 				if(counter[effectSettings] < effectSettings.MaxSimultaneousPlaybacks ||
 					effectSettings.MaxSimultaneousPlaybacks <= 0) {
