@@ -97,8 +97,7 @@ namespace elbeRo.Platform.Social
 
 		private static Type GetFacebookType()
 		{
-			Type pluginType = Type.GetType("Prime31.Facebook,Assembly-CSharp-firstpass");
-			return pluginType;
+			return Type.GetType("Prime31.Facebook,Assembly-CSharp-firstpass");
 		}
 		
 		/// <summary>
@@ -138,26 +137,22 @@ namespace elbeRo.Platform.Social
 
 		private static Type GetPlatformFacebookType()
 		{
-			Type pluginType = Type.GetType("Prime31.FacebookAndroid,Assembly-CSharp-firstpass");
-			return pluginType;
+			return Type.GetType("Prime31.FacebookAndroid,Assembly-CSharp-firstpass");
 		}
 
 		private static Type GetFacebookComboType()
 		{
-			Type pluginType = Type.GetType("Prime31.FacebookBinding,Assembly-CSharp-firstpass");
-			return pluginType;
+			return Type.GetType("Prime31.FacebookBinding,Assembly-CSharp-firstpass");
 		}
 
 		private static Type GetFacebookManagerType()
 		{
-			Type pluginType = Type.GetType("Prime31.FacebookManager,Assembly-CSharp-firstpass");
-			return pluginType;
+			return Type.GetType("Prime31.FacebookManager,Assembly-CSharp-firstpass");
 		}
 
 		private static Type GetTwitterPlatformType()
 		{
-			Type pluginType = Type.GetType("Prime31.TwitterAndroid,Assembly-CSharp-firstpass");
-			return pluginType;
+			return Type.GetType("Prime31.TwitterAndroid,Assembly-CSharp-firstpass");
 		}
 
 		public static void Initialize()
