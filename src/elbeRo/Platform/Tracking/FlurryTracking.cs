@@ -96,8 +96,7 @@ namespace elbeRo.Platform.Tracking
 
 		protected virtual string GetKey()
 		{
-			string key = googleKey;
-			return key;
+			return googleKey;
 		}
 
 		protected virtual void StartSession()
