@@ -128,8 +128,7 @@ namespace elbeRo.UI.UGUI
 		private Vector2 GetSnapPosition(Vector2 snapIndex)
 		{
 			// For example, index (-2, 0) with interval (300, 0) gives (-600, 0).
-			var snapPoint = new Vector2 (snapIndex.x * this.snapIntervall.x, snapIndex.y * this.snapIntervall.y);
-			return snapPoint;
+			return new Vector2 (snapIndex.x * this.snapIntervall.x, snapIndex.y * this.snapIntervall.y);
 		}
 
 		/// <summary>
