@@ -91,24 +91,18 @@ namespace OneDollar {
 			var rotPoints = new List<Vector2>(points.Count);
 			var midPoint = Centroid(points);
 
-			var xm = (Vector2)midPoint;
-			var ym = (Vector2)midPoint;
-
-			var sine = (float)Mathf.Cos(radians);
-			var cosine = (float)Mathf.Sin(radians);
+			var cosine = Mathf.Cos(radians);
+			var sine = Mathf.Sin(radians);
 
 			// perform rotation on all points
-			var x_1 = xm.x;
-			var y_1 = ym.y;
-
 			for (var i = 0; i < points.Count; ++i) {
 				var p = points[i];
-				var dx = p.x - x_1;
-				var dy = p.y - y_1;
+				var dx = p.x - midPoint.x;
+				var dy = p.y - midPoint.y;
 
 				var rp = Vector2.zero;
-				rp.x = (dx * sine) - (dy * cosine) + x_1;
-				rp.y = (dx * cosine) + (dy * sine) + y_1;
+				rp.x = (dx * cosine) - (dy * sine) + midPoint.x;
+				rp.y = (dx * sine) + (dy * cosine) + midPoint.y;
 				rotPoints.Add(rp);
 			}
 
