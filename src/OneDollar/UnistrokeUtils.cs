@@ -24,8 +24,7 @@ namespace OneDollar {
 			// Works on a copy so the inserts below leave the caller's list unchanged.
 			var newPoints = new List<TimePoint>(points);
 
-			List<TimePoint> outputPoints;
-			outputPoints = new List<TimePoint> {newPoints[0]};
+			var outputPoints = new List<TimePoint> {newPoints[0]};
 
 			var D = 0.0f;
 			for (var i = 1; i < newPoints.Count; i++) {
@@ -128,10 +127,8 @@ namespace OneDollar {
 		public static Rect FindBoundingBox(List<Vector2> points) {
 			float minX = float.MaxValue, maxX = float.MinValue,
 				minY = float.MaxValue, maxY = float.MinValue;
-			var p = Vector2.zero;
 
-			foreach (var p_loopVariable in points) {
-				p = p_loopVariable;
+			foreach (var p in points) {
 				if (p.x < minX) { minX = p.x; }
 				if (p.x > maxX) { maxX = p.x; }
 				if (p.y < minY) { minY = p.y; }
@@ -176,7 +173,7 @@ namespace OneDollar {
 				}
 			} else {
 				// Use centroid
-				var c = (Vector2)Centroid(points);
+				var c = Centroid(points);
 				for (var i = 0; i < points.Count; ++i) {
 					var p = points[i];
 					// Moves every point by the same offset, so the centroid ends exactly on toPt.
