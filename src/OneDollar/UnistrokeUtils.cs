@@ -56,17 +56,17 @@ namespace OneDollar {
 		}
 
 		public static float Angle(Vector2 start, Vector2 end, bool positiveOnly) {
-			var x = 0.0f;
+			var angle = 0.0f;
 			// Vertical pairs are set to ±π/2 here instead of going through Atan2. Equal points
 			// give 0.
-			if (start.x != end.x) { x = Mathf.Atan2(end.y - start.y, end.x - start.x); }
-			else if (end.y < start.y) { x = -(Mathf.PI * 0.5f); }
-			else if (end.y > start.y) { x = (Mathf.PI * 0.5f); }
+			if (start.x != end.x) { angle = Mathf.Atan2(end.y - start.y, end.x - start.x); }
+			else if (end.y < start.y) { angle = -(Mathf.PI * 0.5f); }
+			else if (end.y > start.y) { angle = (Mathf.PI * 0.5f); }
 
 			// Moves (-π, 0) into (π, 2π), so -π/2 becomes 3π/2.
-			if (positiveOnly && x < 0.0f) { x +=(Mathf.PI * 2.0f); }
+			if (positiveOnly && angle < 0.0f) { angle +=(Mathf.PI * 2.0f); }
 
-			return x;
+			return angle;
 		}
 
 		public static Vector2 Centroid(List<Vector2> points) {
@@ -157,7 +157,7 @@ namespace OneDollar {
 
 		/// <param name="centroid"> Set to <c>true</c> to use centroid to translate to <c>toPt</c> coords, otherwise we use bb .</param>
 		public static List<Vector2> TranslateTo(List<Vector2> points, Vector2 toPt, bool centroid) {
-			var trannPoints = new List<Vector2>(points.Count);
+			var translatedPoints = new List<Vector2>(points.Count);
 
 			if (!centroid) {
 				// Use bounding box
@@ -169,7 +169,7 @@ namespace OneDollar {
 					// moves every point by (-3, -4).
 					p.x = p.x + (toPt.x - box.x);
 					p.y = p.y + (toPt.y - box.y);
-					trannPoints.Add(p);
+					translatedPoints.Add(p);
 				}
 			} else {
 				// Use centroid
@@ -179,11 +179,11 @@ namespace OneDollar {
 					// Moves every point by the same offset, so the centroid ends exactly on toPt.
 					p.x = p.x + (toPt.x - c.x);
 					p.y = p.y + (toPt.y - c.y);
-					trannPoints.Add(p);
+					translatedPoints.Add(p);
 				}
 			}
 
-			return trannPoints;
+			return translatedPoints;
 		}
 	}
 }
